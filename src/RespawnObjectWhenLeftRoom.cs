@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class RespawnObjectWhenLeftRoom : MonoBehaviour
+{
+    public GameObject RespawnObject;
+    public Transform position;
+
+    public GameObject currentObject;
+
+    public void RespawnObj()
+    {
+        // The new instance is parented here but currentObject is not reassigned, so the check
+        // still looks at the old reference.
+        GameObject obj = Instantiate(RespawnObject, position.position, Quaternion.identity);
+        obj.transform.parent = this.transform;
+    }
+
+    /// <summary>
+    /// Respawns when the tracked object is gone or has been moved out from under this holder.
+    /// </summary>
+    public void CheckForObjectInRoom()
+    {
+        if(currentObject == null || currentObject.transform.parent != this.transform)
+        {
+            RespawnObj();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class SceneTrans : MonoBehaviour
+{
+    public void PlayerCanMove()
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// This component has no behaviour yet.
+/// </summary>
+public class Throwable : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}
