@@ -20,7 +20,7 @@ public class BilliardHole : MonoBehaviour
                 Instantiate(VerschwindVFX, transform.position, Quaternion.identity);
                 collision.gameObject.SetActive(false);
             }
-            if (collision.gameObject.GetComponent<BilliardKugel>().art == BilliardKugel.Ballart.Schwarz)
+            if (collision.gameObject.GetComponent<BilliardKugel>().art == BilliardKugel.Ballart.SchwarzeAcht)
             {
                 collision.gameObject.transform.position = transform.position;
                 Instantiate(VerschwindVFX, transform.position, Quaternion.identity);

@@ -849,7 +849,7 @@ public class BossEnemy : SaveableMonoBehaviour<NekraniosSave>
 		FireSäuleRight.Stop();
 		SäuleLinksColl.enabled = false;
 		SäuleRechtsColl.enabled = false;
-		GameObject.FindWithTag("Sound").GetComponent<SoundManager>().SwapTrack();
+		GameObject.FindWithTag("Sound").GetComponent<SoundManager>().SwapTrack(null);
 		// The defeat flags are set before Player.Save, so a single save call stores both the
 		// player's progress and the boss's beaten flag.
 		FightLogic.TriggerTemuEventAfterFight();

@@ -16,7 +16,7 @@ public class InteractPrompt : MonoBehaviour
     }
     void Update()
     {
-        if(save.aktuellerInput == SaveManager.input.keyboard)
+        if(save.aktuellerInput == SaveManager.input.mausUndKeyboard)
         {
             img.sprite = keyboardSprite;
         }

@@ -12,7 +12,7 @@ public class Maki2D_AbilityHitbox : MonoBehaviour
     public Transform VFXPos;
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (p.currentHai == Player.Haie.Mako)
+        if (p.currentHai == Player.Haie.Makohai)
         {
             if (collision.CompareTag("Grass"))
             {

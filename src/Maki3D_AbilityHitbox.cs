@@ -11,7 +11,7 @@ public class Maki3D_AbilityHitbox : MonoBehaviour
     {
         // Only a trigger collider on the boss counts, so touching its solid colliders does no
         // damage.
-        if(p.currentHai == Player.Haie.Whitetip && other.GetComponent<Boss_Octo3D>() && other.isTrigger)
+        if(p.currentHai == Player.Haie.Riffhai && other.GetComponent<Boss_Octo3D>() && other.isTrigger)
         {
             transform.parent.GetComponent<MakiControllerWaterWorld>().GetKnockBack();
             other.GetComponent<Boss_Octo3D>().Hurt(p.Power);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Zelda.SaveSystem;
 
 [System.Serializable]
 public class MakiCoinHinterGemäldeData

@@ -1,4 +1,3 @@
-using Zelda.SaveSystem;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

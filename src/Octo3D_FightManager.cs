@@ -74,7 +74,7 @@ public class Octo3D_FightManager : MonoBehaviour
     {
         // The track is swapped before the camera and sky change, so the music change starts with
         // the cutscene.
-        FindObjectOfType<SoundManager>().SwapTrack();
+        FindObjectOfType<SoundManager>().SwapTrack(null);
 
         // Snaps player and boss into their cutscene positions and stops their velocities before
         // the cinematic camera takes over.
