@@ -96,8 +96,32 @@ namespace UnityEngine
         static bool IsMessage(string name) => coroutineMessages.Contains(name);
 
         // --- lifecycle ---
+        // As the engine's serializer does for a component from a scene: serialized strings, arrays, lists and
+        // [Serializable] classes are never null.
+        internal static void InitSerialized(object target, int depth = 0)
+        {
+            if (depth > 7) return;
+            for (Type t = target.GetType(); t != null && t.Namespace == null; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.IsNotSerialized || f.IsInitOnly || f.GetValue(target) != null) continue;
+                    Type ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(target, "");
+                    else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+                    else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+                        && ft.GetConstructor(Type.EmptyTypes) != null && !ft.IsGenericType)
+                    {
+                        object value = Activator.CreateInstance(ft);
+                        f.SetValue(target, value);
+                        InitSerialized(value, depth + 1);
+                    }
+                }
+        }
+
         internal static void ComponentAdded(Component c)
         {
+            if (c is MonoBehaviour) InitSerialized(c);
             if (c is MonoBehaviour mb && c.gameObject.activeInHierarchy) Wake(mb);
         }
 
