@@ -252,8 +252,7 @@ public class AchievementManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Every one of the thirteen quests must be in state 2; any other value, lower or higher,
-    /// fails.
+    /// Every quest must be at its final state, the one at which the quest list marks it done.
     /// </summary>
     public bool AlleAufgabenErledigt()
     {
@@ -261,15 +260,15 @@ public class AchievementManager : MonoBehaviour
         {
             return false;
         }
-        if (FindObjectOfType<Player>().save.WakeUpBenediktQuest != 2)
+        if (FindObjectOfType<Player>().save.WakeUpBenediktQuest != 4)
         {
             return false;
         }
-        if (FindObjectOfType<Player>().save.BringFoodDeliveryToAngrus != 2)
+        if (FindObjectOfType<Player>().save.BringFoodDeliveryToAngrus != 3)
         {
             return false;
         }
-        if (FindObjectOfType<Player>().save.AusgesperrtQuestLudolf != 2)
+        if (FindObjectOfType<Player>().save.AusgesperrtQuestLudolf != 3)
         {
             return false;
         }
@@ -281,7 +280,7 @@ public class AchievementManager : MonoBehaviour
         {
             return false;
         }
-        if (FindObjectOfType<Player>().save.RotschalbanditTagebuchQuest != 2)
+        if (FindObjectOfType<Player>().save.RotschalbanditTagebuchQuest != 3)
         {
             return false;
         }
@@ -289,11 +288,7 @@ public class AchievementManager : MonoBehaviour
         {
             return false;
         }
-        if (FindObjectOfType<Player>().save.VulkanRuhestörungQuest != 2)
-        {
-            return false;
-        }
-        if (FindObjectOfType<Player>().save.VulkanBesiegeDracheQuest != 2)
+        if (FindObjectOfType<Player>().save.VulkanBesiegeDracheQuest != 3)
         {
             return false;
         }

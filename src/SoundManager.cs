@@ -833,15 +833,11 @@ public class SoundManager : MonoBehaviour
         smo1.GetComponent<AudioSource>().Play();
     }
 
-    /// <summary>
-    /// The clip played here is Feuerball_SpawnSFX, the clip Feuerball_Spawn also uses, and not
-    /// MiniBoss_FeuerSpeienSFX.
-    /// </summary>
     public void MiniBoss_FeuerSpeien(Vector3 pos)
     {
         GameObject smo1 = Instantiate(SoundPrefab, pos, Quaternion.identity);
         smo1.GetComponent<AudioSource>().pitch = 1f;
-        smo1.GetComponent<AudioSource>().clip = Feuerball_SpawnSFX;
+        smo1.GetComponent<AudioSource>().clip = MiniBoss_FeuerSpeienSFX;
         smo1.GetComponent<AudioSource>().Play();
     }
 
