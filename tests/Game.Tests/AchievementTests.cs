@@ -77,23 +77,54 @@ namespace Game.Tests
             Assert.Equal(1, SteamUserStats.StoreCount);
         }
 
-        // Power of Friendship: every quest at the final state its quest-list entry shows as done
-        // (the golem quest is never handed out); one quest short keeps it locked.
+        // Every quest at the final state its quest-list entry shows as done (the golem quest is never handed out).
+        static PlayerSaveData AllQuestsDone()
+        {
+            PlayerSaveData save = Make("Player").AddComponent<Player>().save;
+            save.FindTemusCellKey = 2; save.WakeUpBenediktQuest = 4; save.BringFoodDeliveryToAngrus = 3;
+            save.AusgesperrtQuestLudolf = 3; save.BeerenHungerQuestRaupe = 2; save.PelipesHungerQuest = 2;
+            save.RotschalbanditTagebuchQuest = 3; save.VulkanEntdeckerKristallQuest = 2; save.VulkanBesiegeDracheQuest = 3;
+            save.FangeAlleFischeQuest = 2; save.PiratenFluchQuest = 2; save.AlteBekannteQuest = 2;
+            return save;
+        }
+
+        // Power of Friendship wants every quest at its end; one quest short keeps it locked.
         [Fact]
         public void PowerOfFriendshipWantsEveryQuestAtItsEnd()
         {
             var manager = Make("AchievementManager").AddComponent<AchievementManager>();
-            PlayerSaveData save = Make("Player").AddComponent<Player>().save;
-            save.FindTemusCellKey = 2; save.WakeUpBenediktQuest = 4; save.BringFoodDeliveryToAngrus = 3;
-            save.AusgesperrtQuestLudolf = 3; save.BeerenHungerQuestRaupe = 2; save.PelipesHungerQuest = 2;
-            save.RotschalbanditTagebuchQuest = 3; save.VulkanEntdeckerKristallQuest = 2; save.VulkanBesiegeDracheQuest = 2;
-            save.FangeAlleFischeQuest = 2; save.PiratenFluchQuest = 2; save.AlteBekannteQuest = 2;
-
+            PlayerSaveData save = AllQuestsDone();
+            save.VulkanBesiegeDracheQuest = 2;
             manager.ACH_Power_Of_Friendship();
             Assert.False(Unlocked("ACH_Power_Of_Friendship"));
 
             save.VulkanBesiegeDracheQuest = 3;
             manager.ACH_Power_Of_Friendship();
+            Assert.True(Unlocked("ACH_Power_Of_Friendship"));
+        }
+
+        // The diary handed in as the last quest: its completion banner finds every quest done.
+        [Fact]
+        public void TheLastQuestHandedInUnlocksPowerOfFriendship()
+        {
+            MakeSound();
+            Make("AchievementManager").AddComponent<AchievementManager>();
+            PlayerSaveData save = AllQuestsDone();
+            save.RotschalbanditTagebuchQuest = 2;
+            NPC_RotschalBandit bandit = null;
+            Host.Build(() =>
+            {
+                bandit = Host.Fill(Make("Rotschalbandit").AddComponent<NPC_RotschalBandit>());
+                bandit.ui = Host.Fill(Make("UI Manager").AddComponent<UIManager>());
+                bandit.p = Object.FindObjectOfType<Player>();
+            });
+            bandit.dialogMitTagebuch = new[] { "Mein Tagebuch!", "Danke.", "Nimm diese Stiefel." };
+            bandit.dialogMitTagebuch_Englisch = new[] { "My diary!", "Thank you.", "Take these boots." };
+            bandit.sentences = new System.Collections.Generic.Queue<string>(bandit.dialogMitTagebuch_Englisch);
+
+            for (int i = 0; i < 3; i++) bandit.DisplayNextSentence();
+
+            Assert.Equal(3, save.RotschalbanditTagebuchQuest);
             Assert.True(Unlocked("ACH_Power_Of_Friendship"));
         }
     }
