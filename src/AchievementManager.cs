@@ -252,7 +252,9 @@ public class AchievementManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Every quest must be at its final state, the one at which the quest list marks it done.
+    /// Every quest must be done, as its completion banner (which runs this check) finds it: at the
+    /// final state the quest list marks as done, or for Gilbert and Ludolf, whose reward follows
+    /// the banner in the same talk, one state before it.
     /// </summary>
     public bool AlleAufgabenErledigt()
     {
@@ -260,7 +262,7 @@ public class AchievementManager : MonoBehaviour
         {
             return false;
         }
-        if (FindObjectOfType<Player>().save.WakeUpBenediktQuest != 4)
+        if (FindObjectOfType<Player>().save.WakeUpBenediktQuest < 3)
         {
             return false;
         }
@@ -268,7 +270,7 @@ public class AchievementManager : MonoBehaviour
         {
             return false;
         }
-        if (FindObjectOfType<Player>().save.AusgesperrtQuestLudolf != 3)
+        if (FindObjectOfType<Player>().save.AusgesperrtQuestLudolf < 2)
         {
             return false;
         }

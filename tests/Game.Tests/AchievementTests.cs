@@ -88,17 +88,20 @@ namespace Game.Tests
             return save;
         }
 
-        // Power of Friendship wants every quest at its end; one quest short keeps it locked.
-        [Fact]
-        public void PowerOfFriendshipWantsEveryQuestAtItsEnd()
+        // Power of Friendship wants every quest as its completion banner finds it; one short keeps it
+        // locked. Gilbert's banner shows before his reward moves the quest from 3 to 4.
+        [Theory]
+        [InlineData("VulkanBesiegeDracheQuest", 2, 3)]
+        [InlineData("WakeUpBenediktQuest", 2, 3)]
+        public void PowerOfFriendshipWantsEveryQuestDone(string quest, int shortOfIt, int done)
         {
             var manager = Make("AchievementManager").AddComponent<AchievementManager>();
             PlayerSaveData save = AllQuestsDone();
-            save.VulkanBesiegeDracheQuest = 2;
+            typeof(PlayerSaveData).GetField(quest).SetValue(save, shortOfIt);
             manager.ACH_Power_Of_Friendship();
             Assert.False(Unlocked("ACH_Power_Of_Friendship"));
 
-            save.VulkanBesiegeDracheQuest = 3;
+            typeof(PlayerSaveData).GetField(quest).SetValue(save, done);
             manager.ACH_Power_Of_Friendship();
             Assert.True(Unlocked("ACH_Power_Of_Friendship"));
         }
