@@ -252,8 +252,9 @@ public class AchievementManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Every one of the thirteen quests must be in state 2; any other value, lower or higher,
-    /// fails.
+    /// Every quest must be done, as its completion banner (which runs this check) finds it: at the
+    /// final state the quest list marks as done, or for Gilbert and Ludolf, whose reward follows
+    /// the banner in the same talk, one state before it.
     /// </summary>
     public bool AlleAufgabenErledigt()
     {
@@ -261,15 +262,15 @@ public class AchievementManager : MonoBehaviour
         {
             return false;
         }
-        if (FindObjectOfType<Player>().save.WakeUpBenediktQuest != 2)
+        if (FindObjectOfType<Player>().save.WakeUpBenediktQuest < 3)
         {
             return false;
         }
-        if (FindObjectOfType<Player>().save.BringFoodDeliveryToAngrus != 2)
+        if (FindObjectOfType<Player>().save.BringFoodDeliveryToAngrus != 3)
         {
             return false;
         }
-        if (FindObjectOfType<Player>().save.AusgesperrtQuestLudolf != 2)
+        if (FindObjectOfType<Player>().save.AusgesperrtQuestLudolf < 2)
         {
             return false;
         }
@@ -281,7 +282,7 @@ public class AchievementManager : MonoBehaviour
         {
             return false;
         }
-        if (FindObjectOfType<Player>().save.RotschalbanditTagebuchQuest != 2)
+        if (FindObjectOfType<Player>().save.RotschalbanditTagebuchQuest != 3)
         {
             return false;
         }
@@ -289,11 +290,7 @@ public class AchievementManager : MonoBehaviour
         {
             return false;
         }
-        if (FindObjectOfType<Player>().save.VulkanRuhestörungQuest != 2)
-        {
-            return false;
-        }
-        if (FindObjectOfType<Player>().save.VulkanBesiegeDracheQuest != 2)
+        if (FindObjectOfType<Player>().save.VulkanBesiegeDracheQuest != 3)
         {
             return false;
         }
