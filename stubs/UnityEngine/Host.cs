@@ -50,6 +50,12 @@ namespace UnityEngine
             for (int i = 0; i < frames && !Application.quitRequested; i++) Engine.Frame(FrameTime);
         }
         public static void Run(float seconds) => Step(Mathf.CeilToInt(seconds / FrameTime));
+        // The program ends (end of input or Application.Quit): every live script gets OnApplicationQuit.
+        public static void End()
+        {
+            foreach (GameObject go in Engine.GameObjects())
+                foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) Engine.Call(mb, "OnApplicationQuit");
+        }
 
         public static void Press(string keyOrButton) => Input.Press(keyOrButton);
         public static void Release(string keyOrButton) => Input.Release(keyOrButton);

@@ -34,8 +34,9 @@ namespace UnityEngine.SceneManagement
         {
             Scene old = active;
             Engine.UnloadScene();
-            sceneUnloaded?.Invoke(old);
+            // The new scene is already the active one when the old one's sceneUnloaded is raised.
             active = new Scene { buildIndex = index, name = index >= 0 && index < Host.SceneNames.Count ? Host.SceneNames[index] : "Scene" + index };
+            sceneUnloaded?.Invoke(old);
             Time.LevelLoaded();
             Host.SceneBuilders.TryGetValue(index, out Action build);
             Engine.Loading(() => build?.Invoke());

@@ -22,7 +22,8 @@ namespace UnityEngine.UI
         public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite { get; set; }
         public Sprite overrideSprite { get => sprite; set => sprite = value; }
-        public float fillAmount { get; set; } = 1f;
+        float fill = 1f;
+        public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
         public Type type { get; set; }
         public FillMethod fillMethod { get; set; }
         public bool preserveAspect { get; set; }
