@@ -28,6 +28,8 @@ public static class FirstScene
 
         // Arrays as long as the longest index the menu uses: the intro's eleven pages (0..10).
         Host.Fill(h, 11);
+        h.currentSelectedBtn = null;          // the menu's own state, not scene objects
+        h.currentEinstellungElements = null;
         h.StartUIButtons = new[] { h.StartBtn, h.SettingsBtn, h.ExtrasBtn, h.QuitBtn };
         h.ExtrasBtns = new[] { h.VideoPlayerBtn, h.CreditsBtn, h.PatchnotesBtn, h.openAboutMeBtn };
         h.VideoUIBtns = new[] { h.WillkommensVideoBtn, h.SaveFileTutorialBtn, h.VideoUIBtns[2], h.VideoUIBtns[3], h.VideoUIBtns[4], h.closeVideoBtn };

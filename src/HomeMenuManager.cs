@@ -258,9 +258,6 @@ public class HomeMenuManager : MonoBehaviour
         openAboutMeBtn.onClick.AddListener(openAboutMe);
         closeAboutMeBtn.onClick.AddListener(closeAboutMe);
 
-        PixelizationToggle.onValueChanged.AddListener(delegate { togglePixelization(PixelizationToggle); });
-        ScreenshakeToggle.onValueChanged.AddListener(delegate { toggleScreenShake(ScreenshakeToggle); });
-
         WillkommensVideoBtn.onClick.AddListener(openWillkommen);
         SaveFileTutorialBtn.onClick.AddListener(openSaveTutorial);
 
@@ -305,6 +302,8 @@ public class HomeMenuManager : MonoBehaviour
         {
             PixelizationToggle.isOn = false;
         }
+        PixelizationToggle.onValueChanged.AddListener(delegate { togglePixelization(PixelizationToggle); });
+        ScreenshakeToggle.onValueChanged.AddListener(delegate { toggleScreenShake(ScreenshakeToggle); });
 
 
 

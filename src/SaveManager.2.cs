@@ -61,6 +61,11 @@ public class SaveManager : MonoBehaviour
         SceneManager.sceneUnloaded += OnSceneUnloaded;
     }
 
+    private void OnDisable()
+    {
+        SceneManager.sceneUnloaded -= OnSceneUnloaded;
+    }
+
     void Awake()
     {
         root = Application.persistentDataPath;
