@@ -39,6 +39,19 @@ namespace Game.Tests
             Assert.Equal(1, Scene);
         }
 
+        // Holding attack on the intro fills the skip ring; once full, the level loads.
+        [Fact]
+        public void HoldingAttackSkipsTheIntro()
+        {
+            Launch();
+            Key("Space", "ControllerJump", "ControllerJump", "ControllerJump");
+            Host.Press("ControllerAttack");
+            Host.Run(1.1f);
+            Assert.True(Home.LoadingScren.activeSelf);
+            Host.Run(1f);
+            Assert.Equal(1, Scene);
+        }
+
         // J3: a slot deleted in its dialog is empty again; deleting all game data removes it and quits.
         [Fact]
         public void DeletingASlotEmptiesItAndDeletingAllDataQuits()
@@ -197,7 +210,6 @@ namespace Game.Tests
             Home.ScreenshakeToggle.isOn = false;
             Host.Run(0.6f);
             Home.PixelizationToggle.isOn = false;
-            Relaunch();
             Relaunch();
             Assert.False(Home.ScreenshakeToggle.isOn || Home.PixelizationToggle.isOn);
             Assert.Equal((1, 1), (PlayerPrefs.GetInt("ScreenShake"), PlayerPrefs.GetInt("Pixelize3D")));
