@@ -107,15 +107,10 @@ public class Player : SaveableMonoBehaviour<PlayerSaveData> {
     public GameObject OctoEingang;
 
     /// <summary>
-    /// Runs before the save is loaded; each revealed-rooms list gets the entry 0.
+    /// Runs before the save is loaded.
     /// </summary>
     protected override void StartPreSaveLoad() {
         PixelImg = GameObject.Find("PixelIMG");
-
-        //RäumeAufgedeckt : Liste mit ints von den RaumCodes die aufgedeckt wurden, wird zu beginn jedes Levels entleert:
-        save.RäumeAufgedeckt_Nekrosi.Add(0);
-        save.RäumeAufgedeckt_Plantania.Add(0);
-        save.RäumeAufgedeckt_Vulcanio.Add(0); //Have to add at least 1 element in these linst for the if funktion in the map markers to work
     }
 
 
@@ -149,6 +144,10 @@ public class Player : SaveableMonoBehaviour<PlayerSaveData> {
     /// 7 is the 3D Octo fight and 8 is Octo's temple.
     /// </summary>
     protected override void StartPostSaveLoad() {
+        //RäumeAufgedeckt : Liste mit ints von den RaumCodes die aufgedeckt wurden, wird zu beginn jedes Levels entleert:
+        save.RäumeAufgedeckt_Nekrosi.Add(0);
+        save.RäumeAufgedeckt_Plantania.Add(0);
+        save.RäumeAufgedeckt_Vulcanio.Add(0); //Have to add at least 1 element in these linst for the if funktion in the map markers to work
         // firstTime follows whether the save slot metadata is empty, so a new slot starts with the
         // wake-up scene.
         save.firstTime = FindObjectOfType<SaveManager>().currentMetaData().empty;
@@ -259,8 +258,7 @@ public class Player : SaveableMonoBehaviour<PlayerSaveData> {
 
         }
         else { //nur im haubtlevel(oder bisher eben in denen die nicht an den index 2, 3 gebunden sind) sowie pixelmaterial von haien siehe hierzu haicontroller.cs
-            // movement is read here before it is assigned below, so it relies on the value set in
-            // the Inspector or by earlier code.
+            movement = GetComponent<Movement>();
             if (save.gotScythe == false) 
                 movement.FightBtnMobile.gameObject.SetActive(false);
             // All rooms are turned off first, then only the saved room for this scene is turned
@@ -269,7 +267,6 @@ public class Player : SaveableMonoBehaviour<PlayerSaveData> {
                 r.SetActive(false);
             }
 
-            movement = GetComponent<Movement>();
             sr = transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>();
 
             if (SceneManager.GetActiveScene().buildIndex == 1) {
@@ -886,7 +883,7 @@ public class Player : SaveableMonoBehaviour<PlayerSaveData> {
         else if (Shark == "Mako") {
             if (save.Items.Contains("MakoSharkTeeth") == true) { //SWITCHING POINT
                 selectedShark = "Mako";
-                ui.MakohaiButton.Select();
+                ui.MakoHaiBtn.Select();
             }
             else {
                 ui.MakohaiSchloss.GetComponent<Animator>().SetTrigger("Block");
@@ -895,7 +892,7 @@ public class Player : SaveableMonoBehaviour<PlayerSaveData> {
         else if (Shark == "Hammer") {
             if (save.Items.Contains("HammerheadSharkTeeth") == true) { //SWITCHING POINT
                 selectedShark = "Hammer";
-                ui.HammerhaiButton.Select();
+                ui.HammerhaiBtn.Select();
             }
             else {
                 ui.HammerhaiSchloss.GetComponent<Animator>().SetTrigger("Block");
