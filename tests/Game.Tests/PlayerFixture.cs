@@ -21,6 +21,7 @@ namespace Game.Tests
                 Sound.SoundPrefab.AddComponent<AudioSource>();
                 // The level's panels that are closed until something opens them.
                 foreach (GameObject panel in new[] { Inventory.InventoryParentUI, Inventory.InventoryUI, Inventory.GameOverPanel,
+                    Inventory.PauseUI, Inventory.SettingsUI, Inventory.QuestUI, Inventory.FischBuchUI,
                     UI.SharkSwitchUI, UI.HurtUI, UI.SpeedIndicator, UI.ShieldIndicator, UI.StrengthIndicator, UI.FoundItemPanel,
                     UI.MakiCoinUI, UI.TutorialAnim.gameObject, UI.MapUpgradeUI.gameObject, UI.LebenBekommenUI, UI.ScytheStrikeCooldownBar })
                     panel.SetActive(false);
