@@ -158,6 +158,22 @@ namespace Game.Tests
             Assert.Contains(0, Player.save.RäumeAufgedeckt_Vulcanio);
         }
 
+        // Pointing at a shark's field in the switch menu selects that shark and its button.
+        [Theory]
+        [InlineData("Riff")]
+        [InlineData("Hammer")]
+        [InlineData("Mako")]
+        public void PointingAtASharkFieldSelectsItsButton(string shark)
+        {
+            SharkSwitchField field = null;
+            Begin(() => { field = Make("Field").AddComponent<SharkSwitchField>(); field.shark = shark; }, awake: false);
+            Player.save.Items.AddRange(new[] { "ReefSharkTeeth", "HammerheadSharkTeeth", "MakoSharkTeeth" });
+            field.OnPointerEnter(new PointerEventData(EventSystem.current));
+            var button = shark == "Riff" ? UI.RiffhaiBtn : shark == "Hammer" ? UI.HammerhaiBtn : UI.MakoHaiBtn;
+            Assert.Equal(shark, Player.selectedShark);
+            Assert.Same(button.gameObject, EventSystem.current.currentSelectedGameObject);
+        }
+
         // Entering water moves the player into the tile as its current runs, and leaving moves out again.
         [Theory]
         [InlineData(WaterType.direction.horizontal, 0f, -0.5f, 0f, 0f)]
