@@ -3,12 +3,12 @@ using UnityEngine;
 
 namespace Game.Tests
 {
-    // The level of Level.cs with what the player's jobs touch besides: the on-screen joysticks at rest,
-    // the ground under the saved start position, the player's Betterjump and animation-event script,
-    // the level's AchievementManager and the door-switching RaumManager's tag.
+    // The level of Level.cs with what the player's jobs touch besides: the EventSystem, the panels closed
+    // as a level starts, the on-screen joysticks at rest, the ground under the saved start position, the
+    // player's Betterjump and animation-event script, the level's AchievementManager and the door-switching
+    // RaumManager's tag.
     public abstract class PlayerLevel : Level
     {
-
         protected static readonly Vector3 Start = new Vector3(-98.424f, -9.586f, 0);
         protected Rigidbody2D Body => Player.GetComponent<Rigidbody2D>();
 
