@@ -62,8 +62,6 @@ namespace Game.Tests
             player.AddComponent<CapsuleCollider2D>();
             Player = Host.Fill(player.AddComponent<Player>());
             Movement = Host.Fill(player.AddComponent<Movement>(), 3);
-            Player.movement = Movement;
-            Player.raumManager = Rooms;
 
             UI = Host.Fill(Make("UI Manager").AddComponent<UIManager>(), 3);
             Inventory = Host.Fill(Make("Inventory Manager").AddComponent<InventoryManager>(), 6);

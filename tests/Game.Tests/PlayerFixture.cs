@@ -33,7 +33,6 @@ namespace Game.Tests
                 Movement.aimJoystick = Make("Aim Joystick").AddComponent<FixedJoystick>();
                 RoomChanger.moveJoystick = (FixedJoystick)Movement.moveJoystick;
                 RoomChanger.gameObject.tag = "Raumwechsler";
-                Player.movement = null; // [HideInInspector]: the scene leaves it unset
                 Player.gameObject.AddComponent<Betterjump>();
                 Host.Fill(Player.transform.GetChild(0).gameObject.AddComponent<FootStepSFXScript>());
                 Make("Achievement Manager").AddComponent<AchievementManager>();
