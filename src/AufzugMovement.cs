@@ -558,4 +558,5 @@ public class AufzugMovement : SaveableMonoBehaviour<AufzugSaveData>
             }
         }
     }
+    public void closePrompt() { InteractionPrompt.gameObject.SetActive(false); }
 }

@@ -63,4 +63,5 @@ public class BilliardTrigger : MonoBehaviour
         // EndMinigame reverts this.
         p.GetComponent<Rigidbody2D>().isKinematic = true;
     }
+    public void closePrompt() { InteractionPrompt.gameObject.SetActive(false); }
 }

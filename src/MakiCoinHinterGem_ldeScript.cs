@@ -76,4 +76,5 @@ public class MakiCoinHinterGemälde : SaveableMonoBehaviour<MakiCoinHinterGemäl
     }
 
     
+    public void closePrompt() { InteractionPrompt.gameObject.SetActive(false); }
 }

@@ -119,4 +119,5 @@ public class LeeresGemälde : SaveableMonoBehaviour<LeeresGemäldeData>
             GetComponent<SpriteRenderer>().material = GameObject.Find("MaterialHolder").GetComponent<MaterialHolderObject>().normalMat;
         }
     }
+    public void closePrompt() { InteractionPrompt.gameObject.SetActive(false); }
 }

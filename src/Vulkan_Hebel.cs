@@ -175,4 +175,5 @@ public class Vulkan_Hebel : MonoBehaviour
             manager.StartCoroutine(manager.TorZumBossAuf());
         }
     }
+    public void closePrompt() { InteractionPrompt.gameObject.SetActive(false); }
 }
