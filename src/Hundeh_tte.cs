@@ -11,6 +11,7 @@ using System;
 public class HundehütteSave
 {
     public int Skin;
+    public System.Collections.Generic.List<int> BoughtSkins = new System.Collections.Generic.List<int>();
 }
 
 /// <summary>
@@ -22,7 +23,7 @@ public class Hundehütte : SaveableMonoBehaviour<HundehütteSave>
     public bool inRange;
     public Animator InteractionPrompt;
 
-    private void Start()
+    protected override void StartPreSaveLoad()
     {
         nextSkinBtn.onClick.AddListener(NextSkin);
         prevSkinBtn.onClick.AddListener(PrevSkin);
@@ -139,8 +140,28 @@ public class Hundehütte : SaveableMonoBehaviour<HundehütteSave>
     }
     public void BuySkin()
     {
+        Player p = FindObjectOfType<Player>();
+        // A skin is paid once; with too few coins only the error sound plays.
+        if (save.BoughtSkins.Contains(currentSkinIndex)) { SelectSkin(); return; }
+        if (p.save.coinsSaved < currentSkin.Price)
+        {
+            GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Error();
+            return;
+        }
+        GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Shop_Buy();
+        p.save.coinsSaved -= currentSkin.Price;
+        save.BoughtSkins.Add(currentSkinIndex);
+        SelectSkin();
     }
     public void SelectSkin()
     {
+        // Only a free or bought skin can be chosen; the choice is saved with the player.
+        if (currentSkin.Price > 0 && !save.BoughtSkins.Contains(currentSkinIndex))
+        {
+            GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Error();
+            return;
+        }
+        save.Skin = currentSkinIndex;
+        FindObjectOfType<Player>().Save();
     }
 }

@@ -58,6 +58,7 @@ public class Item_PickUp : MonoBehaviour
             // The enum name is stored as a string, so renaming an enum member changes what
             // existing saves contain.
             FindObjectOfType<Player>().save.Items.Add(item.ToString());
+            if (item == itemType.CellKey) FindObjectOfType<Player>().save.TemuZellenKeyFound = true;
 
             GetComponent<SpriteRenderer>().enabled = false;
             Lights.SetActive(false);

@@ -258,15 +258,13 @@ public class NPC_NarWaalWettrennen : MonoBehaviour
         p.canMove = true;
         DialogueUI.gameObject.SetActive(false);
 
-        // Saves before the coin deduction and the map reward below, so those changes are written
-        // only by a later save.
-        p.Save();
-
         if (dialogueText.text == Strang_MakiVerliertRace[Strang_MakiVerliertRace.Length - 1] || dialogueText.text == Strang_MakiVerliertRace_Englisch[Strang_MakiVerliertRace_Englisch.Length - 1])
         {
             // With 100 coins a loss leaves 20. Nothing keeps the value from going negative.
             p.save.coinsSaved -= 80;
         }
+        // Saved after the fee is taken; the map reward below saves again.
+        p.Save();
 
         // The start reply goes straight to the instructions and skips the prompt reset below, so
         // the player cannot interact again before the race.
@@ -286,6 +284,7 @@ public class NPC_NarWaalWettrennen : MonoBehaviour
             {
                 p.save.Items.Add("Karte");
             }
+            p.Save();
 
             // closeMapUpgradeUI sets Time.timeScale back to 1, which suggests the upgrade screen
             // pauses time.

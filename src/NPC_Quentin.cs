@@ -699,6 +699,7 @@ public class NPC_Quentin : SaveableMonoBehaviour<QuentinSaveData>
     }
     public void closeMapUpgradeUI()
     {
+        p.GetComponent<Rigidbody2D>().isKinematic = false;
         Time.timeScale = 1;
         Cursor.visible = false;
         FindObjectOfType<UIManager>().MapUpgradeUI.SetTrigger("Out");

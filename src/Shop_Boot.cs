@@ -521,7 +521,7 @@ public class Shop_Boot : MonoBehaviour
         // Saved right after each purchase so coins and items stay consistent.
         p.Save();
 
-        itemNoumberAlreadyOwnedText.text = CheckHowManyItemsOfSameKindPlayerHas(item.gameObject.name).ToString();
+        itemNoumberAlreadyOwnedText.text = CheckHowManyItemsOfSameKindPlayerHas(item.item.ToString()).ToString();
     }
 
     public void ShowItemInfoUI (ShopItem item)
