@@ -18,6 +18,7 @@ namespace Game.Tests
 
         void Scene(Action extra)
         {
+            Make("AchievementManager").AddComponent<AchievementManager>();
             Make("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
             Saver.gameObject.AddComponent<HighlightBtn>();
             Movement.moveJoystick = Make("Joystick").AddComponent<FixedJoystick>();
