@@ -38,8 +38,7 @@ namespace Game.Tests
         // An inventory button prefab for item `name`, as the inventory manager lists them.
         protected GameObject ItemButton(string name, bool stackable = false)
         {
-            GameObject prefab = Make(name);
-            prefab.transform.SetParent((GameObject.Find("Prefabs") ?? Inactive("Prefabs")).transform);
+            GameObject prefab = Prefab(Make(name));
             ItemBtn btn = Host.Fill(prefab.AddComponent<ItemBtn>());
             btn.item = (ItemBtn.itemType)Enum.Parse(typeof(ItemBtn.itemType), name);
             btn.Name_Englisch = name + " (EN)";
@@ -49,10 +48,12 @@ namespace Game.Tests
             return prefab;
         }
 
-        static GameObject Inactive(string name)
+        // Keeps `go` out of the running scene, as a prefab asset is; its clones are active.
+        protected static GameObject Prefab(GameObject go)
         {
-            GameObject go = Make(name);
-            go.SetActive(false);
+            GameObject assets = GameObject.Find("Prefabs") ?? Make("Prefabs");
+            assets.SetActive(false);
+            go.transform.SetParent(assets.transform);
             return go;
         }
 
