@@ -93,5 +93,79 @@ namespace Game.Tests
             Assert.True(Player.canMove);
             NoErrors();
         }
+    
+        DialogueTrigger villager;
+        DialogueManager talk;
+
+        void Villager() => Start(() =>
+        {
+            talk = Host.Fill(Make("Dialogue Manager").AddComponent<DialogueManager>());
+            talk.dialogueUI.AddComponent<Animator>();
+            talk.dialogueUI.SetActive(false);
+            villager = Host.Fill(Make("Villager").AddComponent<DialogueTrigger>());
+            villager.gameObject.AddComponent<BoxCollider2D>();
+            villager.dialogue = new Dialogue
+            {
+                charName = "Ludwig",
+                sentencesEnglisch = new[] { "Hello!", "Nice weather." },
+                sentencesDeutsch = new[] { "Hallo!", "Schönes Wetter." },
+            };
+        });
+
+        // J15: E beside a villager starts the talk, Space turns the lines, the last one ends it and the
+        // prompt comes back.
+        [Fact]
+        public void TalkingToAVillager()
+        {
+            Villager();
+            Host.Trigger("OnTriggerEnter2D", villager.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            Host.Tap("E");
+            Assert.Equal("Ludwig", talk.nameText.text);
+            Assert.Equal("Hello!", talk.dialogueText.text);
+            Assert.False(Player.canMove);
+            Host.Tap("Space");
+            Assert.Equal("Nice weather.", talk.dialogueText.text);
+            Host.Step();
+            Host.Tap("Space");
+            Host.Run(0.6f);
+            Assert.False(talk.dialogueUI.activeSelf);
+            Assert.True(Player.canMove);
+            Assert.True(villager.InteractionPrompt.gameObject.activeSelf);
+            NoErrors();
+        }
+
+        // The lines come in the language chosen in the menu (PlayerPrefs "Sprache": 0 English, 1 German).
+        [Theory]
+        [InlineData(0, "Hello!")]
+        [InlineData(1, "Hallo!")]
+        public void DialogueSpeaksTheChosenLanguage(int language, string line)
+        {
+            Villager();
+            PlayerPrefs.SetInt("Sprache", language);
+            Host.Trigger("OnTriggerEnter2D", villager.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            Host.Tap("E");
+            Assert.Equal(line, talk.dialogueText.text);
+        }
+
+        // The interaction prompt shows the pad's button once the pad is used, and the key again after a key press.
+        [Fact]
+        public void PromptFollowsTheInputInUse()
+        {
+            InteractPrompt prompt = null;
+            Start(() =>
+            {
+                Make("Controller Connected Indicator").AddComponent<Image>();
+                Make("Input Detector").AddComponent<ControllerOderKeyboard>();
+                prompt = Host.Fill(Make("Prompt").AddComponent<InteractPrompt>());
+            });
+            Host.SetAxis("Horizontal", 1);
+            Host.Step(2);
+            Assert.Same(prompt.controllerSprite, prompt.img.sprite);
+            Host.SetAxis("Horizontal", 0);
+            Host.Tap("E");
+            Host.Step();
+            Assert.Same(prompt.keyboardSprite, prompt.img.sprite);
+            NoErrors();
+        }
     }
 }
