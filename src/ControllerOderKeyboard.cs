@@ -160,7 +160,6 @@ public class ControllerOderKeyboard : MonoBehaviour
 
     public void SwitchToKeyBoard()
     {
-        FindObjectOfType<SaveManager>().aktuellerInput = SaveManager.input.mausUndKeyboard;
         // Looks up the indicator by its exact object name on every switch; it throws if no object
         // with that name exists in the scene.
         GameObject.Find("Controller Connected Indicator").GetComponent<UnityEngine.UI.Image>().enabled = false;
@@ -168,7 +167,6 @@ public class ControllerOderKeyboard : MonoBehaviour
 
     public void SwitchToGamePad()
     {
-        FindObjectOfType<SaveManager>().aktuellerInput = SaveManager.input.gamepad;
         GameObject.Find("Controller Connected Indicator").GetComponent<UnityEngine.UI.Image>().enabled = true;
     }
 }

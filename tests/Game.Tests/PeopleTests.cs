@@ -154,8 +154,6 @@ namespace Game.Tests
             InteractPrompt prompt = null;
             Start(() =>
             {
-                Make("Controller Connected Indicator").AddComponent<Image>();
-                Make("Input Detector").AddComponent<ControllerOderKeyboard>();
                 prompt = Host.Fill(Make("Prompt").AddComponent<InteractPrompt>());
             });
             Host.SetAxis("Horizontal", 1);
