@@ -165,5 +165,59 @@ namespace Game.Tests
             Assert.Same(prompt.keyboardSprite, prompt.img.sprite);
             NoErrors();
         }
+    
+        // J17: the key from the locked room opens Temu's cell: the cutscene plays, the key is spent and
+        // Temu's thanks finish the quest.
+        [Fact]
+        public void CellKeyFreesTemu()
+        {
+            NPC_Temu temu = null;
+            TemuTrigger cell = null;
+            GameObject key = null;
+            Start(() =>
+            {
+                temu = Host.Fill(Make("Temu Manager").AddComponent<NPC_Temu>());
+                temu.Player = Player.gameObject;
+                temu.ui = UI;
+                temu.TextPhase1_Englisch = temu.TextPhase1_Deutsch = new[] { "Help me!" };
+                temu.TextPhase3_Englisch = new[] { "You found the key!", "Thank you!" };
+                temu.TextPhase3_Deutsch = new[] { "Du hast den Schlüssel!", "Danke!" };
+                TemuTrigger Trigger(string name, TemuTrigger.Raum room)
+                {
+                    TemuTrigger t = Host.Fill(Make(name).AddComponent<TemuTrigger>());
+                    t.gameObject.AddComponent<BoxCollider2D>();
+                    t.TemuManager = temu;
+                    t.currentRoom = room;
+                    t.EventCollider = t.gameObject.AddComponent<BoxCollider2D>();
+                    return t;
+                }
+                temu.ZellentraktTrigger = Trigger("Zellentrakt", TemuTrigger.Raum.Zellentrakt);
+                temu.TemusZelleTrigger = cell = Trigger("Zelle", TemuTrigger.Raum.TemusZelle);
+                temu.AufzugRaumTrigger = Trigger("Aufzug", TemuTrigger.Raum.AufzugRaum);
+                temu.WasserraumTrigger = Trigger("Wasser", TemuTrigger.Raum.WasserRaum);
+                temu.VorBossTrigger = Trigger("VorBoss", TemuTrigger.Raum.VorBoss);
+                temu.NachBossTrigger = Trigger("NachBoss", TemuTrigger.Raum.NachBoss);
+                temu.StrandTrigger = Trigger("Strand", TemuTrigger.Raum.AmStrand);
+                key = Make("Cell Key");
+                key.AddComponent<SpriteRenderer>();
+                key.AddComponent<BoxCollider2D>();
+                Host.Fill(key.AddComponent<Item_PickUp>()).item = Item_PickUp.itemType.CellKey;
+            });
+            cell.save.heared = true; // Maki has talked to Temu in his cell before
+            Player.save.FindTemusCellKey = 1;
+
+            Host.Trigger("OnTriggerEnter2D", key.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            UI.OKButton.onClick.Invoke();
+            Host.Run(0.6f);
+            Host.Trigger("OnTriggerEnter2D", cell.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            Assert.DoesNotContain("CellKey", Player.save.Items);
+            Assert.False(Player.canMove);
+            Host.Run(3.1f);
+            Assert.Equal("You found the key!", temu.DialogueText.text);
+            Host.Tap("Space");
+            Assert.Equal("Thank you!", temu.DialogueText.text);
+            Assert.Equal(2, Player.save.FindTemusCellKey);
+            NoErrors();
+        }
     }
 }
