@@ -61,11 +61,6 @@ public class SaveManager : MonoBehaviour
         SceneManager.sceneUnloaded += OnSceneUnloaded;
     }
 
-    private void OnDisable()
-    {
-        SceneManager.sceneUnloaded -= OnSceneUnloaded;
-    }
-
     void Awake()
     {
         root = Application.persistentDataPath;
@@ -501,7 +496,7 @@ public class SaveManager : MonoBehaviour
 
     public void OnSceneUnloaded(Scene scene)
     {
-        if(scene.buildIndex > 0)
+        if(scene.buildIndex > 0 && instance == this)
         {
             currentMetaData().playTime += Time.timeSinceLevelLoad;
             SaveMetaFile();

@@ -316,20 +316,22 @@ namespace UnityEngine
             Time.Advance(dt);
             Input.BeginFrame();
             RunStarts();
+            List<MonoBehaviour> all = AllBehaviours();
             fixedAccumulator += Time.deltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.inFixedStep = true;
-                foreach (MonoBehaviour mb in AllBehaviours()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
+                foreach (MonoBehaviour mb in all) if (mb.started && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
                 Time.inFixedStep = false;
-                Resume(Coroutine.Phase.Fixed);
+                Resume(all, Coroutine.Phase.Fixed);
             }
-            foreach (MonoBehaviour mb in AllBehaviours()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "Update");
+            foreach (MonoBehaviour mb in all) if (mb.started && mb.isActiveAndEnabled) Call(mb, "Update");
             RunInvokes();
-            Resume(Coroutine.Phase.Update);
-            foreach (MonoBehaviour mb in AllBehaviours()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
-            Resume(Coroutine.Phase.EndOfFrame);
+            all = AllBehaviours();
+            Resume(all, Coroutine.Phase.Update);
+            foreach (MonoBehaviour mb in all) if (mb.started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
+            Resume(all, Coroutine.Phase.EndOfFrame);
             EndOfFrame();
             Input.EndFrame();
         }
@@ -360,9 +362,9 @@ namespace UnityEngine
             }
         }
 
-        static void Resume(Coroutine.Phase phase)
+        static void Resume(List<MonoBehaviour> all, Coroutine.Phase phase)
         {
-            foreach (MonoBehaviour mb in AllBehaviours())
+            foreach (MonoBehaviour mb in all)
                 foreach (Coroutine c in mb.coroutines.ToList())
                     if (mb.coroutines.Contains(c) && c.Ready(phase)) c.Advance();
         }
@@ -383,9 +385,18 @@ namespace UnityEngine
             }
         }
 
-        internal static void UnloadScene()
+        // The old scene's objects leave the lookups while the new scene loads, and are destroyed after it.
+        internal static List<GameObject> LeaveScene()
         {
-            foreach (GameObject go in GameObjects().Where(g => g.transform.parent == null && !g.dontDestroy).ToList()) DestroyNow(go);
+            List<GameObject> old = GameObjects().Where(g => !g.dontDestroy && !g.transform.root.gameObject.dontDestroy).ToList();
+            objects.RemoveAll(old.Contains);
+            return old;
+        }
+
+        internal static void UnloadScene(List<GameObject> old)
+        {
+            objects.AddRange(old);
+            foreach (GameObject go in old.Where(g => g.transform.parent == null)) DestroyNow(go);
             toDestroy.RemoveAll(d => d.obj.destroyed);
         }
     }

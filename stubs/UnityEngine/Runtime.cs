@@ -54,7 +54,7 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
 
         // The host's part: a key (a KeyCode name) or a named button is pressed or released from the next frame on.
-        internal static void Press(string name) { pressQueue.Add(name); releaseQueue.Remove(name); }
+        internal static void Press(string name) { if (releaseQueue.Remove(name)) held.Remove(name); pressQueue.Add(name); }
         internal static void Release(string name) => releaseQueue.Add(name);
         internal static void SetAxis(string name, float value) => axes[name] = value;
         internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); pressQueue.Clear(); releaseQueue.Clear(); axes.Clear(); mousePosition = Vector3.zero; }

@@ -28,19 +28,30 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(sceneBuildIndex);
         public static void LoadScene(string sceneName) => LoadScene(Host.SceneNames.IndexOf(sceneName));
 
-        internal static void Reset() { sceneLoaded = null; sceneUnloaded = null; }
+        static bool anyLoaded;
+        // A handler that throws is logged, as the engine does, and the others still run.
+        static void Raise(Delegate handlers, params object[] args)
+        {
+            if (handlers == null) return;
+            foreach (Delegate d in handlers.GetInvocationList())
+                try { d.DynamicInvoke(args); }
+                catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException); }
+        }
+        internal static void Reset() { sceneLoaded = null; sceneUnloaded = null; anyLoaded = false; active = new Scene { buildIndex = 0, name = "Scene0" }; }
 
         internal static void Load(int index)
         {
+            // The new scene loads and becomes active, then the old one is unloaded and its sceneUnloaded raised.
             Scene old = active;
-            Engine.UnloadScene();
-            // The new scene is already the active one when the old one's sceneUnloaded is raised.
+            var oldObjects = Engine.LeaveScene();
             active = new Scene { buildIndex = index, name = index >= 0 && index < Host.SceneNames.Count ? Host.SceneNames[index] : "Scene" + index };
-            sceneUnloaded?.Invoke(old);
-            Time.LevelLoaded();
             Host.SceneBuilders.TryGetValue(index, out Action build);
             Engine.Loading(() => build?.Invoke());
-            sceneLoaded?.Invoke(active, LoadSceneMode.Single);
+            Engine.UnloadScene(oldObjects);
+            if (anyLoaded) Raise(sceneUnloaded, old);
+            anyLoaded = true;
+            Time.LevelLoaded();
+            Raise(sceneLoaded, active, LoadSceneMode.Single);
         }
     }
 }
