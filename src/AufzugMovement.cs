@@ -98,8 +98,7 @@ public class AufzugMovement : SaveableMonoBehaviour<AufzugSaveData>
 
     protected override void StartPostSaveLoad()
     {
-        // Restores the last arrival position; the value is local, so it matches the floor vectors
-        // only while they are in the same space.
+        // Restores the last arrival position, local like the floor vectors.
         transform.localPosition = new Vector3(save.position[0], save.position[1], 0);
         DeactivateCurrentEtageBtn();
 
@@ -315,9 +314,7 @@ public class AufzugMovement : SaveableMonoBehaviour<AufzugSaveData>
     /// </summary>
     public void DeactivateCurrentEtageBtn()
     {
-        // Compares world position while arrival and save use local position, so this only matches
-        // when both are the same.
-        if ((Vector2)gameObject.transform.position == Etage1)
+        if ((Vector2)gameObject.transform.localPosition == Etage1)
         {
             Etage1Btn.interactable = false;
             Etage2Btn.interactable = true;
@@ -326,7 +323,7 @@ public class AufzugMovement : SaveableMonoBehaviour<AufzugSaveData>
             Etage5Btn.interactable = true;
             return;
         }
-        else if ((Vector2)gameObject.transform.position == Etage2)
+        else if ((Vector2)gameObject.transform.localPosition == Etage2)
         {
             Etage1Btn.interactable = true;
             Etage2Btn.interactable = false;
@@ -335,7 +332,7 @@ public class AufzugMovement : SaveableMonoBehaviour<AufzugSaveData>
             Etage5Btn.interactable = true;
             return;
         }
-        else if ((Vector2)gameObject.transform.position == Etage3)
+        else if ((Vector2)gameObject.transform.localPosition == Etage3)
         {
             Etage1Btn.interactable = true;
             Etage2Btn.interactable = true;
@@ -344,7 +341,7 @@ public class AufzugMovement : SaveableMonoBehaviour<AufzugSaveData>
             Etage5Btn.interactable = true;
             return;
         }
-        else if ((Vector2)gameObject.transform.position == Etage4)
+        else if ((Vector2)gameObject.transform.localPosition == Etage4)
         {
             Etage1Btn.interactable = true;
             Etage2Btn.interactable = true;
@@ -353,7 +350,7 @@ public class AufzugMovement : SaveableMonoBehaviour<AufzugSaveData>
             Etage5Btn.interactable = true;
             return;
         }
-        else if ((Vector2)gameObject.transform.position == Etage5)
+        else if ((Vector2)gameObject.transform.localPosition == Etage5)
         {
             Etage1Btn.interactable = true;
             Etage2Btn.interactable = true;
@@ -491,23 +488,22 @@ public class AufzugMovement : SaveableMonoBehaviour<AufzugSaveData>
         if (this.Player.GetComponent<Player>().save.Dungeon1Keys > save.foundKeys)
         {
 
-            // Takes the player's full count, so handing in several keys at once removes only the
-            // item for the highest number.
+            // Takes the player's full count and removes the item of every key handed in.
             save.foundKeys = this.Player.GetComponent<Player>().save.Dungeon1Keys;
 
-            if (save.foundKeys == 1)
+            if (save.foundKeys >= 1)
             {
                 this.Player.GetComponent<Player>().save.Items.Remove("ElevatorKey1");
             }
-            else if (save.foundKeys == 2)
+            if (save.foundKeys >= 2)
             {
                 this.Player.GetComponent<Player>().save.Items.Remove("ElevatorKey2");
             }
-            else if (save.foundKeys == 3)
+            if (save.foundKeys >= 3)
             {
                 this.Player.GetComponent<Player>().save.Items.Remove("ElevatorKey3");
             }
-            else if (save.foundKeys == 4)
+            if (save.foundKeys >= 4)
             {
                 this.Player.GetComponent<Player>().save.Items.Remove("ElevatorKey4");
             }

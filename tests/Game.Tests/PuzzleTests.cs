@@ -1,0 +1,92 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ElevatorTests : Puzzles
+    {
+        AufzugMovement lift;
+
+        void Setup(Vector3 shaftAt = default)
+        {
+            LoadPuzzle(() =>
+            {
+                lift = Thing<AufzugMovement>("Aufzug", 2);
+                lift.transform.SetParent(Make("Schacht").transform);
+                lift.transform.parent.position = shaftAt;
+                lift.Etage1 = new Vector2(0, 0); lift.Etage2 = new Vector2(0, 10); lift.Etage3 = new Vector2(0, 20);
+                lift.Etage4 = new Vector2(0, 30); lift.Etage5 = new Vector2(0, 40);
+                lift.AllEtagenButtons = new[] { lift.Etage1Btn, lift.Etage2Btn, lift.Etage3Btn, lift.Etage4Btn, lift.Etage5Btn };
+                lift.Lampe = new[] { 0, 1, 2, 3, 4 }.Select(i => Make("Lampe " + i).AddComponent<Image>()).ToArray();
+                lift.AufzugUI.AddComponent<Animator>();
+                lift.AufzugLimited = true;
+                lift.cam = Cam;
+                AnswerManager();
+            });
+        }
+
+        // J32: keys handed in at the terminal unlock floors; the ride ends on the floor, saved.
+        [Fact]
+        public void KeysUnlockFloorsAndTheRideIsSaved()
+        {
+            Setup();
+            Player.save.Dungeon1Keys = 2;
+            Player.save.Items.AddRange(new[] { "ElevatorKey1", "ElevatorKey2" });
+            Touch(lift);
+            Host.Tap("E");                        // hands the keys in
+            Host.Step();
+            Host.Tap("E");                        // opens the panel
+            Assert.True(lift.AufzugUI.activeSelf);
+            Assert.True(lift.Etage3Btn.interactable);
+            Assert.False(lift.Etage4Btn.interactable);
+            lift.Etage3Btn.onClick.Invoke();
+            Host.Run(2);
+            Assert.False(lift.moving);
+            Assert.Null(Player.transform.parent);
+            Assert.True(Player.canMove);
+            Assert.Equal(20f, lift.save.position[1], 3);
+            Assert.DoesNotContain("ElevatorKey2", Player.save.Items);
+            Assert.True(File.Exists(Saver.currentMetaData().saveFilePath));
+        }
+
+        // Each key handed in opens one more floor, and every key item handed in leaves the inventory,
+        // also when several are handed in at once.
+        [Theory]
+        [InlineData(1)]
+        [InlineData(3)]
+        [InlineData(4)]
+        public void EachKeyOpensOneMoreFloorAndLeavesTheInventory(int keys)
+        {
+            Setup();
+            Player.save.Dungeon1Keys = keys;
+            for (int k = 1; k <= keys; k++) Player.save.Items.Add("ElevatorKey" + k);
+            Touch(lift);
+            Host.Tap("E");
+            Host.Step();
+            Host.Tap("E");
+            Assert.Equal(keys + 1, lift.AllEtagenButtons.Count(b => b.interactable));
+            Assert.Equal(keys + 1, lift.Lampe.Count(l => l.sprite == lift.LampeAn));
+            Assert.DoesNotContain(Player.save.Items, i => i.StartsWith("ElevatorKey"));
+        }
+
+        // The button of the floor the cabin stands at is off, also when the shaft is not at the origin.
+        [Fact]
+        public void TheCurrentFloorCannotBeChosen()
+        {
+            Setup(new Vector3(30, -50, 0));
+            lift.AufzugLimited = false;
+            Player.save.Dungeon1Keys = lift.save.foundKeys = 2;
+            Touch(lift);
+            Host.Tap("E");
+            Assert.False(lift.Etage1Btn.interactable);
+            lift.Etage2Btn.onClick.Invoke();
+            Host.Run(2);
+            Host.Tap("E");
+            Assert.False(lift.Etage2Btn.interactable);
+            Assert.True(lift.Etage1Btn.interactable);
+        }
+    }
+}
