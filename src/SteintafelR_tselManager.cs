@@ -112,13 +112,13 @@ public class SteintafelRätselManager : MonoBehaviour
 
     public Button zufälligerButton()
     {
-        Button zufKachel = steinTafeln[Random.Range(0, steinTafeln.Length - 1)];
+        Button zufKachel = steinTafeln[Random.Range(0, steinTafeln.Length)];
         // Redraws until it finds a tablet not already in the pattern, so the pattern never repeats
         // a tablet. This needs difficulty to stay below the number of tablets that can be drawn,
         // otherwise the loop never ends.
         while (zuLösendesMuster.Contains(zufKachel))
         {
-            zufKachel = steinTafeln[Random.Range(0, steinTafeln.Length - 1)];
+            zufKachel = steinTafeln[Random.Range(0, steinTafeln.Length)];
         }
         return zufKachel;
     }

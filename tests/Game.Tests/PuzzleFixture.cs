@@ -23,6 +23,14 @@ namespace Game.Tests
             });
         }
 
+        // Lets `seconds` pass at ten frames a second, for the long waits of cutscenes and countdowns.
+        protected static void Wait(float seconds)
+        {
+            float frame = Host.FrameTime;
+            Host.FrameTime = 0.1f;
+            try { Host.Run(seconds); } finally { Host.FrameTime = frame; }
+        }
+
         // A scene object with a 2D trigger collider and a script, its engine references blank.
         protected static T Thing<T>(string name, int arrayLength = 0, string tag = null) where T : MonoBehaviour
         {

@@ -90,3 +90,69 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    public class StoneTabletTests : Puzzles
+    {
+        SteintafelRätselManager riddle;
+
+        void Setup(int difficulty)
+        {
+            LoadPuzzle(() =>
+            {
+                riddle = Thing<SteintafelRätselManager>("Steintafel Rätsel");
+                riddle.difficulty = difficulty;
+                riddle.steinTafeln = Buttons("Steintafel", 9);
+                foreach (Button b in riddle.steinTafeln)
+                {
+                    Make("Face").AddComponent<Image>().transform.SetParent(b.transform);
+                    b.transform.GetChild(0).gameObject.AddComponent<Animator>();
+                    Make("Highlight").transform.SetParent(b.transform);
+                    Host.Fill(b.gameObject.AddComponent<SteinTafel>());
+                }
+                Host.Fill(Make("Minigame Tutorial").AddComponent<MinigameTutorialManager>());
+            });
+            Touch(riddle);
+            Host.Tap("E");
+            Wait(8 + difficulty * 0.5f);       // countdown, then the pattern lights up and turns back
+        }
+
+        // J33: the player repeats the pattern shown on the tablets and wins the map.
+        [Fact]
+        public void RepeatingThePatternWinsTheMap()
+        {
+            Random.InitState(3);
+            Setup(4);
+            Assert.True(riddle.minigameRunning);
+            foreach (Button b in riddle.zuLösendesMuster.ToList()) b.onClick.Invoke();
+            Wait(5);
+            Assert.True(Player.save.gotDungeon2Map);
+            Assert.Contains("Karte", Player.save.Items);
+            Assert.False(riddle.RätselUI.activeSelf);
+            Assert.True(UI.MapUpgradeUI.gameObject.activeSelf);
+        }
+
+        // The right tablets in another order lose: no map, the player stands outside and moves again.
+        [Fact]
+        public void TheRightTabletsInAnotherOrderLose()
+        {
+            Random.InitState(3);
+            Setup(4);
+            foreach (Button b in riddle.zuLösendesMuster.AsEnumerable().Reverse().ToList()) b.onClick.Invoke();
+            Wait(6);
+            Assert.False(Player.save.gotDungeon2Map);
+            Assert.True(Player.canMove);
+            Assert.Equal(riddle.playerPosAfter.position, Player.transform.position);
+        }
+
+        // Any of the nine tablets can be in the pattern, the last one too.
+        [Fact]
+        public void ThePatternCanHoldTheLastTablet()
+        {
+            Random.InitState(1);
+            Setup(8);
+            Assert.Contains(riddle.steinTafeln[8], riddle.zuLösendesMuster);
+        }
+    }
+}
