@@ -9,10 +9,10 @@ public class RespawnObjectWhenLeftRoom : MonoBehaviour
 
     public void RespawnObj()
     {
-        // The new instance is parented here but currentObject is not reassigned, so the check
-        // still looks at the old reference.
+        // The new instance is parented here and becomes the object the check looks at.
         GameObject obj = Instantiate(RespawnObject, position.position, Quaternion.identity);
         obj.transform.parent = this.transform;
+        currentObject = obj;
     }
 
     /// <summary>

@@ -156,3 +156,100 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    public class BreakableTests : Puzzles
+    {
+        FelsBrechRätsel puzzle;
+
+        void RockPuzzle()
+        {
+            LoadPuzzle(() =>
+            {
+                puzzle = Thing<FelsBrechRätsel>("Fels Rätsel");
+                puzzle.solution = new[] { 2, 0, 1 };
+                puzzle.Felsen = new GameObject[3];
+                for (int i = 0; i < 3; i++)
+                {
+                    var rock = Thing<FelsBrechRätselFelsen>("Fels " + i);
+                    rock.felsIndex = i;
+                    puzzle.Felsen[i] = rock.gameObject;
+                }
+            });
+        }
+
+        void Break(int rock) => Strike(puzzle.Felsen[rock].GetComponent<Collider2D>());
+
+        // J34: the hammerhead breaks the rocks in the right order and the door goes up, for good.
+        [Fact]
+        public void RocksBrokenInOrderOpenTheDoor()
+        {
+            RockPuzzle();
+            Break(2); Break(0); Break(1);
+            Wait(3.5f);
+            Assert.Equal("Hoch", puzzle.Türe.Triggered.Last());
+            Assert.True(puzzle.save.rätselGelöst);
+            Assert.True(Player.canMove);
+            Assert.All(puzzle.Felsen, f => Assert.False(f.activeSelf));
+        }
+
+        // Another order puts all rocks back and the puzzle starts over.
+        [Fact]
+        public void RocksBrokenInAnotherOrderComeBack()
+        {
+            RockPuzzle();
+            Break(0); Break(2); Break(1);
+            Wait(3.5f);
+            Assert.False(puzzle.save.rätselGelöst);
+            Assert.All(puzzle.Felsen, f => Assert.True(f.activeSelf));
+            Assert.Empty(puzzle.playersSolution);
+            Assert.True(Player.canMove);
+        }
+
+        // A hammerhead wall and a crystal broken by the shark stay broken on the next start.
+        [Fact]
+        public void BrokenWallAndCrystalStayBrokenAfterLoading()
+        {
+            HammerhaiSteinWand wall = null;
+            Kristall crystal = null;
+            void Scene()
+            {
+                wall = Thing<HammerhaiSteinWand>("Steinwand");
+                crystal = Thing<Kristall>("Kristall");
+                crystal.GetComponent<SpriteRenderer>().sprite = crystal.normalSprite;
+            }
+            LoadPuzzle(Scene);
+            Strike(wall);
+            for (int hit = 0; hit < 3; hit++) Strike(crystal);
+            Wait(1);
+            Assert.Contains("Kristall", Player.save.Items);
+            UI.OKButton.onClick.Invoke();
+            Wait(1);
+            Assert.True(Player.canMove);
+            Player.Save();
+
+            Restart();
+            LoadPuzzle(Scene);
+            Assert.False(wall.gameObject.activeSelf);
+            Assert.False(crystal.gameObject.activeSelf);
+        }
+
+        // A room's holder brings back one object when the last one was carried off, not one a check.
+        [Fact]
+        public void TheHolderRespawnsOneObject()
+        {
+            RespawnObjectWhenLeftRoom holder = null;
+            LoadPuzzle(() =>
+            {
+                holder = Host.Fill(Make("Vasen Halter").AddComponent<RespawnObjectWhenLeftRoom>());
+                holder.currentObject = Make("Vase");
+                holder.currentObject.transform.SetParent(holder.transform);
+            });
+            holder.currentObject.transform.SetParent(null);
+            holder.CheckForObjectInRoom();
+            holder.CheckForObjectInRoom();
+            Assert.Equal(1, holder.transform.Cast<Transform>().Count(t => t.name == "RespawnObject(Clone)"));
+        }
+    }
+}
