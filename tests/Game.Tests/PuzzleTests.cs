@@ -253,3 +253,177 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    public class LeverTests : Puzzles
+    {
+        Vulkan_Manager manager;
+
+        void Volcano()
+        {
+            LoadPuzzle(() =>
+            {
+                manager = Host.Fill(Make("Vulkan Manager").AddComponent<Vulkan_Manager>());
+                manager.CinematicUI.AddComponent<Animator>();
+                manager.HebelFürShortcut = Thing<Vulkan_Hebel>("Hebel Geheimgang", 1);
+                manager.HebelVorBoss = Thing<Vulkan_Hebel>("Hebel Vor Boss", 1);
+                manager.HebelVorBoss.ortDesHebels = Vulkan_Hebel.ort.MinecartVorBoss;
+            }, 5);
+        }
+
+        // J35: the player pulls the lever, the cutscene shows the secret door going up, control comes back.
+        [Fact]
+        public void TheLeverOpensTheSecretDoor()
+        {
+            Volcano();
+            Touch(manager.HebelFürShortcut);
+            Host.Tap("E");
+            Assert.False(Player.canMove);
+            Wait(6);
+            Assert.True(manager.save.TürBeimShortCutOffen);
+            Assert.Contains("Hoch", manager.TürBeiMinecartGeheim.Triggered);
+            Assert.False(manager.CinematicUI.activeSelf);
+            Assert.True(Player.canMove);
+        }
+
+        // A door opened by its lever is open again after saving and loading, and the lever is spent.
+        [Theory]
+        [InlineData(Vulkan_Hebel.ort.MinecartGeheimgang)]
+        [InlineData(Vulkan_Hebel.ort.MinecartVorBoss)]
+        public void AnOpenedDoorStaysOpenAfterLoading(Vulkan_Hebel.ort lever)
+        {
+            Volcano();
+            Vulkan_Hebel used = lever == Vulkan_Hebel.ort.MinecartVorBoss ? manager.HebelVorBoss : manager.HebelFürShortcut;
+            Touch(used);
+            Host.Tap("E");
+            Wait(6);
+            Player.Save();
+
+            Restart();
+            Volcano();
+            used = lever == Vulkan_Hebel.ort.MinecartVorBoss ? manager.HebelVorBoss : manager.HebelFürShortcut;
+            Animator door = lever == Vulkan_Hebel.ort.MinecartVorBoss ? manager.TorZumBoss : manager.TürBeiMinecartGeheim;
+            Assert.Contains(lever == Vulkan_Hebel.ort.MinecartVorBoss ? "Offen" : "Oben", door.Triggered);
+            Assert.Contains("Benutzt", used.hebelAnim.Triggered);
+            Touch(used);
+            Assert.False(used.inRange);
+        }
+
+        // The mako bites the chains through, the jungle bridge falls and stays down after loading.
+        [Fact]
+        public void BittenChainsLowerTheBridgeForGood()
+        {
+            DschungelBrückenRaumManager room = null;
+            void Scene()
+            {
+                room = Host.Fill(Make("Brücken Raum").AddComponent<DschungelBrückenRaumManager>());
+                room.brückenHalterKette = Thing<BrückenHalterKetten>("Brücken Kette");
+                room.brückenHalterKette.manager = room;
+            }
+            LoadPuzzle(Scene, 4);
+            Strike(room.brückenHalterKette, Player.Haie.Makohai);
+            Wait(4.5f);
+            Assert.Contains("Fällt", room.brückeAnimator.Triggered);
+            Assert.True(Player.canMove);
+            Player.Save();
+
+            Restart();
+            LoadPuzzle(Scene, 4);
+            Assert.Contains("Unten", room.brückeAnimator.Triggered);
+            Assert.False(room.brückenHalterKette.KetteLinks.activeSelf);
+            Assert.False(room.brückenHalterKette.GetComponent<BoxCollider2D>().enabled);
+        }
+
+        // A thrown vase hits the eye: it closes and the bridge builds part by part, once.
+        [Fact]
+        public void AVaseOnTheEyeBuildsTheBridge()
+        {
+            Auge eye = null;
+            LoadPuzzle(() =>
+            {
+                eye = Thing<Auge>("Auge", 3);
+                eye.Player = Player.gameObject;
+                foreach (GameObject part in eye.BrückenParts) part.SetActive(false);
+                eye.Brücke.SetActive(false);
+            });
+            var vase = Make("Vase", "Vase").AddComponent<BoxCollider2D>();
+            Host.Collide("OnCollisionEnter2D", vase, eye.GetComponent<Collider2D>());
+            Wait(5);
+            Assert.Equal(eye.ClosedEyeSprite, eye.GetComponent<SpriteRenderer>().sprite);
+            Assert.All(eye.BrückenParts, p => Assert.True(p.activeSelf));
+            Assert.True(eye.save.finished);
+            Assert.True(Player.canMove);
+        }
+
+        // Breaking the stone switch drops the volcano bridge for a while, then it rises and the switch is back.
+        [Fact]
+        public void TheStoneSwitchDropsTheBridgeForAWhile()
+        {
+            Vulkan_FallBrücke_Manager bridge = null;
+            LoadPuzzle(() =>
+            {
+                bridge = Host.Fill(Make("Fall Brücke").AddComponent<Vulkan_FallBrücke_Manager>());
+                bridge.gameObject.AddComponent<Animator>();
+                bridge.timeForEvent = 5;
+                bridge.SteinSchalter = Make("Vulkan_SteinSchalter");
+                bridge.SteinSchalter.AddComponent<BoxCollider2D>();
+            }, 5);
+            Animator anim = bridge.GetComponent<Animator>();
+            Strike(bridge.SteinSchalter.GetComponent<Collider2D>());
+            Wait(5.5f);
+            Assert.Equal("Runter", anim.Triggered.Last());
+            Assert.False(bridge.SteinSchalter.activeSelf);
+            Assert.True(Player.canMove);
+            Wait(5);
+            Assert.Equal("Hoch", anim.Triggered.Last());
+            Assert.True(bridge.SteinSchalter.activeSelf);
+        }
+
+        // The jungle ambush shuts the door and spawns enemies; when the first one is gone the door
+        // opens and the lever appears.
+        [Fact]
+        public void TheAmbushEndsWithTheLever()
+        {
+            DschungelLandKampfFalle trap = null;
+            LoadPuzzle(() => trap = Thing<DschungelLandKampfFalle>("Kampf Falle", 2), 4);
+            foreach (GameObject e in trap.Enemies) e.SetActive(false);
+            Touch(trap);
+            Wait(1.5f);
+            Assert.Equal("Runter", trap.MechanikTür.Triggered.Last());
+            Assert.All(trap.Enemies, e => Assert.True(e.activeSelf));
+            trap.Enemies[0].SetActive(false);
+            Wait(2.5f);
+            Assert.Equal("Hoch", trap.MechanikTür.Triggered.Last());
+            Assert.True(trap.Hebel.activeSelf);
+            Assert.True(trap.save.eventDone);
+            Assert.True(Player.canMove);
+        }
+
+        // The locked room: the doors shut, a skeleton comes; once it is destroyed the key appears,
+        // the chest counts as opened and the doors open.
+        [Fact]
+        public void TheLockedRoomOpensWhenTheSkeletonIsGone()
+        {
+            LockDoorEvent room = null;
+            LoadPuzzle(() =>
+            {
+                room = Host.Fill(Make("Lock Door Event").AddComponent<LockDoorEvent>());
+                room.Player = Player.gameObject;
+                room.truhe = Thing<Truhe>("Truhe");
+                room.Skelett.SetActive(false);
+                room.Key1.SetActive(false);
+            });
+            room.triggerEvent();
+            Assert.Equal("Close", room.DoorAnim.Triggered.Last());
+            Wait(2.5f);
+            Assert.True(room.Skelett.activeSelf);
+            Assert.True(Player.save.gotScythe);
+            Object.Destroy(room.Skelett);
+            Wait(1.5f);
+            Assert.True(room.Key1.activeSelf);
+            Assert.True(room.truhe.save.opened);
+            Assert.Equal("Open", room.DoorAnim.Triggered.Last());
+        }
+    }
+}
