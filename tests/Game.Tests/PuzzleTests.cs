@@ -427,3 +427,101 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    public class MinecartTests : Puzzles
+    {
+        ShieldController cart;
+
+        void Mine(System.Action extra = null)
+        {
+            LoadPuzzle(() =>
+            {
+                cart = Thing<ShieldController>("Minecart", 0, "Cart");
+                cart.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+                cart.gameObject.AddComponent<AudioSource>();
+                cart.transform.position = new Vector3(10, 2, 0);
+                cart.sitPoint.localPosition = new Vector3(0, 1, 0);
+                extra?.Invoke();
+            }, 5);
+        }
+
+        // J36: the player gets into the cart, it drives off with them seated, and a jump throws them out ahead.
+        [Fact]
+        public void RideTheCartAndJumpOut()
+        {
+            Mine();
+            Touch(cart);
+            Host.Step(2);
+            Assert.True(cart.playerSitting);
+            Assert.Equal(15f, cart.GetComponent<Rigidbody2D>().velocity.x);
+            Assert.Equal(cart.sitPoint.position, Player.transform.position);
+            Assert.True(Cam.inCart);
+            Host.Tap("Space");
+            Assert.False(cart.playerSitting);
+            Assert.Null(Player.transform.parent);
+            Assert.True(Player.canMove);
+            Assert.Equal(new Vector2(25, 15), Player.GetComponent<Rigidbody2D>().velocity);
+            Host.Step(2);
+            Assert.Equal(8f, cart.GetComponent<Rigidbody2D>().velocity.x);
+        }
+
+        // Walking into the resetter puts every listed cart back where it stood, at rest.
+        [Fact]
+        public void TheResetterPutsTheCartBack()
+        {
+            MinecartResetter resetter = null;
+            Mine(() => resetter = Thing<MinecartResetter>("Minecart Resetter"));
+            resetter.minecarts = new[] { cart };
+            Touch(cart);
+            Host.Step(2);
+            cart.transform.position = new Vector3(60, -5, 0);
+            Host.Tap("Space");
+            Touch(resetter);
+            Host.Step();
+            Assert.False(cart.start);
+            Assert.Equal(new Vector3(10, 2, 0), cart.transform.position);
+            Assert.Equal(Vector2.zero, cart.GetComponent<Rigidbody2D>().velocity);
+        }
+
+        // At the throw point the seated player flies off to the left and moves again half a second later.
+        [Fact]
+        public void TheThrowPointThrowsThePlayerOut()
+        {
+            RauswurPunktMinecart point = null;
+            Mine(() => point = Thing<RauswurPunktMinecart>("Rauswurf Punkt"));
+            Touch(cart);
+            Host.Step(2);
+            Host.Trigger("OnTriggerEnter2D", cart.GetComponent<Collider2D>(), point.GetComponent<Collider2D>());
+            Assert.False(cart.playerSitting);
+            Assert.Null(Player.transform.parent);
+            Assert.Equal(new Vector2(-15, 12), Player.GetComponent<Rigidbody2D>().velocity);
+            Assert.False(Player.canMove);
+            Host.Run(0.6f);
+            Assert.True(Player.canMove);
+        }
+
+        // The mako bites the chain: the empty cart rolls off to the right. In lava it stops.
+        [Fact]
+        public void TheBittenChainLetsTheCartRollIntoTheLava()
+        {
+            MinecartRaumHalterKette chain = null;
+            MinecartLava lava = null;
+            Mine(() =>
+            {
+                chain = Thing<MinecartRaumHalterKette>("Minecart Kette");
+                lava = Thing<MinecartLava>("Minecart Lava");
+            });
+            chain.minecart = cart;
+            Strike(chain, Player.Haie.Makohai);
+            Host.Step(2);
+            Assert.False(chain.gameObject.activeSelf);
+            Assert.False(cart.GetComponent<Rigidbody2D>().isKinematic);
+            Assert.Equal(8f, cart.GetComponent<Rigidbody2D>().velocity.x);
+            Host.Trigger("OnTriggerEnter2D", cart.GetComponent<Collider2D>(), lava.GetComponent<Collider2D>());
+            Assert.False(cart.start);
+            Assert.False(cart.GetComponent<AudioSource>().isPlaying);
+        }
+    }
+}
