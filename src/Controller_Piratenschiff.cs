@@ -25,10 +25,8 @@ public class Controller_Piratenschiff : MonoBehaviour
 
         // Overwrites the roll: full stick input gives a lean of 9 degrees.
         transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, Input.GetAxisRaw("Horizontal") * 9);
-        // The quaternion z component is clamped here, not an angle; it lies between -1 and 1, so
-        // the clamp never limits it, and this line replaces the lean from the line above with that
-        // small value.
-        transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, Mathf.Clamp(transform.rotation.z, -9, 9));
+        // Keeps the lean within 9 degrees either way.
+        transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, Mathf.Clamp(Mathf.DeltaAngle(0f, transform.rotation.eulerAngles.z), -9, 9));
 
         
 

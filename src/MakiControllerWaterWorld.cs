@@ -78,7 +78,7 @@ public class MakiControllerWaterWorld : MonoBehaviour
             // Roll is set directly from the raw axis, so a keyboard gives a tilt of exactly -9, 0
             // or 9 degrees.
             transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, Input.GetAxisRaw("Horizontal") * 9);
-            transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, Mathf.Clamp(transform.rotation.z, -9f, 9f));
+            transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, Mathf.Clamp(Mathf.DeltaAngle(0f, transform.rotation.eulerAngles.z), -9f, 9f));
 
             if (hasControl == true)
             {
@@ -104,7 +104,7 @@ public class MakiControllerWaterWorld : MonoBehaviour
             transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles + new Vector3(0f, turnInput * turnStrength_Mako * Time.deltaTime, 0f));
 
             transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, Input.GetAxisRaw("Horizontal") * 9);
-            transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, Mathf.Clamp(transform.rotation.z, -9f, 9f));
+            transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, Mathf.Clamp(Mathf.DeltaAngle(0f, transform.rotation.eulerAngles.z), -9f, 9f));
 
             if (hasControl == true)
             {
@@ -128,7 +128,7 @@ public class MakiControllerWaterWorld : MonoBehaviour
             transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles + new Vector3(0f, turnInput * turnStrength_Hammer * Time.deltaTime, 0f));
 
             transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, Input.GetAxisRaw("Horizontal") * 9);
-            transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, Mathf.Clamp(transform.rotation.z, -9f, 9f));
+            transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, Mathf.Clamp(Mathf.DeltaAngle(0f, transform.rotation.eulerAngles.z), -9f, 9f));
 
             if (hasControl == true)
             {

@@ -525,3 +525,57 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    // The sea world (scene 2): the player's shark swims in 3D between the islands.
+    public class SeaWorldTests : Puzzles
+    {
+        MakiControllerWaterWorld shark;
+        PiratenschiffManager Ship;
+
+        void Sea(System.Action extra = null)
+        {
+            LoadPuzzle(() =>
+            {
+                Make("PixelIMG");
+                Host.Fill(Make("Ringflug Manager").AddComponent<Ringflug_Manager>());
+                shark = Host.Fill(Make("Maki Shark", "Player").AddComponent<MakiControllerWaterWorld>());
+                shark.gameObject.AddComponent<Rigidbody>();
+                shark.gameObject.AddComponent<BoxCollider>();
+                shark.rb = shark.GetComponent<Rigidbody>();
+                shark.p = Player;
+                shark.Visual.transform.SetParent(shark.transform);
+                shark.speed_Riffhai = 10;
+                shark.turnStrength_Riffhai = 90;
+                Player.MakiShark = shark.gameObject;
+                Ship = Host.Fill(Make("Piratenschiff").AddComponent<PiratenschiffManager>());
+                Ship.gameObject.AddComponent<Rigidbody>();
+                Ship.gameObject.AddComponent<BoxCollider>();
+                Ship.follow = Ship.gameObject.AddComponent<PathCreation.Examples.PathFollower>();
+                Ship.schiffController = Host.Fill(Ship.gameObject.AddComponent<Controller_Piratenschiff>());
+                Ship.schiffController.enabled = false;
+                Ship.p = Player;
+                Player.Piratenschiff = Ship.gameObject;
+                Player.currentHai = Player.Haie.Riffhai;
+                UI.SharkSwitchUI.SetActive(false);        // closed menus
+                Inventory.InventoryUI.SetActive(false);
+                extra?.Invoke();
+            }, 2);
+        }
+
+        // J37: the shark swims ahead with W, turns with the stick and leans into the turn.
+        [Fact]
+        public void TheSharkSwimsAndLeansIntoTheTurn()
+        {
+            Sea();
+            Host.Press("W");
+            Host.SetAxis("Horizontal", 1);
+            Host.Run(0.5f);
+            Vector3 euler = shark.transform.eulerAngles;
+            Assert.InRange(euler.y, 40f, 50f);
+            Assert.Equal(9f, euler.z, 2);
+            Assert.Equal(10f, shark.rb.velocity.magnitude, 2);
+        }
+    }
+}
