@@ -305,22 +305,22 @@ public class IslandTurnToPlayer : MonoBehaviour
     if (other.CompareTag("Player") && !other.GetComponent<Pelipe_Controller>() && canEnter == true && enterOnCollision == true && p.save.MakiFährtImSchiff == false)
         {
             #region Savepos für direktteleport
-            // The direct teleport for SceneIndex 5 writes the Plantania fields and a water-world
-            // point also used by SceneIndex 4, while currentSavedDungeon is set to 5.
+            // The direct teleport for SceneIndex 5 writes Vulcanio's points, as the sign does.
             if (SceneIndex == 5)
             {
                 FindObjectOfType<SceneTrans>().GetComponent<Animator>().SetTrigger("FadeOut");
                 p.save.currentSavedDungeon = 5;
+                p.save.currentSavedRoom_Vulcanio = 0;
 
                 //Spawnpunkt Wasserwelt
-                p.save.SavedPos_Wasserwelt[0] = -137.44f;
+                p.save.SavedPos_Wasserwelt[0] = -87.98f;
                 p.save.SavedPos_Wasserwelt[1] = 0.04f;
-                p.save.SavedPos_Wasserwelt[2] = 79.23f;
+                p.save.SavedPos_Wasserwelt[2] = 2.12f;
 
-                //Spawnpunkt Plantania
-                p.save.SavedPos_Plantania[0] = -61.34f;
-                p.save.SavedPos_Plantania[1] = -4.39f;
-                p.save.SavedPos_Plantania[2] = 0;
+                //Spawnpunkt Vulcanio
+                p.save.SavedPos_Vulcanio[0] = -4.28f;
+                p.save.SavedPos_Vulcanio[1] = -4.89f;
+                p.save.SavedPos_Vulcanio[2] = 0;
             }
             #endregion
 

@@ -577,5 +577,41 @@ namespace Game.Tests
             Assert.Equal(9f, euler.z, 2);
             Assert.Equal(10f, shark.rb.velocity.magnitude, 2);
         }
+
+        // At an island's sign the name shows; E (or swimming straight in where there is no sign) sets
+        // the island's spawn point and saves, and two seconds later that island loads.
+        [Theory]
+        [InlineData(4, false, -51.68f)]
+        [InlineData(5, false, -4.28f)]
+        [InlineData(5, true, -4.28f)]
+        public void TheIslandSendsYouToItsOwnSpawn(int island, bool direct, float spawnX)
+        {
+            IslandTurnToPlayer sign = null;
+            Sea(() =>
+            {
+                Make("Scene Transition").AddComponent<SceneTrans>().gameObject.AddComponent<Animator>();
+                sign = Host.Fill(Make("Insel").AddComponent<IslandTurnToPlayer>());
+                sign.gameObject.AddComponent<BoxCollider>();
+                sign.SceneIndex = island;
+                sign.InselName_Englisch = "Island " + island;
+                sign.canEnter = true;
+                sign.enterOnCollision = direct;
+            });
+            PlayerSaveData save = Player.save;
+            save.SavedPos_Plantania[0] = save.SavedPos_Vulcanio[0] = 50;     // last left deep inside
+            save.currentSavedRoom_Plantania = save.currentSavedRoom_Vulcanio = 2;
+            Host.Trigger("OnTriggerEnter", shark.GetComponent<Collider>(), sign.GetComponent<Collider>());
+            if (!direct)
+            {
+                Assert.True(UI.Wasserwelt_Schild.activeSelf);
+                Assert.Equal("Island " + island, UI.InselName.text);
+                Host.Tap("E");
+            }
+            Assert.True(sign.IsInvoking("EnterIsland"));   // loads SceneIndex two seconds later
+            float[] spawn = island == 4 ? save.SavedPos_Plantania : save.SavedPos_Vulcanio;
+            Assert.Equal(spawnX, spawn[0]);
+            Assert.Equal(0, island == 4 ? save.currentSavedRoom_Plantania : save.currentSavedRoom_Vulcanio);
+            Assert.True(File.Exists(Saver.currentMetaData().saveFilePath));
+        }
     }
 }
