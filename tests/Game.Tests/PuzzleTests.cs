@@ -613,5 +613,24 @@ namespace Game.Tests
             Assert.Equal(0, island == 4 ? save.currentSavedRoom_Plantania : save.currentSavedRoom_Vulcanio);
             Assert.True(File.Exists(Saver.currentMetaData().saveFilePath));
         }
+
+        // The player's own ship: E at the ship boards and steers it, Tab leaves it with the shark beside it.
+        [Fact]
+        public void BoardTheShipAndLeaveIt()
+        {
+            Sea(() => UI.Wasserwelt_Schild.AddComponent<Animator>());
+            Player.save.MakiBesitzteSchiff = true;
+            Host.Trigger("OnTriggerEnter", shark.GetComponent<Collider>(), Ship.GetComponent<Collider>());
+            Host.Tap("E");
+            Assert.True(Player.save.MakiFährtImSchiff);
+            Assert.True(Ship.schiffController.enabled);
+            Assert.False(shark.gameObject.activeSelf);
+            Ship.transform.position = new Vector3(100, 1.66f, 40);
+            Host.Tap("Tab");
+            Assert.False(Player.save.MakiFährtImSchiff);
+            Assert.True(shark.gameObject.activeSelf);
+            Assert.Equal(108f, shark.transform.position.x);
+            Assert.Equal(108f, Player.save.SavedPos_Wasserwelt[0]);
+        }
     }
 }
