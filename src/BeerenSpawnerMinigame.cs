@@ -61,6 +61,8 @@ public class BeerenSpawnerMinigame : MonoBehaviour
 
 	public Transform itemHoldPoint;
 
+	Coroutine spawnLoop;
+
 
     void Start()
 	{
@@ -181,7 +183,9 @@ public class BeerenSpawnerMinigame : MonoBehaviour
     {
 		gameRunning = true;
 		spawnBeeren = true;
-		StartCoroutine(spawn());
+		// A loop still waiting from before a pause is stopped, so only one loop spawns.
+		if (spawnLoop != null) StopCoroutine(spawnLoop);
+		spawnLoop = StartCoroutine(spawn());
 	}
 
 	/// <summary>
@@ -251,8 +255,8 @@ public class BeerenSpawnerMinigame : MonoBehaviour
 		p.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 		p.GetComponent<Rigidbody2D>().isKinematic = true;
 
-		// Stopping the flag ends the spawn loop after its current wait; resuming starts a new
-		// loop.
+		// Stopping the flag ends the spawn loop after its current wait; resuming replaces it
+		// with a new loop.
 		gameRunning = false;
 		spawnBeeren = false;
 		foreach (GameObject b in Beeren)

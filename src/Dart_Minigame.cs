@@ -205,9 +205,7 @@ public class Dart_Minigame : MonoBehaviour
             // active. An inactive arrow (during the 0.3 s hand animation) triggers neither branch.
             if (direction == 2 && Vector3.Distance(ThrowArrow.transform.position, IndicatorPoint.transform.position) > 0.1f && ThrowArrow.activeInHierarchy == true)
             {
-                // The lerp factor grows with total playtime (Time.time), not per-frame time, so
-                // the longer the session has run, the faster the arrow closes in.
-                ThrowArrow.transform.position = Vector2.Lerp(ThrowArrow.transform.position, IndicatorPoint.transform.position, speed * Time.time / 40);
+                ThrowArrow.transform.position = Vector2.Lerp(ThrowArrow.transform.position, IndicatorPoint.transform.position, speed * Time.deltaTime);
             }
             else if (direction == 2 && Vector3.Distance(ThrowArrow.transform.position, IndicatorPoint.transform.position) <= 0.1f && ThrowArrow.activeInHierarchy == true)
             {

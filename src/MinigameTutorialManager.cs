@@ -561,7 +561,8 @@ public class MinigameTutorialManager : MonoBehaviour
 
     /// <summary>
     /// Shows the result screen, sets up restart, and updates the best score in the player's save.
-    /// gewonnen false always shows Unranked. The best score is still updated whatever the outcome.
+    /// gewonnen false always shows Unranked, and only a won game updates the best score. A gold
+    /// medal sets the game's gold flag in the save.
     /// </summary>
     public void OpenGameEndUI(string Game, float score, UnityAction func_RestartBtn, bool gewonnen)
     {
@@ -577,6 +578,16 @@ public class MinigameTutorialManager : MonoBehaviour
         if(gewonnen)
         {
             MedailleImgGameOver.sprite = Einstufung(Game, score);
+            if(MedailleImgGameOver.sprite == Gold)
+            {
+                if(Game == "Dart") player.save.dart_Gold = true;
+                if(Game == "Wasserball") player.save.volleyball_Gold = true;
+                if(Game == "GetränkMixer") player.save.Zapferei_Gold = true;
+                if(Game == "Ringflug") player.save.Ringflug_Gold = true;
+                if(Game == "Beerenjagd") player.save.Beerenfang_Gold = true;
+                if(Game == "KanonenSchuss") player.save.Kanone_Gold = true;
+                if(Game == "Wettrennen") player.save.Wettrennen_Gold = true;
+            }
         }
 
         else
@@ -638,14 +649,14 @@ public class MinigameTutorialManager : MonoBehaviour
 
         else if(Game == "Billard")
         {
-            // A stored 0 means no best yet, so the first result is taken as it is. The
+            // A stored 0 means no best yet, so the first won result is taken as it is. The
             // lower-is-better check then runs in the same call. For example, stored 0 and score 12
             // gives 12.
-            if(player.save.BillardScore == 0)
+            if(gewonnen && player.save.BillardScore == 0)
             {
                 player.save.BillardScore = score;
             }
-            if(score > 0 && score < player.save.BillardScore)
+            if(gewonnen && score > 0 && score < player.save.BillardScore)
             {
                 player.save.BillardScore = score;
             }
@@ -681,14 +692,14 @@ public class MinigameTutorialManager : MonoBehaviour
 
         else if(Game == "Ringflug")
         {
-            // The first result is taken when nothing is stored yet. After that, more time left is
-            // better.
-            if(player.save.RingFlugScore == 0)
+            // The first won result is taken when nothing is stored yet. After that, more time left
+            // is better.
+            if(gewonnen && player.save.RingFlugScore == 0)
             {
                 player.save.RingFlugScore = score;
             }
 
-            else if(score > 0 && score > player.save.RingFlugScore)
+            else if(gewonnen && score > 0 && score > player.save.RingFlugScore)
             {
                 player.save.RingFlugScore = score;
             }
@@ -706,7 +717,7 @@ public class MinigameTutorialManager : MonoBehaviour
 
         else if(Game == "Beerenjagd")
         {
-            if (score > 0 && score > player.save.BeerenJagdScore)
+            if (gewonnen && score > 0 && score > player.save.BeerenJagdScore)
             {
                 player.save.BeerenJagdScore = score;
             }
@@ -760,14 +771,14 @@ public class MinigameTutorialManager : MonoBehaviour
 
         else if(Game == "Wettrennen")
         {
-            // The first result is taken when nothing is stored yet. After that, a lower time is
-            // better. For example, stored 95 and score 80 gives 80.
-            if(player.save.WettrennenScore == 0)
+            // The first won result is taken when nothing is stored yet. After that, a lower time
+            // is better. For example, stored 95 and score 80 gives 80.
+            if(gewonnen && player.save.WettrennenScore == 0)
             {
                 player.save.WettrennenScore = score;
             }
 
-            else if (score > 0 && score < player.save.WettrennenScore)
+            else if (gewonnen && score > 0 && score < player.save.WettrennenScore)
             {
                 player.save.WettrennenScore = score;
             }

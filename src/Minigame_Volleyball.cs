@@ -108,7 +108,7 @@ public class Minigame_VolleyBall : MonoBehaviour
         p.canMove = false;
         p.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 
-        FindObjectOfType<MinigameTutorialManager>().OpenAnleitung("Volleyball", p.save.VolleyballScore, StartMinigame);
+        FindObjectOfType<MinigameTutorialManager>().OpenAnleitung("Wasserball", p.save.VolleyballScore, StartMinigame);
     }
 
     public void StartMinigame()

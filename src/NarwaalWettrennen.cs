@@ -49,11 +49,9 @@ public class NarwaalWettrennen : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        wayPointIndex = 0;
+        wayPointIndex = 2;
         raceStart = false;
         strecke = FindObjectOfType<VisualisiereStrecke>().Strecke;
-        // wayPointIndex stays 0 here, so after reaching waypoint 2 the next target becomes index
-        // 1, not 3.
         nextWayPoint = strecke[2].transform;
         transform.position = new Vector3(333.11f, 18.57f, 0);
         transform.rotation = strecke[2].transform.rotation;

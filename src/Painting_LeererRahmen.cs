@@ -29,13 +29,13 @@ public class LeeresGemälde : SaveableMonoBehaviour<LeeresGemäldeData>
 
     public void LoadColorsFromSave()
     {
-        // Loop stops at Length - 1, so the last pixel is neither loaded nor saved.
-        for(int i = 0; i < pixelSprites.Length -1; i++)
+        // A new save holds no colour names yet, and a missing name loads as grey.
+        for(int i = 0; i < pixelSprites.Length; i++)
         {
-            pixelSprites[i].color = manager.convertColorFromString(save.colors[i].ToString());
+            pixelSprites[i].color = manager.convertColorFromString(save.colors[i]);
             // Sprite in the world and UI image share an index, so both arrays must be ordered
             // alike.
-            pixelImagesOnUI[i].color = manager.convertColorFromString(save.colors[i].ToString());
+            pixelImagesOnUI[i].color = manager.convertColorFromString(save.colors[i]);
 
         }
 
@@ -48,12 +48,12 @@ public class LeeresGemälde : SaveableMonoBehaviour<LeeresGemäldeData>
     /// </summary>
     public void SetColorsOfPaintingInLibrary()
     {
-        for (int i = 0; i < pixelSprites.Length - 1; i++)
+        for (int i = 0; i < pixelSprites.Length; i++)
         {
             pixelSprites[i].color = pixelImagesOnUI[i].color;
         }
 
-        for (int i = 0; i < pixelSprites.Length - 1; i++)
+        for (int i = 0; i < pixelSprites.Length; i++)
         {
             save.colors[i] = manager.convertStringFromColor(pixelSprites[i].color);
         }

@@ -161,6 +161,18 @@ public class Pelipe_Controller : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Flying through a ring (a trigger child of Ringflug_Manager) counts it once.
+    /// </summary>
+    private void OnTriggerEnter(Collider other)
+    {
+        Ringflug_Manager ringflug = FindObjectOfType<Ringflug_Manager>();
+        if (ringflug.Ringe.Remove(other.gameObject))
+        {
+            ringflug.RingDurchflogen();
+        }
+    }
+
     public void controlBack()
     {
         p.canMove = true;

@@ -79,8 +79,8 @@ public class Ringflug_Manager : MonoBehaviour
     {
         GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Maki_CoinCollect(transform.position);
         score++;
-        // The win fires only when the Ringe list is empty; nothing shown here removes rings from
-        // it.
+        // The win fires only when the Ringe list is empty; Pelipe_Controller removes each ring
+        // flown through from it.
         if (Ringe.Count == 0)
         {
             MinigameGewonnen();

@@ -11,7 +11,8 @@ public class VisualisiereStrecke : MonoBehaviour
 
     void Start()
     {
-        
+        // The race reads the route in play, where OnDrawGizmos does not run.
+        Strecke = StreckeParent.GetComponentsInChildren<Transform>();
     }
 
     void OnDrawGizmos()
