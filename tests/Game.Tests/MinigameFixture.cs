@@ -18,6 +18,7 @@ namespace Game.Tests
             Tutor = Host.Fill(Make("Minigame Tutorial Manager").AddComponent<MinigameTutorialManager>());
             Tutor.TutorialUI.SetActive(false);
             Tutor.MiniGameEndUI.SetActive(false);
+            Make("Achievement Manager").AddComponent<AchievementManager>();
             Movement.moveJoystick = Make("Joystick").AddComponent<FixedJoystick>();
             extra();
         });
@@ -57,13 +58,19 @@ namespace Game.Tests
         }
 
         // Each dialogue line of an NPC's script is its field's name, so the NPC's last-line checks
-        // and its "let's start" line can be told apart.
+        // and its "let's start" line can be told apart; its dialogue box starts closed and its buttons
+        // have labels.
         protected static T Lines<T>(T npc) where T : Component
         {
             foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
             {
                 if (f.FieldType == typeof(string)) f.SetValue(npc, f.Name);
                 if (f.FieldType == typeof(string[])) f.SetValue(npc, new[] { f.Name });
+                if (f.FieldType == typeof(Button)) Make("Label").AddComponent<TMPro.TextMeshProUGUI>().transform.SetParent(((Button)f.GetValue(npc)).transform);
+                if (f.Name != "DialogueUI") continue;
+                GameObject box = (f.GetValue(npc) as Component)?.gameObject ?? (GameObject)f.GetValue(npc);
+                if (!box.GetComponent<Animator>()) box.AddComponent<Animator>();
+                box.SetActive(false);
             }
             return npc;
         }
@@ -83,7 +90,7 @@ namespace Game.Tests
         protected static void Wait(float seconds)
         {
             float frame = Host.FrameTime;
-            Host.FrameTime = Mathf.Max(0.25f, seconds / 40);
+            Host.FrameTime = Mathf.Max(0.25f, seconds / 240);
             try { Host.Run(seconds); } finally { Host.FrameTime = frame; }
         }
 

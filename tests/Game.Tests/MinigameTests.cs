@@ -211,5 +211,186 @@ namespace Game.Tests
             Assert.Same(Tutor.Unranked, Tutor.MedailleImgGameOver.sprite);
             Assert.Equal(0, Player.save.BillardScore);
         }
+    
+        // --- J30 Medals and best scores ---
+        [Theory]
+        [InlineData("Dart", 3f, true, "Gold", "dart_Gold", "DartHighScore", 0f)]
+        [InlineData("Dart", 4f, true, "Silber", null, "DartHighScore", 0f)]
+        [InlineData("Wasserball", 31f, true, "Gold", "volleyball_Gold", "VolleyballScore", 31f)]
+        [InlineData("GetränkMixer", 6f, true, "Silber", null, "GetränkeMixerScore", 6f)]
+        [InlineData("KanonenSchuss", 41f, true, "Gold", "Kanone_Gold", "KanonenSpielScore", 41f)]
+        [InlineData("Ringflug", 50f, true, "Gold", "Ringflug_Gold", "RingFlugScore", 50f)]
+        [InlineData("Ringflug", 50f, false, "Unranked", null, "RingFlugScore", 0f)]
+        [InlineData("Beerenjagd", 20f, false, "Unranked", null, "BeerenJagdScore", 0f)]
+        [InlineData("Wettrennen", 95f, false, "Unranked", null, "WettrennenScore", 0f)]
+        [InlineData("Billard", 26f, true, "Unranked", null, "BillardScore", 26f)]
+        public void EndScreenGivesTheMedalAndKeepsTheBestOnlyOnAWin(string game, float score, bool won, string medal, string goldFlag, string best, float kept)
+        {
+            LoadWith(() => { });
+            Tutor.OpenGameEndUI(game, score, () => { }, won);
+            Assert.Same(typeof(MinigameTutorialManager).GetField(medal).GetValue(Tutor), Tutor.MedailleImgGameOver.sprite);
+            foreach (var flag in typeof(PlayerSaveData).GetFields())
+                if (flag.Name.EndsWith("_Gold")) Assert.Equal(flag.Name == goldFlag, flag.GetValue(Player.save));
+            Assert.Equal(kept, typeof(PlayerSaveData).GetField(best).GetValue(Player.save));
+        }
+
+        [Fact]
+        public void AllSevenGoldMedalsMakeTheTrophyHunter()
+        {
+            LoadWith(() => { });
+            foreach (var (game, score) in new[] { ("Dart", 3f), ("Wasserball", 31f), ("GetränkMixer", 8f), ("Ringflug", 46f), ("Beerenjagd", 51f), ("KanonenSchuss", 41f), ("Wettrennen", 31f) })
+                Tutor.OpenGameEndUI(game, score, () => { }, true);
+            Assert.True(Object.FindObjectOfType<AchievementManager>().AlleMinispieleGold());
+        }
+
+        // --- J31 Painting ---
+        LeeresGemälde frame;
+        DrawingMechanic drawing;
+
+        void LoadPainting() => LoadWith(() =>
+        {
+            drawing = Thing<DrawingMechanic>("Draw UI", active: false);
+            drawing.gameObject.AddComponent<Animator>();
+            drawing.DrawUI = drawing.gameObject;
+            drawing.red = Color.red; drawing.blue = Color.blue; drawing.white = Color.white; drawing.black = Color.black;
+            drawing.grey = Color.grey;
+            frame = Thing<LeeresGemälde>("Leeres Gemälde", 3);
+            frame.manager = drawing;
+            frame.DrawUI = drawing.gameObject;
+            frame.p = Player;
+            foreach (Image pixel in frame.pixelImagesOnUI)
+            {
+                pixel.transform.SetParent(drawing.transform);
+                pixel.gameObject.AddComponent<DrawingButton>().type = DrawingButton.btnType.pixel;
+            }
+            GameObject blue = Make("Blue");
+            blue.transform.SetParent(drawing.transform);
+            blue.AddComponent<Image>();
+            blue.AddComponent<Button>();
+            blue.AddComponent<DrawingButton>().type = DrawingButton.btnType.colorBtn;
+            blue.GetComponent<DrawingButton>().color = DrawingButton.colorOfBtn.blue;
+        });
+
+        [Fact]
+        public void PaintedColoursAreSavedToTheLastPixel()
+        {
+            LoadPainting();
+            Assert.Equal(Color.grey, frame.pixelSprites[2].color);
+            Interact(frame);
+            Assert.True(drawing.gameObject.activeSelf);
+            Host.Step();
+            GameObject.Find("Blue").GetComponent<Button>().onClick.Invoke();
+            Host.Press("Mouse0");
+            Host.Step();
+            frame.pixelImagesOnUI[2].GetComponent<DrawingButton>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+            Host.Release("Mouse0");
+            Host.Tap("Escape");
+            Host.Run(0.6f);
+            Assert.False(drawing.gameObject.activeSelf);
+            Assert.Equal(Color.blue, frame.pixelSprites[2].color);
+            Player.Save();
+
+            Restart();
+            LoadPainting();
+            Assert.Equal(Color.blue, frame.pixelSprites[2].color);
+            Assert.Equal(Color.blue, frame.pixelImagesOnUI[2].color);
+        }
+
+        // --- J25 Drink mixing ---
+        [Fact]
+        public void DrinkMixingScoresAFullGlassOfTheOrderedColourAndPays()
+        {
+            NPC_Krabby krabby = null;
+            ZapfereiController bar = null;
+            LoadWith(() =>
+            {
+                bar = Thing<ZapfereiController>("Zapferei", 3, active: false);
+                bar.p = Player;
+                GameObject fill = Make("Fill"), liquid = Make("Liquid");
+                fill.transform.SetParent(bar.Glas.transform);
+                liquid.transform.SetParent(fill.transform);
+                liquid.AddComponent<SpriteRenderer>();
+                bar.Glas.AddComponent<BoxCollider2D>().isTrigger = true;
+                bar.Glas.AddComponent<ZapfereiGlas>().LiquidSprite = liquid;
+                bar.BestellungPrefab = Prefab("Bestellung", typeof(Rigidbody2D));
+                new GameObject("Sauce", typeof(SpriteRenderer)).transform.SetParent(bar.BestellungPrefab.transform);
+                krabby = Lines(Thing<NPC_Krabby>("Krabby"));
+                krabby.p = Player;
+                krabby.ZapfereiObject = bar.gameObject;
+            });
+            Random.InitState(1);
+            Interact(krabby);
+            Accept(krabby.OkIchHelfAusBtn);
+            Assert.True(Tutor.TutorialUI.activeSelf);
+            ConfirmAndCount();
+            Assert.True(bar.minigameRunning);
+            Color order = bar.currentC;
+            float sum = order.r + order.g + order.b;
+            int red = Mathf.RoundToInt(50 * order.r / sum), green = Mathf.RoundToInt(50 * order.g / sum);
+            for (int i = 0; i < 50; i++)
+            {
+                GameObject drop = new GameObject("Drop", typeof(CircleCollider2D));
+                drop.AddComponent<LiquidParticle>().c = i < red ? LiquidParticle.color.red : i < red + green ? LiquidParticle.color.green : LiquidParticle.color.blue;
+                Host.Trigger("OnTriggerEnter2D", drop.GetComponent<Collider2D>(), bar.Glas.GetComponent<Collider2D>());
+            }
+            Host.Step();
+            Assert.Equal(1, bar.points);
+            Wait(91);
+            Assert.True(Tutor.MiniGameEndUI.activeSelf);
+            Assert.Equal(10, Player.save.coinsSaved);
+            Assert.Equal(1, Player.save.GetränkeMixerScore);
+            CloseEndScreen();
+            Assert.False(bar.gameObject.activeSelf);
+        }
+
+        [Theory]
+        [InlineData(1f, 0f, 0f, 0.5f, 0.2f, 0.3f, true)]
+        [InlineData(1f, 1f, 1f, 0.4f, 0.4f, 0.39f, false)]
+        [InlineData(0f, 0f, 0f, 0.6f, 0f, 0f, true)]
+        [InlineData(0f, 0f, 0f, 0f, 0f, 0.61f, false)]
+        public void DrinkMatchesTheOrderWithinToleranceOnEachChannel(float r, float g, float b, float r2, float g2, float b2, bool match)
+        {
+            GameObject counter = Make("Bar");
+            counter.SetActive(false);
+            var bar = counter.AddComponent<ZapfereiController>();
+            Assert.Equal(match, bar.ColorEquals(new Color(r, g, b), new Color(r2, g2, b2)));
+            Assert.Equal(match ? 1 : 0, bar.points);
+        }
+
+        // --- J29 Scratch card ---
+        [Theory]
+        [InlineData(1, true)]
+        [InlineData(2, false)]
+        public void ScratchCardBoughtFromTheSnakePaysOnAWin(int seed, bool win)
+        {
+            NPC_LotterieSchlange snake = null;
+            Rubellos card = null;
+            LoadWith(() =>
+            {
+                card = Thing<Rubellos>("Los", active: false);
+                card.gameObject.AddComponent<Animator>();
+                card.RubellosVisual.AddComponent<Image>();
+                card.ScratchObj.SetActive(false);
+                snake = Lines(Thing<NPC_LotterieSchlange>("Lotterie Schlange"));
+                snake.p = Player;
+                snake.Los = card.gameObject;
+                snake.RubellosPreis = 50;
+            });
+            Player.save.coinsSaved = 60;
+            Interact(snake);
+            Random.InitState(seed);
+            Accept(snake.RubellosKaufenButton);
+            Host.Run(0.2f);
+            Assert.True(card.gameObject.activeSelf);
+            Assert.Equal(10, Player.save.coinsSaved);
+            for (int i = 0; i < 3; i++) { Host.Tap("Space"); Host.Run(0.6f); }
+            Assert.False(card.RubellosVisual.activeSelf);
+            Assert.Equal(win ? 310 : 10, Player.save.coinsSaved);
+            Host.Run(1f);
+            Host.Tap("Space");
+            Host.Run(0.5f);
+            Assert.False(card.gameObject.activeSelf);
+            Assert.True(Player.canMove);
+        }
     }
 }
