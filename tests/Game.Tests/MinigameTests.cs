@@ -392,5 +392,42 @@ namespace Game.Tests
             Assert.False(card.gameObject.activeSelf);
             Assert.True(Player.canMove);
         }
+    
+        // --- J27 Ring flight ---
+        [Fact]
+        public void RingFlightIsWonByFlyingThroughEveryRing()
+        {
+            Ringflug_Manager ringflug = null;
+            Pelipe_Controller pelipe = null;
+            LoadWith(() =>
+            {
+                ringflug = Host.Fill(Make("Ringflug Manager").AddComponent<Ringflug_Manager>());
+                Transform ui = Make("Ringflug UI").transform;
+                while (ringflug.transform.childCount > 0) ringflug.transform.GetChild(0).SetParent(ui);
+                for (int i = 0; i < 2; i++)
+                    new GameObject("Ring " + i, typeof(BoxCollider)).transform.SetParent(ringflug.transform);
+                foreach (BoxCollider ring in ringflug.GetComponentsInChildren<BoxCollider>()) ring.isTrigger = true;
+                ringflug.pelipePlayer = Player;
+                ringflug.timer = 60;
+                pelipe = Host.Fill(new GameObject("Pelipe", typeof(Rigidbody), typeof(BoxCollider), typeof(Animator)).AddComponent<Pelipe_Controller>());
+                for (int i = 0; i < 2; i++)
+                    new GameObject("Trail " + i, typeof(ParticleSystem)).transform.SetParent(pelipe.PelipeTrail.transform);
+                pelipe.p = Player;
+                ringflug.pelipeController = pelipe;
+            });
+            ringflug.StartCoroutine(ringflug.StartMinigame());
+            Host.Run(5f);
+            Assert.True(Player.canMove);
+            foreach (BoxCollider ring in ringflug.GetComponentsInChildren<BoxCollider>())
+            {
+                Host.Trigger("OnTriggerEnter", pelipe.GetComponent<Collider>(), ring);
+                Host.Trigger("OnTriggerEnter", pelipe.GetComponent<Collider>(), ring);
+            }
+            Assert.Equal(2, ringflug.score);
+            Assert.True(Tutor.MiniGameEndUI.activeSelf);
+            Assert.Same(Tutor.Gold, Tutor.MedailleImgGameOver.sprite);
+            Assert.True(Player.save.Ringflug_Gold);
+            Assert.InRange(Player.save.RingFlugScore, 54f, 56f);
+        }
     }
 }
