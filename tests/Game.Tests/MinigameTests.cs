@@ -429,5 +429,29 @@ namespace Game.Tests
             Assert.True(Player.save.Ringflug_Gold);
             Assert.InRange(Player.save.RingFlugScore, 54f, 56f);
         }
+    
+        // --- J23 Berry catching ---
+        [Fact]
+        public void BerriesPausedAndResumedWithinOneDelayKeepOneSpawnLoop()
+        {
+            BeerenSpawnerMinigame spawner = null;
+            LoadWith(() =>
+            {
+                GameObject game = Make("Beerenjagd Minigame");
+                game.SetActive(false);
+                spawner = Lines(Host.Fill(Make("Minigame Manager").AddComponent<BeerenSpawnerMinigame>()));
+                spawner.transform.SetParent(game.transform);
+                spawner.Beere = Prefab("Beere", typeof(Rigidbody2D), typeof(CircleCollider2D));
+                Host.Fill(spawner.Beere.AddComponent<BeereFürMinigame>());
+            });
+            spawner.transform.parent.gameObject.SetActive(true);
+            Host.Run(5.1f);
+            Assert.Single(spawner.Beeren);
+            Host.Tap("Tab");
+            Host.Run(0.6f);
+            spawner.VerlassenButton.onClick.Invoke();
+            Host.Run(2.2f);
+            Assert.Equal(3, spawner.Beeren.Count);
+        }
     }
 }
