@@ -80,8 +80,7 @@ public class AI_Höllenhund : MonoBehaviour
         isGhost = false;
         rb.isKinematic = false;
         rotateTowardsPlayer = true;
-        // Pathfinding is not re-enabled here; ai stays disabled from turnIntoGhost until something
-        // else turns it back on.
+        ai.enabled = true;
         launchTowardsPlayer = false;
         foreach (SpriteRenderer s in spriteRs)
         {
@@ -205,9 +204,8 @@ public class AI_Höllenhund : MonoBehaviour
             Invoke("ResetMaterialToDefault", .2f);
 
             Instantiate(HitVFX, transform.position, Quaternion.Euler(-90, 0, 0));
-            // Death is decided before subtracting damage: a hit that brings life to 0 or below is
-            // survived, and the next hit while life is 1 or less kills.
-            if (life > 1)
+            // A hit that would bring life to 0 or below kills.
+            if (life > Dmg)
             {
                 // Knockback only while pathfinding; during a charge the hit does not push the
                 // hound away.

@@ -88,8 +88,7 @@ public class AI_Kugelfisch : MonoBehaviour
     }
 
     /// <summary>
-    /// Life is checked before subtraction: any hit at life 1 or less kills, and a hit at life 2
-    /// with Dmg 5 leaves life at -3 until the next hit.
+    /// A hit that would take life to 0 or below kills.
     /// </summary>
     public void Hurt(int Dmg, Transform Other)
     {
@@ -110,7 +109,7 @@ public class AI_Kugelfisch : MonoBehaviour
 
             // Knockback pushes 9 impulse units away from the hitter; velocity is cleared first so
             // the push does not add to the patrol speed.
-            if (life > 1)
+            if (life > Dmg)
             {
                 getsKnockBack = true;
                 Invoke("endKnockBack", 1f);
@@ -310,6 +309,11 @@ public class AI_Kugelfisch : MonoBehaviour
             }
             turnIntoGhost();
         }
+    }
+
+    public void endKnockBack()
+    {
+        getsKnockBack = false;
     }
 
     public void canAttackAgain()

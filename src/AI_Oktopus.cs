@@ -75,9 +75,9 @@ public class AI_Oktopus : MonoBehaviour
             Instantiate(HitVFX, transform.position, Quaternion.Euler(-90, 0, 0));
 
 
-            // Same rule as the pufferfish: a hit at life 1 or less kills regardless of Dmg, and
+            // Same rule as the pufferfish: a hit that would take life to 0 or below kills, and
             // there is no knockback here.
-            if (life > 1)
+            if (life > Dmg)
             {
                 if (HealthBar.activeInHierarchy == false)
                 {
@@ -199,6 +199,11 @@ public class AI_Oktopus : MonoBehaviour
             float rotY = Mathf.Atan2(difference.y, difference.x) * Mathf.Rad2Deg;
             Visual.transform.rotation = Quaternion.AngleAxis(rotY, Vector3.forward);
         }
+    }
+
+    public void canBeHurtAgain()
+    {
+        canBeDamaged = true;
     }
 
     public void canAttackAgain()

@@ -144,10 +144,9 @@ public class AI_Seeigel : MonoBehaviour
             // The hurt material shows for 0.2 seconds as a hit flash.
             Invoke("ResetMaterialToDefault", 0.2f);
             Instantiate(HitVFX, transform.position, Quaternion.Euler(-90, 0, 0));
-            // A hit only lowers life while more than 1 is left. At 1 or below, the next hit kills
-            // no matter what Dmg is. For example, maxLife 3 with Dmg 1 dies on the third hit,
-            // since life goes 3, 2, 1 and then the kill.
-            if (life > 1)
+            // A hit that would take life to 0 or below kills. For example, maxLife 3 with Dmg 1
+            // dies on the third hit, since life goes 3, 2, 1 and then the kill.
+            if (life > Dmg)
             {
                 //Knock Back
                 getsKnockBack = true;

@@ -330,6 +330,11 @@ public class AI_SeesternMiniboss : MonoBehaviour
         currentForce = Vector2.Reflect(currentForce, normal);
     }
 
+    private void OnCollisionEnter2D(Collision2D collision)
+    {
+        changeDirection(collision);
+    }
+
     void FixedUpdate()
     {
         if(inFight)

@@ -145,8 +145,8 @@ public class BatAI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The life check happens before subtracting, so a bat dies on the hit that arrives when life
-	/// is already 1; with life 4 and 1 damage that is the fourth hit.
+	/// A bat dies on the hit that would take its life to 0 or below; with life 4 and 1 damage that
+	/// is the fourth hit.
 	/// </summary>
 	public void Hurt(int Dmg)
     {
@@ -161,7 +161,7 @@ public class BatAI : MonoBehaviour
 			GetComponent<Animator>().SetTrigger("Hurt");
 			Instantiate(DeadVFX, transform.position, Quaternion.identity);
 
-			if (life > 1)
+			if (life > Dmg)
 			{
 				GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 				// Knockback points from the player toward the bat; the velocity is cleared first

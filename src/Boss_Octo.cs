@@ -583,7 +583,7 @@ public class Boss_Octo : MonoBehaviour
         // flag after 0.5 s, which bounds each sweep.
         if (rotateFrontalTentakelRad)
         {
-            if (TentakelRadPivot.transform.rotation.z > zRotFrontalTentakelRad)
+            if (Mathf.DeltaAngle(zRotFrontalTentakelRad, TentakelRadPivot.transform.eulerAngles.z) > 0)
             {
                 TentakelRadPivot.transform.Rotate(new Vector3(0, 0, -4f));
             }

@@ -150,10 +150,11 @@ public class Boss_Steingolem : MonoBehaviour
         }
 
 
-        // This timer resets each interval while spawnFelsen is true, but nothing is spawned here.
+        // Each interval while spawnFelsen is true a meteor falls at a random x between the spawns.
         if (spawnFelsen && timerBetweenFelsSpawns >= timeBetweenFelsSpawns)
         {
             timerBetweenFelsSpawns = 0;
+            Instantiate(Meteor, new Vector2(Random.Range(felsSpawnL.position.x, felsSpawnR.position.x), felsSpawnL.position.y), Quaternion.identity);
         }
 
         timerBetweenFelsSpawns += Time.deltaTime;

@@ -239,6 +239,7 @@ public class DracheMinibossManager : MonoBehaviour
 
         if(lifeOfSchwanz <= 0)
         { 
+            lifeOfSchwanz = 3;
             DestroyLastPart();
         }
     }

@@ -56,9 +56,8 @@ public class FallSpinneAI : MonoBehaviour
             Invoke("deactivateHurtMat", 0.2f);
             Instantiate(HurtVFX, SpinneBody.transform.position, Quaternion.identity);
 
-            // Death is decided by life before this hit is subtracted: with life 3 and Dmg 2, life
-            // drops to 1 and the next hit kills regardless of its damage.
-            if (life > 1)
+            // A hit that would take life to 0 or below kills.
+            if (life > Dmg)
             {
                 if (!HealthBar.activeInHierarchy)
                 {

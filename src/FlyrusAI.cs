@@ -163,9 +163,9 @@ public class FlyrusAI : MonoBehaviour
             GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Bat_Hit(transform.position);
             GetComponent<SpriteRenderer>().material = GameObject.Find("MaterialHolder").GetComponent<MaterialHolderObject>().hurtMat;
             Instantiate(DeadVFX, transform.position, Quaternion.identity);
-            // life > 1 means this hit is not the last one. Life 1 kills regardless of Dmg, and Dmg
-            // above 1 can drive life to zero or below without dying until the next hit.
-            if (life > 1)
+            // life > Dmg means this hit is not the last one; a hit that would take life to 0 or
+            // below kills.
+            if (life > Dmg)
             {
                 GetComponent<Rigidbody2D>().velocity = Vector2.zero;
                 // Knockback points away from the player with an impulse of 150 units.

@@ -47,6 +47,16 @@ public class KrabbelSpinneAI : MonoBehaviour
         HealthBar.GetComponent<UnityEngine.UI.Slider>().value = life;
     }
 
+    // Re-enabling the room brings a dead spider back, as the other enemies do; rb is null on the
+    // first enable, before Start.
+    private void OnEnable()
+    {
+        if (canRespawn && rb != null)
+        {
+            respawn();
+        }
+    }
+
     // Update is called once per frame
     void Update()
     {
@@ -191,9 +201,12 @@ public class KrabbelSpinneAI : MonoBehaviour
         GetComponent<Rigidbody2D>().isKinematic = false;
         transform.localPosition = startPos;
         transform.localRotation = startRot;
-        GetComponent<CircleCollider2D>().enabled = true;
-        GetComponent<SpriteRenderer>().enabled = true;
-        GetComponent<SpriteRenderer>().material = GameObject.Find("MaterialHolder").GetComponent<MaterialHolderObject>().normalMat;
+        GetComponent<CapsuleCollider2D>().enabled = true;
+        foreach (SpriteRenderer sprite in spriteR)
+        {
+            sprite.enabled = true;
+            sprite.material = GameObject.Find("MaterialHolder").GetComponent<MaterialHolderObject>().normalMat;
+        }
     }
 
     /// <summary>
@@ -215,9 +228,9 @@ public class KrabbelSpinneAI : MonoBehaviour
 
             Instantiate(HurtVFX, transform.position, Quaternion.identity);
 
-            // Life at 1 or less means this hit kills, whatever Dmg is; otherwise the spider is
-            // knocked away from the player.
-            if (life > 1)
+            // A hit that would take life to 0 or below kills; otherwise the spider is knocked away
+            // from the player.
+            if (life > Dmg)
             {
                 GetComponent<Rigidbody2D>().velocity = Vector2.zero;
                 Vector3 dir = transform.position - Player.transform.position;

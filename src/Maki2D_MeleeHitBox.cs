@@ -59,11 +59,6 @@ public class Maki2D_MeleeHitBox : MonoBehaviour
                 GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Fleisch_Impact(transform.position);
                 collision.transform.parent.GetComponent<FallSpinneAI>().Hurt(p.Power);
             }
-            if (collision.gameObject.name == "Rechte Maul" || collision.gameObject.name == "Linke Maul")
-            {
-                Camera.main.GetComponent<CamerFollow>().StartShake(0.1f, 0.1f);
-                FindObjectOfType<DschungelBoss>().Hurt(p.Power);
-            }
 
             if (collision.GetComponent<AI_Feuerbogenschütze>())
             {
@@ -414,11 +409,6 @@ public class Maki2D_MeleeHitBox : MonoBehaviour
                 Camera.main.GetComponent<CamerFollow>().StartShake(0.1f, 0.1f);
                 GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Fleisch_Impact(transform.position);
                 collision.transform.parent.GetComponent<FallSpinneAI>().Hurt(p.Power);
-            }
-            if (collision.gameObject.name == "Rechte Maul" || collision.gameObject.name == "Linke Maul")
-            {
-                Camera.main.GetComponent<CamerFollow>().StartShake(0.1f, 0.1f);
-                FindObjectOfType<DschungelBoss>().Hurt(p.Power);
             }
             if (collision.GetComponent<AI_Feuerbogenschütze>())
             {

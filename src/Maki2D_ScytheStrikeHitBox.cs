@@ -53,11 +53,6 @@ public class Maki2D_ScytheStrikeHitBox : MonoBehaviour
             collision.transform.parent.GetComponent<FallSpinneAI>().Hurt(p.Power);
         }
 
-        if (collision.gameObject.name == "Rechte Maul" || collision.gameObject.name == "Linke Maul")
-        {
-            Camera.main.GetComponent<CamerFollow>().StartShake(.1f, .1f);
-            FindObjectOfType<DschungelBoss>().Hurt(p.Power);
-        }
         if (collision.GetComponent<AI_Feuerbogenschütze>())
         {
             collision.GetComponent<AI_Feuerbogenschütze>().Hurt(p.Power);

@@ -162,9 +162,8 @@ public class SkelettAI : MonoBehaviour
 
             GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Knochen_Impact(this.transform.position);
 
-            // Life is checked before damage is applied, so a hit taken at 2 life with 6 damage
-            // leaves -4 and the skeleton only dies on the next hit while life is 1 or less.
-            if (life > 1)
+            // A hit that would take life to 0 or below kills.
+            if (life > Dmg)
             {
                 if (!HealthBar.activeInHierarchy)
                 {

@@ -27,7 +27,6 @@ public class Sterbender_Drache_AnimationCode : MonoBehaviour
         Instantiate(DestroyVFX, transform.position, Quaternion.identity);
         GameObject.FindWithTag("Sound").GetComponent<SoundManager>().StoneBreak(transform.position);
         Camera.main.GetComponent<CamerFollow>().StartShake(0.1f, 0.2f);
-        manager.DracheIstTot();
         Destroy(transform.gameObject);
     }
 }

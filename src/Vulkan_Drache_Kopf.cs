@@ -45,10 +45,11 @@ public class Vulkan_Drache_Kopf : MonoBehaviour
 
     private void FixedUpdate()
     {
-        //history of previous positions
-        positions.Add(transform.position);
+        //history of previous positions, newest first, one entry for each trailing part
+        positions.Insert(0, transform.position);
         // Rotations are recorded in step with positions so that both lists share the same indices.
-        rotations.Add(transform.rotation);
+        rotations.Insert(0, transform.rotation);
+        if (positions.Count > bodyParts.Count) { positions.RemoveAt(bodyParts.Count); rotations.RemoveAt(bodyParts.Count); }
         if (chasePlayer)
         {
             rb.velocity = transform.right * speed;
