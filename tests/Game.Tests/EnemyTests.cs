@@ -13,7 +13,10 @@ namespace Game.Tests
             ["Bat"] = f => f.Enemy<BatAI>("Bat", null, typeof(SpriteRenderer), typeof(Animator), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(AIPath)),
             ["Flyrus"] = f => f.Enemy<FlyrusAI>("Flyrus", a => a.timeBetweenShots = 100, typeof(SpriteRenderer), typeof(Animator), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(AIPath)),
             ["KrabbelSpinne"] = f => f.Enemy<KrabbelSpinneAI>("Spider", a => { a.life = 3; a.canRespawn = true; }, typeof(Animator), typeof(CapsuleCollider2D), typeof(Rigidbody2D)),
+            ["Skelett"] = f => f.Enemy<SkelettAI>("Skelett", a => a.canBeHitted = true, typeof(Animator), typeof(BoxCollider2D), typeof(Rigidbody2D)),
         };
+
+        static bool Dead(MonoBehaviour ai) => !ai || !ai.gameObject.activeSelf || !ai.GetComponent<Collider2D>().enabled;
 
         // J38: an enemy hurts the player on contact, takes the sword's hits, dies with 2-4 coins as a
         // ghost, and is back whole when its room is entered again.
@@ -38,6 +41,47 @@ namespace Game.Tests
             ai.gameObject.SetActive(true);
             Assert.True(ai.GetComponent<Collider2D>().enabled);
             Assert.Empty(Debug.Errors.FindAll(e => !e.Contains("Serialization")));
+        }
+    
+
+        // A hit at least as strong as the life left kills (the strength potion makes the sword hit 3):
+        // a bat or spider with 3 life dies at the first swing, the skeleton's 6 at the second.
+        [Theory]
+        [InlineData("Bat", 1)]
+        [InlineData("KrabbelSpinne", 1)]
+        [InlineData("Skelett", 2)]
+        public void AHitAsStrongAsTheLifeLeftKills(string kind, int swings)
+        {
+            LoadLevel();
+            MonoBehaviour ai = Enemies[kind](this);
+            if (ai is BatAI bat) bat.life = 3;
+            Host.Step();
+            Player.Power = 3;
+            for (int i = 1; i < swings; i++) { Swing(ai); Host.Run(1f); }
+            Assert.False(Dead(ai));
+            Swing(ai);
+            Host.Step();
+            Assert.True(Dead(ai));
+        }
+
+        // The hell hound dies in water (20 damage) and comes back chasing: life full, pathfinding on.
+        [Fact]
+        public void HellHoundKilledByWaterRespawnsChasing()
+        {
+            LoadLevel();
+            AI_Höllenhund hound = Enemy<AI_Höllenhund>("Hound", a => { a.maxLife = 5; a.Visual.AddComponent<Animator>(); a.rb = a.GetComponent<Rigidbody2D>(); a.colliders = new Collider2D[] { a.GetComponent<Collider2D>() }; },
+                typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(AIPath));
+            Host.Step();
+            var water = Make("Water").AddComponent<BoxCollider2D>();
+            water.gameObject.AddComponent<WaterType>();
+            Host.Trigger("OnTriggerEnter2D", water, hound.GetComponent<Collider2D>());
+            Assert.True(Dead(hound));
+            Assert.False(hound.GetComponent<AIPath>().enabled);
+
+            hound.gameObject.SetActive(false);
+            hound.gameObject.SetActive(true);
+            Assert.False(Dead(hound));
+            Assert.True(hound.GetComponent<AIPath>().enabled);
         }
     }
 }
