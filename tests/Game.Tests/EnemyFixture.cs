@@ -20,6 +20,8 @@ namespace Game.Tests
                 Sound.SoundPrefab.AddComponent<AudioSource>();
                 Movement.moveJoystick = Make("Move Joystick").AddComponent<FixedJoystick>();
                 Movement.aimJoystick = Make("Aim Joystick").AddComponent<FixedJoystick>();
+                Player.gameObject.AddComponent<Betterjump>();
+                Host.Fill(Player.transform.GetChild(0).gameObject.AddComponent<FootStepSFXScript>());
                 extra?.Invoke();
             });
             Host.Run(6.1f); // a new game's wake-up, after which Maki moves
@@ -53,6 +55,13 @@ namespace Game.Tests
             hit.dir = dir;
             Host.Trigger("OnTriggerEnter2D", col, target.GetComponent<Collider2D>());
             UnityEngine.Object.Destroy(box);
+        }
+
+        // Nothing went wrong on the way but the new slot's empty save file.
+        protected static void NoErrors()
+        {
+            var errors = Debug.Errors.FindAll(e => !e.Contains("Serialization"));
+            Xunit.Assert.True(errors.Count == 0, string.Join("\n", errors));
         }
 
         protected static int Coins() => UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "Gold Coin(Clone)");

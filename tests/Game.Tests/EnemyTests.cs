@@ -40,7 +40,7 @@ namespace Game.Tests
             ai.gameObject.SetActive(false);
             ai.gameObject.SetActive(true);
             Assert.True(ai.GetComponent<Collider2D>().enabled);
-            Assert.Empty(Debug.Errors.FindAll(e => !e.Contains("Serialization")));
+            NoErrors();
         }
     
 

@@ -1,0 +1,102 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class BossTests : EnemyFixture
+    {
+        DschungelBossManager jungle;
+        DschungelBoss plantora;
+        Collider2D mouth;
+
+        // The jungle boss's room: the manager's trigger, the boss with its head animator first and a mouth.
+        void JungleRoom(int life, int phase2At)
+        {
+            jungle = Host.Fill(Make("Dschungel Boss Manager").AddComponent<DschungelBossManager>(), 2);
+            jungle.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            jungle.BossStartPositionInIntro.position = jungle.BossDestinationInIntro.position;
+            GameObject boss = Make("Plantora", "Boss");
+            boss.AddComponent<Rigidbody2D>();
+            Make("Visual").AddComponent<Animator>().transform.SetParent(boss.transform);
+            mouth = Make("Rechte Maul").AddComponent<BoxCollider2D>();
+            mouth.transform.SetParent(boss.transform);
+            plantora = Host.Fill(boss.AddComponent<DschungelBoss>(), 2);
+            plantora.healthBar.gameObject.AddComponent<Animator>();
+            plantora.SeitlicherBossRechts.AddComponent<BossDerSeitlichKommt>();
+            plantora.SeitlicherBossLinks.AddComponent<BossDerSeitlichKommt>();
+            plantora.SeitlicherBossRechts.SetActive(false);
+            plantora.SeitlicherBossLinks.SetActive(false);
+            plantora.maxLife = life;
+            plantora.lifeLeftForPhase2 = phase2At;
+            plantora.canBeDamaged = true;
+            jungle.Boss = boss;
+            jungle.TemuBeimBoss.AddComponent<Rigidbody2D>();
+            jungle.TemuBeimBoss.SetActive(false);
+            jungle.TemuPosiVorMaki.position = new Vector3(100, 0, 0); // Temu swims in from afar
+        }
+
+        // J44: the jungle boss's fight starts from its trigger, takes the sword's hits on its mouth,
+        // dies, the water comes back and its death is in the save.
+        [Fact]
+        public void JungleBossFightFromTriggerToSavedDeath()
+        {
+            LoadLevel(() => JungleRoom(3, 0));
+            Host.Trigger("OnTriggerEnter2D", jungle.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            Host.Run(5f);
+            Assert.True(jungle.fightStarted);
+            Assert.True(Player.canMove);
+
+            for (int i = 0; i < 3; i++) { Swing(mouth); Host.Run(0.2f); }
+            Host.Run(8f);
+            Assert.True(jungle.save.bossDead);
+            Assert.True(Player.save.plantaniaGeschafft);
+            Assert.True(jungle.Water.activeSelf);
+            Assert.False(jungle.Gift.activeSelf);
+            Assert.True(jungle.TemuBeimBoss.activeSelf);
+            NoErrors();
+        }
+    
+
+        // One swing that touches the boss's mouth takes one life, whichever way it is swung, and so
+        // does the scythe strike.
+        [Theory]
+        [InlineData(Maki2D_MeleeHitBox.direction.seitlich, false)]
+        [InlineData(Maki2D_MeleeHitBox.direction.unten, false)]
+        [InlineData(Maki2D_MeleeHitBox.direction.seitlich, true)]
+        public void OneSwingTakesOneLifeFromTheJungleBoss(Maki2D_MeleeHitBox.direction dir, bool scythe)
+        {
+            LoadLevel(() => JungleRoom(10, 5));
+            if (scythe)
+            {
+                var strike = Make("Scythe Strike").AddComponent<BoxCollider2D>();
+                strike.gameObject.AddComponent<Maki2D_ScytheStrikeHitBox>().p = Player;
+                Host.Trigger("OnTriggerEnter2D", strike, mouth);
+            }
+            else Swing(mouth, dir);
+            Assert.Equal(9, plantora.life);
+        }
+
+        // At lifeLeftForPhase2 the boss roars with the player held, and once the rage animation ends
+        // it fights on in phase 2 and can be hit again.
+        [Fact]
+        public void JungleBossTurnsToPhaseTwoAfterItsRage()
+        {
+            LoadLevel(() => JungleRoom(4, 2));
+            var anim = plantora.transform.GetChild(0).gameObject.AddComponent<DschungelBossAnimationFunctions>();
+            Host.Fill(anim);
+            Swing(mouth);
+            Swing(mouth);
+            Host.Run(1.5f);
+            Assert.False(Player.canMove);
+            Assert.False(plantora.colliders[0].enabled);
+
+            Host.AnimationEvent(anim.gameObject, "afterWutanfallAnimation");
+            Host.Run(1.5f);
+            Assert.Equal(2, plantora.phase);
+            Assert.True(Player.canMove);
+            Assert.True(plantora.colliders[0].enabled);
+            NoErrors();
+        }
+    }
+}
