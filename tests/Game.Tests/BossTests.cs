@@ -98,5 +98,73 @@ namespace Game.Tests
             Assert.True(plantora.colliders[0].enabled);
             NoErrors();
         }
+    
+
+        Vulkan_Drache_Manager volcano;
+        DracheMinibossManager dragon;
+        DracheMiniBossSchweif tail;
+
+        // The volcano dragon's arena: the manager's trigger and a dragon of head, two segments and a
+        // tail that carries a rock.
+        void DragonArena()
+        {
+            volcano = Host.Fill(Make("Vulkan Drache Manager").AddComponent<Vulkan_Drache_Manager>(), 2);
+            volcano.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            volcano.p = Player;
+            GameObject head = Make("Drache");
+            head.AddComponent<Rigidbody2D>();
+            dragon = Host.Fill(head.AddComponent<DracheMinibossManager>(), 5);
+            dragon.player = Player.transform;
+            dragon.DefaultGap = 10;
+            dragon.SpeedGap = 8;
+            dragon.manager = volcano;
+            volcano.drache = dragon;
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject part = i == 0 ? head : Make("Drache Teil " + i);
+                dragon.BodyParts.Add(part);
+                dragon.spriteList.Add(part.AddComponent<SpriteRenderer>());
+            }
+            GameObject end = dragon.BodyParts[3];
+            end.AddComponent<BoxCollider2D>();
+            tail = end.AddComponent<DracheMiniBossSchweif>();
+            tail.manager = dragon;
+            tail.Stein = dragon.FelsAmSchweif;
+            dragon.FelsAmSchweif.AddComponent<BoxCollider2D>();
+            Host.Fill(dragon.FelsAmSchweif.AddComponent<DracheMiniBossSteinFels>());
+        }
+
+        // J45: the dragon fight starts from its trigger; each rock rammed off its tail costs it a
+        // segment, the last one kills it, the arena door rises and the win is saved.
+        [Fact]
+        public void VolcanoDragonFightFromTriggerToSavedDeath()
+        {
+            LoadLevel(DragonArena);
+            Host.Trigger("OnTriggerEnter2D", volcano.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            Host.Run(6f);
+            Assert.True(dragon.moving);
+            Assert.True(Player.canMove);
+
+            for (int i = 0; i < 2; i++) { Bite(dragon.FelsAmSchweif.transform, Player.Haie.Hammerhai); Host.Run(7.5f); }
+            Assert.Equal(2, dragon.BodyParts.Count);
+            Bite(dragon.FelsAmSchweif.transform, Player.Haie.Hammerhai);
+            Host.Run(7f);
+            Assert.True(volcano.save.dead);
+            Assert.Equal(2, Player.save.VulkanBesiegeDracheQuest);
+            Assert.True(Player.canMove);
+            NoErrors();
+        }
+
+        // With the rock off, three tail bites cost a segment, and a fourth one in the same chase
+        // starts the tail's count again instead of taking another.
+        [Fact]
+        public void DragonTailLosesOneSegmentForThreeBites()
+        {
+            LoadLevel(DragonArena);
+            dragon.FelsAmSchweif.SetActive(false);
+            for (int i = 0; i < 4; i++) Bite(tail, Player.Haie.Makohai);
+            Assert.Equal(3, dragon.BodyParts.Count);
+            NoErrors();
+        }
     }
 }

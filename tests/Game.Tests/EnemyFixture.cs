@@ -21,6 +21,7 @@ namespace Game.Tests
                 Movement.moveJoystick = Make("Move Joystick").AddComponent<FixedJoystick>();
                 Movement.aimJoystick = Make("Aim Joystick").AddComponent<FixedJoystick>();
                 Player.gameObject.AddComponent<Betterjump>();
+                UI.SharkSwitchUI.SetActive(false); // shown only while the shark form is chosen
                 Host.Fill(Player.transform.GetChild(0).gameObject.AddComponent<FootStepSFXScript>());
                 extra?.Invoke();
             });
@@ -53,6 +54,18 @@ namespace Game.Tests
             var hit = box.AddComponent<Maki2D_MeleeHitBox>();
             hit.p = Player;
             hit.dir = dir;
+            Host.Trigger("OnTriggerEnter2D", col, target.GetComponent<Collider2D>());
+            UnityEngine.Object.Destroy(box);
+        }
+
+        // One bite (or ram) of the shark form `hai` whose ability hitbox touches `target`.
+        protected void Bite(Component target, Player.Haie hai)
+        {
+            Player.currentHai = hai;
+            GameObject box = Make("Ability Hitbox");
+            var col = box.AddComponent<BoxCollider2D>();
+            col.isTrigger = true;
+            Host.Fill(box.AddComponent<Maki2D_AbilityHitbox>()).p = Player;
             Host.Trigger("OnTriggerEnter2D", col, target.GetComponent<Collider2D>());
             UnityEngine.Object.Destroy(box);
         }
