@@ -166,5 +166,65 @@ namespace Game.Tests
             Assert.Equal(3, dragon.BodyParts.Count);
             NoErrors();
         }
+    
+
+        SeesternKampfManager reef;
+        AI_SeesternMiniboss starfish;
+
+        // The starfish's cave: the manager's trigger and the chained starfish with its hitbox.
+        void StarfishCave()
+        {
+            reef = Make("Seestern Kampf Manager").AddComponent<SeesternKampfManager>();
+            reef.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            GameObject star = Make("Seestern");
+            star.AddComponent<CircleCollider2D>();
+            star.AddComponent<AudioSource>();
+            starfish = Host.Fill(star.AddComponent<AI_SeesternMiniboss>(), 2);
+            starfish.rb = star.AddComponent<Rigidbody2D>();
+            starfish.p = Player;
+            starfish.manager = reef;
+            starfish.maxLife = 3;
+            starfish.currentForce = new Vector2(4, 1);
+            starfish.healthbar.gameObject.AddComponent<Animator>();
+            starfish.HitBox.AddComponent<CircleCollider2D>();
+            starfish.HitBox.AddComponent<SeesternDamagePlayer>().ai = starfish;
+            reef.ai = starfish;
+        }
+
+        // J46: the starfish wakes from its trigger, fights, takes the shark's bites, dies, the door
+        // opens, and on the next start it stays beaten.
+        [Fact]
+        public void StarfishFightFromTriggerToSavedWin()
+        {
+            LoadLevel(StarfishCave);
+            Host.Trigger("OnTriggerEnter2D", reef.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            Host.Run(9f);
+            Assert.True(starfish.inFight);
+            Assert.True(Player.canMove);
+
+            for (int i = 0; i < 3; i++) { Bite(starfish, Player.Haie.Makohai); Host.Run(0.6f); }
+            Host.Run(15f);
+            Assert.True(reef.save.bossBesiegt);
+            Assert.False(starfish.gameObject.activeSelf);
+            Assert.True(Player.canMove);
+            NoErrors();
+
+            Saver.save();
+            Restart();
+            LoadLevel(StarfishCave);
+            Assert.False(starfish.gameObject.activeSelf);
+            Assert.False(reef.GetComponent<Collider2D>().enabled);
+        }
+
+        // Bouncing off a wall turns the starfish's next spin away from it.
+        [Fact]
+        public void StarfishBouncesOffWalls()
+        {
+            LoadLevel(StarfishCave);
+            var wall = Make("Wall").AddComponent<BoxCollider2D>();
+            wall.transform.position = new Vector3(5, 0, 0);
+            Host.Collide("OnCollisionEnter2D", starfish.GetComponent<Collider2D>(), wall);
+            Assert.Equal(new Vector2(-4, 1), starfish.currentForce);
+        }
     }
 }
