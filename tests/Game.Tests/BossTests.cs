@@ -226,5 +226,51 @@ namespace Game.Tests
             Host.Collide("OnCollisionEnter2D", starfish.GetComponent<Collider2D>(), wall);
             Assert.Equal(new Vector2(-4, 1), starfish.currentForce);
         }
+    
+
+        NaarwaalKampfManager arena;
+
+        NarwaalMiniBossAI Narwhal(string name)
+        {
+            GameObject go = Make(name);
+            go.AddComponent<CapsuleCollider2D>();
+            var ai = Host.Fill(go.AddComponent<NarwaalMiniBossAI>());
+            ai.rb = go.AddComponent<Rigidbody2D>();
+            ai.maxLife = 2;
+            go.SetActive(false);
+            return ai;
+        }
+
+        // J47: the narwhal pair appears from the arena's trigger, dashes, each falls to the shark's
+        // bites with its coins, the doors rise and the win is saved, so the trigger starts nothing more.
+        [Fact]
+        public void NarwhalPairFromTriggerToSavedWin()
+        {
+            LoadLevel(() =>
+            {
+                arena = Host.Fill(Make("Kampf Manager").AddComponent<NaarwaalKampfManager>(), 2);
+                arena.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+                arena.p = Player;
+                arena.narwaal = Narwhal("Narwal 1");
+                arena.narwaal2 = Narwhal("Narwal 2");
+            });
+            Host.Trigger("OnTriggerEnter2D", arena.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            Host.Run(8f);
+            Assert.True(Player.canMove);
+            Assert.True(arena.narwaal.isDashing && arena.narwaal2.isDashing);
+
+            foreach (NarwaalMiniBossAI n in new[] { arena.narwaal, arena.narwaal2 })
+                for (int i = 0; i < 2; i++) { Bite(n, Player.Haie.Makohai); Host.Run(0.5f); }
+            Assert.False(arena.narwaal.gameObject.activeSelf || arena.narwaal2.gameObject.activeSelf);
+            Assert.InRange(Coins(), 4, 8);
+            Host.Run(3.5f);
+            Assert.True(arena.save.NarwaalBesiegt);
+            Assert.True(Player.canMove);
+
+            Host.Trigger("OnTriggerEnter2D", arena.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            Host.Run(2f);
+            Assert.False(arena.narwaal.gameObject.activeSelf);
+            NoErrors();
+        }
     }
 }
