@@ -272,5 +272,47 @@ namespace Game.Tests
             Assert.False(arena.narwaal.gameObject.activeSelf);
             NoErrors();
         }
+    
+
+        // J43 (the golem's first fight): the arena's trigger shuts the doors and starts the stone golem,
+        // hits on its broken-off back stone bring it down, the doors rise over the shark tooth and
+        // the win is saved.
+        [Fact]
+        public void StoneGolemMiniFightFromTriggerToSavedWin()
+        {
+            SteingolemMiniKampfManager golemArena = null;
+            LoadLevel(() => golemArena = Host.Fill(Make("Steingolem Kampf Manager").AddComponent<SteingolemMiniKampfManager>(), 2));
+            golemArena.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            golemArena.CinematicUI.AddComponent<Animator>();
+            golemArena.p = Player;
+            AI_Steingolem golem = Enemy<AI_Steingolem>("Steingolem", g =>
+            {
+                g.life = 2;
+                g.hasSharkTooth = true;
+                g.patrolling = false;
+                g.manager = golemArena;
+                g.WayPoint1.position = new Vector3(-10, 0, 0);
+                g.WayPoint2.position = new Vector3(10, 0, 0);
+                g.transform.position = Player.transform.position - new Vector3(3, 0, 0);
+            }, typeof(CapsuleCollider2D), typeof(Rigidbody2D), typeof(Animator));
+            golemArena.SteinGolem = golem.gameObject;
+            var stone = Make("Bruchstein").AddComponent<BoxCollider2D>();
+            stone.transform.SetParent(golem.transform);
+            stone.gameObject.AddComponent<SteinGolemBruchstein>().ai = golem;
+            golemArena.MakoHaiZahn.SetActive(false);
+
+            Host.Trigger("OnTriggerEnter2D", golemArena.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            Host.Run(6.5f);
+            Assert.True(golem.patrolling);
+            Assert.True(Player.canMove);
+
+            for (int i = 0; i < 2; i++) { Swing(stone); Host.Run(0.3f); }
+            Assert.True(golem.isGhost);
+            Host.Run(8f);
+            Assert.True(golemArena.save.kampfGewonnen);
+            Assert.True(golemArena.MakoHaiZahn.activeSelf);
+            Assert.True(Player.canMove);
+            NoErrors();
+        }
     }
 }
