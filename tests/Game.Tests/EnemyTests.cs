@@ -83,5 +83,37 @@ namespace Game.Tests
             Assert.False(Dead(hound));
             Assert.True(hound.GetComponent<AIPath>().enabled);
         }
+    
+
+        // A bitten pufferfish is knocked back for a second, then the knockback ends.
+        [Fact]
+        public void PufferfishKnockbackEndsAfterASecond()
+        {
+            LoadLevel();
+            AI_Kugelfisch fish = Enemy<AI_Kugelfisch>("Kugelfisch", a => { a.maxLife = 3; a.rb = a.GetComponent<Rigidbody2D>(); a.Visual.AddComponent<SpriteRenderer>(); a.Visual.AddComponent<Animator>(); },
+                typeof(CircleCollider2D), typeof(Rigidbody2D));
+            Host.Step();
+            Bite(fish, Player.Haie.Makohai);
+            Assert.True(fish.getsKnockBack);
+            Host.Run(1.1f);
+            Assert.False(fish.getsKnockBack);
+            NoErrors();
+        }
+
+        // The volcano dragon's body parts follow the head's latest path, however long it has flown.
+        [Fact]
+        public void DragonBodyFollowsTheHeadsLatestPath()
+        {
+            LoadLevel();
+            var head = Make("Drache Kopf").AddComponent<Vulkan_Drache_Kopf>();
+            head.rb = head.gameObject.AddComponent<Rigidbody2D>();
+            head.distanceBetweenParts = 0.5f;
+            head.bodyParts = new List<Transform> { head.transform, Make("Teil 1").transform, Make("Teil 2").transform };
+            Host.Run(1f);
+            head.transform.position = new Vector3(10, 0, 0);
+            Host.Run(1f);
+            Assert.True(head.bodyParts[1].position.x > 9 && head.bodyParts[2].position.x > 9);
+            Assert.True(head.positions.Count <= head.bodyParts.Count);
+        }
     }
 }
