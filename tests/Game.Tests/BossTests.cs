@@ -314,5 +314,51 @@ namespace Game.Tests
             Assert.True(Player.canMove);
             NoErrors();
         }
+    
+
+        // J40: the first dungeon's miniboss wakes from its room's trigger, roars into its second stage
+        // at half life, dies at the sword's hits, leaves its corpse and the key, the door opens and the
+        // death is saved.
+        [Fact]
+        public void DungeonMinibossFromTriggerToSavedCorpse()
+        {
+            MiniBossManager room = null;
+            BossAI boss = null;
+            LoadLevel(() =>
+            {
+                room = Host.Fill(Make("MiniBoss Manager").AddComponent<MiniBossManager>(), 2);
+                room.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+                room.Player = Player;
+                GameObject go = Make("MiniBoss", "MiniBoss");
+                go.transform.SetParent(Make("MiniBoss Parent").transform);
+                go.AddComponent<CapsuleCollider2D>();
+                boss = Host.Fill(go.AddComponent<BossAI>(), 2);
+                boss.rb = go.AddComponent<Rigidbody2D>();
+                boss.Parent = go.transform.parent.gameObject;
+                boss.Manager = room;
+                boss.Player = Player.gameObject;
+                boss.HealthBar.gameObject.AddComponent<Animator>();
+                room.Boss = boss;
+                room.Schlüssel.SetActive(false);
+            });
+            Host.Trigger("OnTriggerEnter2D", room.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            Host.Run(9f);
+            Assert.True(boss.started);
+            Assert.True(Player.canMove);
+
+            for (int i = 0; i < 25; i++) Swing(boss);
+            Assert.Equal(2, boss.Aggression);
+            Assert.False(boss.hittable);
+            Host.AnimationEvent(boss.gameObject, "RoarBoolOff");
+            for (int i = 0; i < 24; i++) Swing(boss);
+            Assert.True(boss.dead);
+            Host.AnimationEvent(boss.gameObject, "ReplaceObjectByCorpse");
+            Host.Run(1f);
+            Assert.True(room.save.MiniBossDead);
+            Assert.True(room.Corpse.activeSelf && room.Schlüssel.activeSelf);
+            Assert.False(boss.Parent.activeSelf);
+            Assert.True(Player.canMove);
+            NoErrors();
+        }
     }
 }
