@@ -360,5 +360,60 @@ namespace Game.Tests
             Assert.True(Player.canMove);
             NoErrors();
         }
+    
+
+        // J39: Nekranios comes down from its trigger, takes the sword's hits, roars into its second
+        // phase at 50 life, dies, Temu comes to Maki and the win is saved.
+        [Fact]
+        public void NekraniosFightFromTriggerToSavedWin()
+        {
+            BossFight fight = null;
+            BossEnemy boss = null;
+            LoadLevel(() =>
+            {
+                fight = Host.Fill(Make("Boss Trigger").AddComponent<BossFight>(), 2);
+                fight.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+                fight.p = Player;
+                NPC_Temu temu = fight.temuManager = Host.Fill(Make("Temu").AddComponent<NPC_Temu>(), 2);
+                temu.Player = Player.gameObject;
+                temu.TemuAfterBossObj.AddComponent<Rigidbody2D>();
+                temu.TemuDestinationInfrontMakiAfterBoss.position = new Vector3(100, 0, 0); // Temu walks in from afar
+                foreach (var f in typeof(NPC_Temu).GetFields())
+                    if (f.FieldType == typeof(TemuTrigger))
+                    {
+                        var trigger = Host.Fill(Make(f.Name).AddComponent<TemuTrigger>());
+                        trigger.TemuManager = temu;
+                        f.SetValue(temu, trigger);
+                    }
+                GameObject go = Make("Nekranios", "Boss");
+                go.AddComponent<Animator>();
+                go.AddComponent<SpriteRenderer>();
+                go.AddComponent<CapsuleCollider2D>();
+                boss = Host.Fill(go.AddComponent<BossEnemy>(), 2);
+                boss.rb = go.AddComponent<Rigidbody2D>();
+                boss.p = Player;
+                boss.Player = Player.gameObject;
+                boss.FightLogic = fight;
+                boss.BossTrigger = fight.gameObject;
+                boss.life = 60;
+                boss.timeBetweenAttacks = 100;
+                boss.healthbar.gameObject.AddComponent<Animator>();
+                fight.BossScript = boss;
+            });
+            Host.Trigger("OnTriggerEnter2D", fight.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            Host.Run(8f);
+            Assert.True(boss.canBeHitted);
+            Assert.True(Player.canMove);
+
+            for (int i = 0; i < 10; i++) Swing(boss);
+            Host.Run(6f);
+            Assert.Equal(2, boss.state);
+            for (int i = 0; i < 50; i++) Swing(boss);
+            Host.Run(6f);
+            Assert.True(boss.save.beaten);
+            Assert.True(Player.save.nekrosiGeschafft);
+            Assert.False(boss.gameObject.activeSelf);
+            NoErrors();
+        }
     }
 }
