@@ -415,5 +415,76 @@ namespace Game.Tests
             Assert.False(boss.gameObject.activeSelf);
             NoErrors();
         }
+    
+
+        Octo_Bossfight_Manager temple;
+        Boss_Octo octo;
+        Collider2D octoHead;
+
+        static void Lines(object o)
+        {
+            foreach (var f in o.GetType().GetFields())
+                if (f.FieldType == typeof(string[])) f.SetValue(o, new[] { "...", "..." });
+        }
+
+        // Octo's temple hall: the manager's trigger, Octo with his head, tentacles and his shield down.
+        void OctoHall()
+        {
+            temple = Host.Fill(Make("Octo Bossfight Manager").AddComponent<Octo_Bossfight_Manager>(), 2);
+            temple.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            temple.p = Player;
+            temple.DialogueAnim.gameObject.SetActive(false);
+            Lines(temple);
+            GameObject go = Make("Octo");
+            go.AddComponent<Rigidbody2D>();
+            octoHead = Make("Kopf").AddComponent<BoxCollider2D>();
+            octoHead.transform.SetParent(go.transform);
+            octo = Host.Fill(go.AddComponent<Boss_Octo>(), 2);
+            octo.p = Player;
+            octo.manager = temple;
+            octo.maxLife = 6;
+            octo.lifeBeforeSchildActive = 3;
+            octo.bossHealthBar.gameObject.AddComponent<Animator>();
+            octo.SchutzSchild.SetActive(false);
+            octo.DialogueAnim.gameObject.SetActive(false);
+            foreach (GameObject t in octo.Tentakel) t.AddComponent<Animator>();
+            Lines(octo);
+            temple.octo = octo;
+        }
+
+        // J41: Octo's first fight starts from the hall's trigger, Maki walks up, the talk is tapped
+        // through, the battle starts and the head takes the sword's hits until Octo raises his shield
+        // (phase two), which then keeps the hits off.
+        [Fact]
+        public void OctoFightFromTriggerToHisShield()
+        {
+            LoadLevel(OctoHall);
+            temple.makiPosInFrontOfOcto.position = Player.transform.position;
+            Host.Trigger("OnTriggerEnter2D", temple.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            Host.Run(3.5f);
+            for (int i = 0; i < 3; i++) { Host.Tap("Space"); Host.Step(); }
+            Host.Run(0.5f);
+            Assert.True(Player.canMove);
+            Assert.True(temple.BossHealthBar.activeSelf);
+
+            for (int i = 0; i < 3; i++) Swing(octoHead);
+            Host.Run(3f);
+            Assert.Equal(2, octo.phase);
+            Assert.True(octo.SchutzSchild.activeSelf);
+            Swing(octoHead);
+            Assert.Equal(3, octo.bossHealthBar.value);
+            NoErrors();
+        }
+
+        // Each sweep of the tentacle wheel turns it on by 45 degrees, from -45 to -90 first.
+        [Fact]
+        public void OctoTentacleWheelSweepsFortyFiveDegrees()
+        {
+            LoadLevel(OctoHall);
+            octo.TentakelRadPivot.rotation = Quaternion.Euler(0, 0, -45);
+            octo.StartCoroutine(octo.TentakelRad());
+            Host.Run(1.1f);
+            Assert.InRange(Mathf.DeltaAngle(-90, octo.TentakelRadPivot.eulerAngles.z), -4.5f, 0.5f);
+        }
     }
 }
