@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -485,6 +486,82 @@ namespace Game.Tests
             octo.StartCoroutine(octo.TentakelRad());
             Host.Run(1.1f);
             Assert.InRange(Mathf.DeltaAngle(-90, octo.TentakelRadPivot.eulerAngles.z), -4.5f, 0.5f);
+        }
+    
+
+        Boss_Steingolem golemBoss;
+        SteinGolem_Boss_Trigger golemTrigger;
+
+        Boss_Steingolem_Hand GolemHand(string name)
+        {
+            GameObject go = Make(name);
+            go.AddComponent<Rigidbody2D>();
+            go.AddComponent<BoxCollider2D>();
+            var hand = Host.Fill(go.AddComponent<Boss_Steingolem_Hand>());
+            hand.damageObjFaust = Make(name + " Faust").AddComponent<Steingolem_Faust_DamageObject>();
+            hand.damageObjKrabbelHand = Make(name + " Krabbelhand").AddComponent<Steingolem_Faust_DamageObject>();
+            return hand;
+        }
+
+        // The stone golem's hall under the volcano: its trigger, the golem with head and hands.
+        void GolemHall()
+        {
+            golemTrigger = Make("Steingolem Boss Trigger").AddComponent<SteinGolem_Boss_Trigger>();
+            golemTrigger.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            GameObject go = Make("Steingolem Boss");
+            go.AddComponent<AudioSource>();
+            golemBoss = Host.Fill(go.AddComponent<Boss_Steingolem>(), 2);
+            golemBoss.rb = go.AddComponent<Rigidbody2D>();
+            golemBoss.p = Player;
+            golemBoss.maxLife = 4;
+            golemBoss.lifeForPhase2 = 2;
+            golemBoss.healthBar.gameObject.AddComponent<Animator>();
+            golemBoss.KopfAnim.gameObject.AddComponent<Rigidbody2D>();
+            golemBoss.handR = GolemHand("Hand R");
+            golemBoss.handL = GolemHand("Hand L");
+            golemBoss.kopfLogic = Host.Fill(golemBoss.KopfAnim.gameObject.AddComponent<Boss_Steingolem_Kopf_AnimationEvents>());
+            golemBoss.kopfLogic.boss = golemBoss;
+            golemBoss.kopfLogic.gameObject.AddComponent<BoxCollider2D>();
+            golemBoss.kopfLogic.gameObject.AddComponent<SpriteRenderer>();
+            golemBoss.CutsceneUIObject.SetActive(false);
+            golemBoss.FaustR.AddComponent<Steingolem_Faust_DamageObject>();
+            golemBoss.FaustL.AddComponent<Steingolem_Faust_DamageObject>();
+            Lines(golemBoss);
+            Make("Scene Transition").AddComponent<SceneTrans>().gameObject.AddComponent<Animator>();
+        }
+
+        // J43: the stone golem rises from its trigger, takes the hammerhead's rams on its hands, roars
+        // into its second phase, falls, and once its story pages are read the volcano is saved as done.
+        [Fact]
+        public void StoneGolemBossFromTriggerToSavedWin()
+        {
+            LoadLevel(GolemHall);
+            Host.Trigger("OnTriggerEnter2D", golemTrigger.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            Host.Run(4.5f);
+            Assert.True(Player.canMove);
+
+            for (int i = 0; i < 2; i++) Bite(golemBoss.handR, Player.Haie.Hammerhai);
+            Assert.Equal(2, golemBoss.Phase);
+            Host.Run(6f);
+            for (int i = 0; i < 2; i++) Bite(golemBoss.handL, Player.Haie.Hammerhai);
+            Host.Run(10f);
+            Assert.True(golemBoss.CutsceneUIObject.activeSelf);
+            for (int i = 0; i < 2; i++) { Host.Tap("Space"); Host.Step(); }
+            Assert.True(Player.save.VulkanGeschafft);
+            NoErrors();
+        }
+
+        // While rocks are to fall, a meteor falls between the two spawns each interval: one at once
+        // (the timer has run since the hall was loaded), then one a second.
+        [Fact]
+        public void StoneGolemDropsMeteorsWhileRocksFall()
+        {
+            LoadLevel(GolemHall);
+            golemBoss.Meteor = Make("Meteor");
+            golemBoss.timeBetweenFelsSpawns = 1;
+            golemBoss.spawnFelsen = true;
+            Host.Run(2.5f);
+            Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "Meteor(Clone)"));
         }
     }
 }
