@@ -425,7 +425,7 @@ namespace Game.Tests
         static void Lines(object o)
         {
             foreach (var f in o.GetType().GetFields())
-                if (f.FieldType == typeof(string[])) f.SetValue(o, new[] { "...", "..." });
+                if (f.FieldType == typeof(string[])) f.SetValue(o, new[] { f.Name + " 1", f.Name + " 2" });
         }
 
         // Octo's temple hall: the manager's trigger, Octo with his head, tentacles and his shield down.
@@ -562,6 +562,58 @@ namespace Game.Tests
             golemBoss.spawnFelsen = true;
             Host.Run(2.5f);
             Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "Meteor(Clone)"));
+        }
+    
+
+        // J42: with Octo's first fight won, the final fight at his fortress starts as the sea's player
+        // starts it; after his talk the Riffhai's bites bring him down, his last words are read, he
+        // is gone, the win is saved and the credits roll.
+        [Fact]
+        public void OctoFinalFightFromItsStartToTheCredits()
+        {
+            Octo3D_FightManager fortress = null;
+            Boss_Octo3D octo3D = null;
+            LoadLevel(() =>
+            {
+                fortress = Host.Fill(Make("Octo3D Fight Manager").AddComponent<Octo3D_FightManager>(), 2);
+                fortress.p = Player;
+                fortress.DialogUI.AddComponent<Animator>();
+                fortress.DialogUI.SetActive(false);
+                fortress.CreditsUI.SetActive(false);
+                Lines(fortress);
+                Player.MakiShark.AddComponent<Rigidbody>();
+                fortress.playerHai = Host.Fill(Player.MakiShark.AddComponent<MakiControllerWaterWorld>());
+                fortress.playerHai.p = Player;
+                GameObject go = Make("Octo 3D");
+                go.AddComponent<Rigidbody>();
+                go.AddComponent<SphereCollider>().isTrigger = true;
+                octo3D = Host.Fill(go.AddComponent<Boss_Octo3D>(), 2);
+                octo3D.maxLife = 2;
+                octo3D.healthBar.gameObject.AddComponent<Animator>();
+                foreach (GameObject m in octo3D.MeshObjects) { m.AddComponent<SkinnedMeshRenderer>(); m.AddComponent<Octo_3D_Materials>(); }
+                fortress.octo = octo3D;
+                Player.Octo3DManager = fortress;
+            });
+            Player.save.Octo2DBesiegt = true;
+            Player.Octo3DManager.startCutsceneBeforeFinalFight();
+            Host.Run(2.5f);
+            for (int i = 0; i < 3; i++) { Host.Tap("Space"); Host.Step(); }
+            Host.Run(0.5f);
+            Assert.True(octo3D.canBeDamaged);
+            Assert.True(Player.canMove);
+
+            var bite = Make("Maki3D Ability Hitbox").AddComponent<BoxCollider>();
+            bite.transform.SetParent(Player.MakiShark.transform);
+            bite.gameObject.AddComponent<Maki3D_AbilityHitbox>().p = Player;
+            Player.currentHai = Player.Haie.Riffhai;
+            for (int i = 0; i < 2; i++) Host.Trigger("OnTriggerEnter", bite, octo3D.GetComponent<Collider>());
+            Host.Run(1.5f);
+            for (int i = 0; i < 3; i++) { Host.Tap("Space"); Host.Step(); }
+            Host.Run(6f);
+            Assert.False(octo3D.gameObject.activeSelf);
+            Assert.True(Player.save.OctoFinalBesiegt);
+            Assert.True(fortress.CreditsUI.activeSelf);
+            NoErrors();
         }
     }
 }
