@@ -9,9 +9,9 @@ namespace Game.Tests
     // hit by the player's sword as its hitbox does when a swing touches them.
     public abstract class EnemyFixture : Level
     {
-        protected void LoadLevel(Action extra = null, int index = 1)
+        protected void LoadLevel(Action extra = null)
         {
-            Load(index, () =>
+            Load(1, () =>
             {
                 Make("AchievementManager").AddComponent<AchievementManager>();
                 GameObject coin = Make("Gold Coin", "PhysicCoin");

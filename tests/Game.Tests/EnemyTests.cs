@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Pathfinding;
 using UnityEngine;
 using Xunit;
@@ -114,6 +115,40 @@ namespace Game.Tests
             Host.Run(1f);
             Assert.True(head.bodyParts[1].position.x > 9 && head.bodyParts[2].position.x > 9);
             Assert.True(head.positions.Count <= head.bodyParts.Count);
+        }
+    
+
+        static FallingSpike[] Spikes() => UnityEngine.Object.FindObjectsOfType<FallingSpike>().Where(s => s.name.EndsWith("(Clone)")).ToArray();
+
+        // J38 hazards: while Maki stays under a spike spawner a spike falls every 2 seconds, one that
+        // hits her hurts her and breaks, and the spikes stop once she has left.
+        [Fact]
+        public void SpikesFallWhileMakiIsUnderTheSpawner()
+        {
+            LoadLevel();
+            GameObject spike = Make("Falling Spike");
+            spike.AddComponent<Rigidbody2D>();
+            spike.AddComponent<BoxCollider2D>().isTrigger = true;
+            spike.AddComponent<FallingSpike>();
+            var spawner = Host.Fill(Make("Spike Spawner").AddComponent<SpikeSpawner>());
+            spawner.FallingSpike = spike;
+            var zone = spawner.gameObject.AddComponent<BoxCollider2D>();
+            zone.isTrigger = true;
+            Collider2D maki = Player.GetComponent<Collider2D>();
+
+            Host.Trigger("OnTriggerStay2D", zone, maki);
+            Host.Run(2.1f);
+            Assert.Equal(2, Spikes().Length);
+            int life = Player.save.lifeSaved;
+            Host.Trigger("OnTriggerEnter2D", Spikes()[0].GetComponent<Collider2D>(), maki);
+            Host.Step();
+            Assert.Equal(life - 1, Player.save.lifeSaved);
+            Assert.Single(Spikes());
+
+            Host.Trigger("OnTriggerExit2D", zone, maki);
+            Host.Run(4f);
+            Assert.Single(Spikes());
+            NoErrors();
         }
     }
 }
