@@ -17,6 +17,15 @@ namespace Game.Tests
             ["Skelett"] = f => f.Enemy<SkelettAI>("Skelett", a => a.canBeHitted = true, typeof(Animator), typeof(BoxCollider2D), typeof(Rigidbody2D)),
         };
 
+        static readonly Dictionary<string, Func<EnemyFixture, MonoBehaviour>> SeaEnemies = new Dictionary<string, Func<EnemyFixture, MonoBehaviour>>
+        {
+            ["Krabbe"] = f => f.Enemy<AI_Krabbe>("Krabbe", a => { a.maxLife = 2; a.Visual.AddComponent<SpriteRenderer>(); }, typeof(CircleCollider2D), typeof(Rigidbody2D)),
+            ["Kugelfisch"] = f => f.Enemy<AI_Kugelfisch>("Kugelfisch", a => { a.maxLife = 2; a.rb = a.GetComponent<Rigidbody2D>(); a.colliders = new[] { a.GetComponent<Collider2D>() }; a.Visual.AddComponent<SpriteRenderer>(); a.Visual.AddComponent<Animator>(); },
+                typeof(CircleCollider2D), typeof(Rigidbody2D)),
+            ["Oktopus"] = f => f.Enemy<AI_Oktopus>("Oktopus", a => { a.maxLife = 2; a.life = 2; a.rb = a.GetComponent<Rigidbody2D>(); a.colliders = new[] { a.GetComponent<Collider2D>() }; a.Visual.AddComponent<SpriteRenderer>(); a.Visual.AddComponent<Animator>(); },
+                typeof(CircleCollider2D), typeof(Rigidbody2D)),
+        };
+
         static bool Dead(MonoBehaviour ai) => !ai || !ai.gameObject.activeSelf || !ai.GetComponent<Collider2D>().enabled;
 
         // J38: an enemy hurts the player on contact, takes the sword's hits, dies with 2-4 coins as a
@@ -148,6 +157,28 @@ namespace Game.Tests
             Host.Trigger("OnTriggerExit2D", zone, maki);
             Host.Run(4f);
             Assert.Single(Spikes());
+            NoErrors();
+        }
+    
+
+        // J38 in the sea: crab, pufferfish and octopus take the Mako's bites, die with 2-4 coins as
+        // ghosts and are back whole when their room is entered again.
+        [Theory]
+        [InlineData("Krabbe")]
+        [InlineData("Kugelfisch")]
+        [InlineData("Oktopus")]
+        public void SeaEnemyDiesToBitesWithCoinsAndRespawns(string kind)
+        {
+            LoadLevel();
+            MonoBehaviour ai = SeaEnemies[kind](this);
+            Host.Step();
+            for (int i = 0; i < 4 && !Dead(ai); i++) { Bite(ai, Player.Haie.Makohai); Host.Run(2.1f); }
+            Assert.True(Dead(ai));
+            Assert.InRange(Coins(), 2, 4);
+
+            ai.gameObject.SetActive(false);
+            ai.gameObject.SetActive(true);
+            Assert.False(Dead(ai));
             NoErrors();
         }
     }
