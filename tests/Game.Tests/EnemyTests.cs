@@ -14,6 +14,8 @@ namespace Game.Tests
             ["Bat"] = f => f.Enemy<BatAI>("Bat", null, typeof(SpriteRenderer), typeof(Animator), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(AIPath)),
             ["Flyrus"] = f => f.Enemy<FlyrusAI>("Flyrus", a => a.timeBetweenShots = 100, typeof(SpriteRenderer), typeof(Animator), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(AIPath)),
             ["KrabbelSpinne"] = f => f.Enemy<KrabbelSpinneAI>("Spider", a => { a.life = 3; a.canRespawn = true; }, typeof(Animator), typeof(CapsuleCollider2D), typeof(Rigidbody2D)),
+            ["BlattSamurai"] = f => f.Enemy<BlattSamuraiAI>("Blatt Samurai", a => { a.life = 3; a.WayPoint1.position = new Vector3(-10, 0, 0); a.WayPoint2.position = new Vector3(10, 0, 0); },
+                typeof(CapsuleCollider2D), typeof(Rigidbody2D)),
             ["Skelett"] = f => f.Enemy<SkelettAI>("Skelett", a => a.canBeHitted = true, typeof(Animator), typeof(BoxCollider2D), typeof(Rigidbody2D)),
         };
 
@@ -34,6 +36,7 @@ namespace Game.Tests
         [InlineData("Bat")]
         [InlineData("Flyrus")]
         [InlineData("KrabbelSpinne")]
+        [InlineData("BlattSamurai")]
         public void EnemyHurtsTakesHitsDiesWithCoinsAndRespawns(string kind)
         {
             LoadLevel();
