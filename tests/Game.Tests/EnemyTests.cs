@@ -16,6 +16,12 @@ namespace Game.Tests
             ["KrabbelSpinne"] = f => f.Enemy<KrabbelSpinneAI>("Spider", a => { a.life = 3; a.canRespawn = true; }, typeof(Animator), typeof(CapsuleCollider2D), typeof(Rigidbody2D)),
             ["BlattSamurai"] = f => f.Enemy<BlattSamuraiAI>("Blatt Samurai", a => { a.life = 3; a.WayPoint1.position = new Vector3(-10, 0, 0); a.WayPoint2.position = new Vector3(10, 0, 0); },
                 typeof(CapsuleCollider2D), typeof(Rigidbody2D)),
+            ["FallSpinne"] = f => f.Enemy<FallSpinneAI>("Fall Spinne", a =>
+            {
+                a.life = 3;
+                a.bodyCollider = new GameObject("Spinne").AddComponent<CapsuleCollider2D>();
+                a.bodyCollider.transform.SetParent(a.transform);
+            }, typeof(BoxCollider2D), typeof(Animator)),
             ["Skelett"] = f => f.Enemy<SkelettAI>("Skelett", a => a.canBeHitted = true, typeof(Animator), typeof(BoxCollider2D), typeof(Rigidbody2D)),
         };
 
@@ -58,10 +64,11 @@ namespace Game.Tests
     
 
         // A hit at least as strong as the life left kills (the strength potion makes the sword hit 3):
-        // a bat or spider with 3 life dies at the first swing, the skeleton's 6 at the second.
+        // a bat or spiders with 3 life die at the first swing, the skeleton's 6 at the second.
         [Theory]
         [InlineData("Bat", 1)]
         [InlineData("KrabbelSpinne", 1)]
+        [InlineData("FallSpinne", 1)]
         [InlineData("Skelett", 2)]
         public void AHitAsStrongAsTheLifeLeftKills(string kind, int swings)
         {
@@ -70,9 +77,10 @@ namespace Game.Tests
             if (ai is BatAI bat) bat.life = 3;
             Host.Step();
             Player.Power = 3;
-            for (int i = 1; i < swings; i++) { Swing(ai); Host.Run(1f); }
+            Component body = ai is FallSpinneAI spider ? spider.bodyCollider : ai; // the hanging spider's body
+            for (int i = 1; i < swings; i++) { Swing(body); Host.Run(1f); }
             Assert.False(Dead(ai));
-            Swing(ai);
+            Swing(body);
             Host.Step();
             Assert.True(Dead(ai));
         }
