@@ -61,6 +61,7 @@ namespace Game.Tests
             player.AddComponent<Rigidbody2D>();
             player.AddComponent<CapsuleCollider2D>();
             Player = Host.Fill(player.AddComponent<Player>());
+            Player.sharedAcrossScenes = true;
             Movement = Host.Fill(player.AddComponent<Movement>(), 3);
 
             UI = Host.Fill(Make("UI Manager").AddComponent<UIManager>(), 3);
