@@ -297,7 +297,9 @@ public class KanonenMinispiel_FelsSpawner : MonoBehaviour
         ÖffnenButton.onClick.RemoveAllListeners();
         VerlassenButton.onClick.RemoveAllListeners();
         GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Antwort();
+        GameObject.FindWithTag("Sound").GetComponent<SoundManager>().SwapToDefaultAudio();
         DialogueUI.SetActive(false);
+        p.ui.DeactiveUIInCutscene.SetActive(true);
         p.canMove = true;
         p.GetComponent<Rigidbody2D>().isKinematic = false;
         p.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
@@ -336,6 +338,7 @@ public class KanonenMinispiel_FelsSpawner : MonoBehaviour
 
         GameObject.FindWithTag("Sound").GetComponent<SoundManager>().SwapToDefaultAudio();
         FindObjectOfType <MinigameTutorialManager>().MiniGameEndUI.SetActive(false);
+        p.ui.DeactiveUIInCutscene.SetActive(true);
         p.GetComponent<Rigidbody2D>().isKinematic = false;
         p.canMove = true;
         p.GetComponent<Rigidbody2D>().velocity = Vector2.zero;

@@ -562,7 +562,7 @@ public class MinigameTutorialManager : MonoBehaviour
     /// <summary>
     /// Shows the result screen, sets up restart, and updates the best score in the player's save.
     /// gewonnen false always shows Unranked, and only a won game updates the best score. A gold
-    /// medal sets the game's gold flag in the save.
+    /// medal sets the game's gold flag in the save and checks the trophy hunter achievement.
     /// </summary>
     public void OpenGameEndUI(string Game, float score, UnityAction func_RestartBtn, bool gewonnen)
     {
@@ -587,6 +587,7 @@ public class MinigameTutorialManager : MonoBehaviour
                 if(Game == "Beerenjagd") player.save.Beerenfang_Gold = true;
                 if(Game == "KanonenSchuss") player.save.Kanone_Gold = true;
                 if(Game == "Wettrennen") player.save.Wettrennen_Gold = true;
+                FindObjectOfType<AchievementManager>().ACH_TrophyHunter();
             }
         }
 

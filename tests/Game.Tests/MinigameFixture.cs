@@ -20,6 +20,7 @@ namespace Game.Tests
             Tutor.MiniGameEndUI.SetActive(false);
             Make("Achievement Manager").AddComponent<AchievementManager>();
             Movement.moveJoystick = Make("Joystick").AddComponent<FixedJoystick>();
+            UI.SharkSwitchUI.SetActive(false);
             extra();
         });
 

@@ -235,12 +235,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AllSevenGoldMedalsMakeTheTrophyHunter()
+        public void WinningTheLastGoldMedalUnlocksTheTrophyHunter()
         {
+            Steamworks.SteamUserStats.ResetAll();
             LoadWith(() => { });
             foreach (var (game, score) in new[] { ("Dart", 3f), ("Wasserball", 31f), ("GetränkMixer", 8f), ("Ringflug", 46f), ("Beerenjagd", 51f), ("KanonenSchuss", 41f), ("Wettrennen", 31f) })
+            {
+                Steamworks.SteamUserStats.GetAchievement("ACH_Trophy_Hunter", out bool before);
+                Assert.False(before);
                 Tutor.OpenGameEndUI(game, score, () => { }, true);
-            Assert.True(Object.FindObjectOfType<AchievementManager>().AlleMinispieleGold());
+            }
+            Steamworks.SteamUserStats.GetAchievement("ACH_Trophy_Hunter", out bool unlocked);
+            Assert.True(unlocked);
         }
 
         // --- J31 Painting ---
@@ -452,6 +458,327 @@ namespace Game.Tests
             spawner.VerlassenButton.onClick.Invoke();
             Host.Run(2.2f);
             Assert.Equal(3, spawner.Beeren.Count);
+        }
+
+        // --- J24 Cannon ---
+        NPC_AlterSteinDämon demon;
+        KanonenMinispiel_FelsSpawner rocks;
+        KanoneMovement cannon;
+
+        void LoadCannon() => LoadWith(() =>
+        {
+            GameObject game = Make("Kanonen Minigame");
+            rocks = Thing<KanonenMinispiel_FelsSpawner>("Fels Spawner");
+            rocks.transform.SetParent(game.transform);
+            rocks.Felsen = new System.Collections.Generic.List<KanonenMiniSpiel_Fels>();
+            rocks.Fels = Prefab("Fels", typeof(Rigidbody2D), typeof(BoxCollider2D));
+            Host.Fill(rocks.Fels.AddComponent<KanonenMiniSpiel_Fels>());
+            rocks.p = Player;
+            cannon = Make("Kanone").AddComponent<KanoneMovement>();
+            cannon.transform.SetParent(game.transform);
+            cannon.rb = cannon.gameObject.AddComponent<Rigidbody2D>();
+            rocks.kanoneAnim = cannon.gameObject.AddComponent<Animator>();
+            Host.Fill(cannon).spawner = rocks;
+            cannon.speed = 5;
+            cannon.Kugel = Prefab("Kugel", typeof(Rigidbody2D), typeof(CircleCollider2D));
+            cannon.Kugel.AddComponent<KanonenKugel>().rb = cannon.Kugel.GetComponent<Rigidbody2D>();
+            Host.Fill(Make("Cam (Kanonen Minigame)").AddComponent<CamerFollow>()).transform.SetParent(game.transform);
+            game.SetActive(false);
+            demon = Lines(Thing<NPC_AlterSteinDämon>("Alter Stein Dämon", 1));
+            demon.p = Player;
+            demon.MinispielObj = game;
+            demon.spawner = rocks;
+            rocks.ai = demon;
+        });
+
+        // The cannon fires (its animation's event) and the ball meets `rock`.
+        void Hit(KanonenMiniSpiel_Fels rock)
+        {
+            Host.AnimationEvent(cannon.gameObject, "Shoot");
+            Host.Trigger("OnTriggerEnter2D", GameObject.Find("Kugel(Clone)").GetComponent<Collider2D>(), rock.GetComponent<Collider2D>());
+            Host.Step();
+        }
+
+        // The newest rock falls into the spawner's trigger at the bottom.
+        void FallThrough() =>
+            Host.Trigger("OnTriggerEnter2D", rocks.Felsen[rocks.Felsen.Count - 1].GetComponent<Collider2D>(), rocks.GetComponent<Collider2D>());
+
+        [Fact]
+        public void CannonBreaksRocksUntilThreeFallThroughAndGivesTheHudBack()
+        {
+            LoadCannon();
+            Interact(demon);
+            Accept(demon.OkIchHelfAusBtn);
+            Assert.True(Tutor.TutorialUI.activeSelf);
+            ConfirmAndCount();
+            Assert.True(rocks.start);
+            Assert.False(UI.DeactiveUIInCutscene.activeSelf);
+            Host.SetAxis("Horizontal", 1);
+            Host.Run(0.1f);
+            Host.SetAxis("Horizontal", 0);
+            Assert.Equal(5, cannon.rb.velocity.x);
+            Host.Run(3f);
+            KanonenMiniSpiel_Fels rock = Assert.Single(rocks.Felsen);
+            while (rock) Hit(rock);
+            Assert.Equal(1, rocks.rocksDestroyed);
+            for (int i = 0; i < 3; i++) { Host.Run(3f); FallThrough(); }
+            Assert.Equal(0, rocks.life);
+            Assert.True(Tutor.MiniGameEndUI.activeSelf);
+            Assert.Equal(1, Player.save.KanonenSpielScore);
+            CloseEndScreen();
+            Assert.False(demon.MinispielObj.activeSelf);
+            Assert.True(Player.canMove);
+            Assert.True(UI.DeactiveUIInCutscene.activeSelf);
+        }
+
+        [Fact]
+        public void CannonRockNeedsAllItsHitsAndCountsOnce()
+        {
+            LoadCannon();
+            demon.StartZapferei();
+            Host.Run(5.1f);
+            rocks.SpawnFels();
+            KanonenMiniSpiel_Fels rock = rocks.Felsen[0];
+            rock.life = 3;
+            Hit(rock);
+            Hit(rock);
+            Assert.True(rock);
+            Assert.Equal(0, rocks.rocksDestroyed);
+            Hit(rock);
+            Assert.False(rock);
+            Assert.Equal(1, rocks.rocksDestroyed);
+        }
+
+        [Theory]
+        [InlineData(7, 5f, 3f)]
+        [InlineData(8, 6f, 2.5f)]
+        [InlineData(40, 9f, 1f)]
+        public void CannonRocksFallFasterAndComeQuickerAsMoreBreak(int broken, float speed, float delay)
+        {
+            LoadCannon();
+            demon.StartZapferei();
+            Host.Run(5.1f);
+            for (int i = 0; i < broken; i++) rocks.destroyedARock();
+            rocks.SpawnFels();
+            Assert.Equal(speed, rocks.Felsen[0].speed);
+            Assert.Equal(delay, rocks.delayBetweenSpawns);
+        }
+
+        [Fact]
+        public void CannonRockFallingWhileTheQuitQuestionIsOpenCostsNoLifeAndQuittingRestoresTheLevel()
+        {
+            LoadCannon();
+            rocks.DialogueUI.AddComponent<Animator>();
+            foreach (Button b in new[] { rocks.ÖffnenButton, rocks.VerlassenButton })
+                Make("Label").AddComponent<TMPro.TextMeshProUGUI>().transform.SetParent(b.transform);
+            demon.StartZapferei();
+            Host.Run(5.1f);
+            rocks.SpawnFels();
+            Host.Tap("Tab");
+            Host.Run(0.6f);
+            Assert.False(rocks.start);
+            FallThrough();
+            Assert.Equal(3, rocks.life);
+            rocks.ÖffnenButton.onClick.Invoke();
+            Assert.False(demon.MinispielObj.activeSelf);
+            Assert.True(Player.canMove);
+            Assert.Same(Sound.defaultAudio, Sound.audioSource.clip);
+            Assert.True(UI.DeactiveUIInCutscene.activeSelf);
+        }
+
+        // --- J26 Narwhal race ---
+        NPC_NarWaalWettrennen naro;
+        NarwaalWettrennen narwal;
+        VisualisiereStrecke route;
+
+        void LoadRace() => LoadWith(() =>
+        {
+            GameObject strecke = Make("Strecke");
+            for (int i = 1; i <= 4; i++)
+            {
+                GameObject point = Make("Wegpunkt " + i);
+                point.transform.SetParent(strecke.transform);
+                At(point, 333.11f + 10 * i, 18.57f);
+            }
+            route = Make("Strecke Visualisierung").AddComponent<VisualisiereStrecke>();
+            route.StreckeParent = strecke.transform;
+            GameObject race = Make("Wettrennen");
+            race.SetActive(false);
+            narwal = Make("Narwal").AddComponent<NarwaalWettrennen>();
+            narwal.transform.SetParent(race.transform);
+            narwal.rb = narwal.gameObject.AddComponent<Rigidbody2D>();
+            Host.Fill(narwal).CameraAtGoal.SetActive(false);
+            Make("Zeit").AddComponent<TMPro.TextMeshProUGUI>().transform.SetParent(UI.TimerSign.transform);
+            Thing<NarwaalZiellinie>("Ziellinie").transform.SetParent(race.transform);
+            naro = Lines(Thing<NPC_NarWaalWettrennen>("Naro"));
+            naro.p = Player;
+            naro.narwalAI = narwal;
+            naro.ZapfereiObject = race;
+            naro.coinsBenötigt = 80;
+            naro.OkIchHelfAusBtn.transform.localPosition = new Vector3(0, -806, 0);
+            narwal.ai = naro;
+            Player.gameObject.AddComponent<Betterjump>();
+        });
+
+        [Fact]
+        public void RaceWonAtTheFinishLineKeepsTheTimeAndGivesTheMap()
+        {
+            LoadRace();
+            Player.save.coinsSaved = 100;
+            Interact(naro);
+            Accept(naro.OkIchHelfAusBtn);
+            Assert.True(Tutor.TutorialUI.activeSelf);
+            ConfirmAndCount();
+            Assert.True(narwal.raceStart);
+            Wait(40);
+            Host.Trigger("OnTriggerEnter2D", Player.GetComponent<Collider2D>(), GameObject.Find("Ziellinie").GetComponent<Collider2D>());
+            Host.Run(3.1f);
+            Assert.True(Tutor.MiniGameEndUI.activeSelf);
+            Assert.InRange(Player.save.WettrennenScore, 40f, 41f);
+            CloseEndScreen();
+            Assert.False(narwal.transform.parent.gameObject.activeSelf);
+            Host.Tap("Space");
+            Host.Run(0.4f);
+            UI.OkMapUpgradedBtn.onClick.Invoke();
+            Host.Run(0.6f);
+            Assert.True(Player.save.gotDungeon3Map);
+            Assert.Contains("Karte", Player.save.Items);
+            Assert.Equal(100, Player.save.coinsSaved);
+            Assert.True(Player.canMove);
+        }
+
+        [Fact]
+        public void NarwhalSwimsTheRouteOnwardFromItsThirdPointAndWinsAtTheLast()
+        {
+            LoadRace();
+            Player.save.coinsSaved = 100;
+            naro.StartZapferei();
+            Host.Run(5.1f);
+            for (int i = 2; i < route.Strecke.Length; i++)
+            {
+                Assert.Same(route.Strecke[i], narwal.nextWayPoint);
+                narwal.transform.position = narwal.nextWayPoint.position;
+                Host.Step();
+            }
+            Host.Run(3.1f);
+            Assert.True(Tutor.MiniGameEndUI.activeSelf);
+            Assert.Same(Tutor.Unranked, Tutor.MedailleImgGameOver.sprite);
+            Assert.Equal(0f, Player.save.WettrennenScore);
+            CloseEndScreen();
+            Host.Tap("Space");
+            Host.Run(0.4f);
+            Assert.Equal(20, Player.save.coinsSaved);
+        }
+
+        // --- J28 Fishing ---
+        FishingSpot spot;
+
+        void LoadFishing()
+        {
+            LoadWith(() =>
+        {
+            spot = Thing<FishingSpot>("Angelstelle", 3);
+            spot.p = Player;
+            string[] fish = { "Goldbarsch", "Emeraldperch", "Blueperch" };
+            for (int i = 0; i < 3; i++) spot.possibleFishes[i].name = fish[i];
+            spot.FishingUI.AddComponent<Animator>();
+            new GameObject("Rolle", typeof(AudioSource)).transform.SetParent(spot.FishingUI.transform);
+            spot.FishingUI.SetActive(false);
+            spot.AngelRadRotation.AddComponent<RotateObject>();
+            spot.DialogueUI.AddComponent<Animator>();
+            spot.DialogueUI.SetActive(false);
+            Movement.AngelnSprechblase.AddComponent<Animator>();
+            Movement.ground = LayerMask.GetMask("Ground");
+            GameObject ground = Make("Ground");
+            ground.layer = LayerMask.NameToLayer("Ground");
+            ground.AddComponent<BoxCollider2D>().size = new Vector2(2, 0.2f);
+            Inventory.Fische = new Fisch[6];
+            for (int i = 0; i < 6; i++)
+                Inventory.Fische[i] = new Fisch { name_Englisch = "Fish " + i, description_Englisch = "", Fundort_Englisch = "", Seltenheit = i % 3 + 1 };
+            Inventory.FischBuchUI.SetActive(false);
+            Inventory.Smaragdbarsch.AddComponent<Image>();
+        });
+            At(GameObject.Find("Ground"), Player.transform.position.x, Player.transform.position.y - 0.1f);
+            Host.Step();
+        }
+
+        // The gauge swings between borders both put at height y.
+        void Gauge(float y)
+        {
+            At(spot.IndicatorBorderTop.gameObject, 0, y);
+            At(spot.IndicatorBorderBottom.gameObject, 0, y);
+        }
+
+        // Waits at the spot until a fish bites, then strikes and stops the gauge.
+        void Reel()
+        {
+            for (int i = 0; i < 40 && !spot.fischAnAngel; i++) Host.Run(0.5f);
+            Host.Tap("Space");
+            Assert.True(spot.FishingUI.activeSelf);
+            Host.Tap("Space");
+        }
+
+        [Fact]
+        public void FishingCatchesAFishIntoTheBagAndTheFishBook()
+        {
+            LoadFishing();
+            Gauge(50);
+            Player.save.Items.Add("FishingRod");
+            Random.InitState(5);
+            Interact(spot);
+            Assert.True(spot.waitingForFisch);
+            Reel();
+            Host.Run(0.6f);
+            Assert.Equal("Emeraldperch", spot.FischAnDerAngel.name);
+            Assert.Contains("Emeraldperch", Player.save.Items);
+            Assert.True(Player.save.SmaragdBarschGefunden);
+            UI.OKButton.onClick.Invoke();
+            Host.Run(1f);
+            Assert.True(Player.canMove);
+            Assert.False(spot.FishingUI.activeSelf);
+            Inventory.FischBuchBtn.onClick.Invoke();
+            Assert.True(Inventory.FischBuchUI.activeSelf);
+            Assert.Equal("----", Inventory.fischSeltenheitText.text);
+            Inventory.nextFishBtn.onClick.Invoke();
+            Assert.Equal("FISH 1", Inventory.fischNameText.text);
+            Assert.Equal("RARE", Inventory.fischSeltenheitText.text);
+        }
+
+        [Fact]
+        public void FishStoppedOutsideTheZoneEscapesAndFreesThePlayer()
+        {
+            LoadFishing();
+            Gauge(0);
+            Player.save.Items.Add("FishingRod");
+            Vector3 before = Player.transform.position;
+            Random.InitState(2);
+            Interact(spot);
+            Reel();
+            Assert.True(spot.DialogueUI.activeSelf);
+            Host.Tap("Space");
+            Host.Run(1f);
+            Assert.False(spot.DialogueUI.activeSelf);
+            Assert.False(spot.FishingUI.activeSelf);
+            Assert.Single(Player.save.Items);
+            Assert.True(Player.canMove);
+            Assert.Equal(before, Player.transform.position);
+        }
+
+        [Fact]
+        public void RarerFishBiteLessOftenAndSwingTheGaugeFaster()
+        {
+            LoadFishing();
+            Random.InitState(1);
+            var counts = new int[3];
+            for (int i = 0; i < 1100; i++)
+            {
+                int fish = System.Array.IndexOf(spot.possibleFishes, spot.chooseFish());
+                counts[fish]++;
+                Assert.Equal(new[] { 5f, 3f, 2f }[fish], spot.speedOfIndicator);
+            }
+            Assert.InRange(counts[0], 150, 250);
+            Assert.InRange(counts[1], 340, 460);
+            Assert.InRange(counts[2], 440, 560);
         }
     }
 }
