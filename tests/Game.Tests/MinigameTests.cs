@@ -676,28 +676,29 @@ namespace Game.Tests
         void LoadFishing()
         {
             LoadWith(() =>
-        {
-            spot = Thing<FishingSpot>("Angelstelle", 3);
-            spot.p = Player;
-            string[] fish = { "Goldbarsch", "Emeraldperch", "Blueperch" };
-            for (int i = 0; i < 3; i++) spot.possibleFishes[i].name = fish[i];
-            spot.FishingUI.AddComponent<Animator>();
-            new GameObject("Rolle", typeof(AudioSource)).transform.SetParent(spot.FishingUI.transform);
-            spot.FishingUI.SetActive(false);
-            spot.AngelRadRotation.AddComponent<RotateObject>();
-            spot.DialogueUI.AddComponent<Animator>();
-            spot.DialogueUI.SetActive(false);
-            Movement.AngelnSprechblase.AddComponent<Animator>();
-            Movement.ground = LayerMask.GetMask("Ground");
-            GameObject ground = Make("Ground");
-            ground.layer = LayerMask.NameToLayer("Ground");
-            ground.AddComponent<BoxCollider2D>().size = new Vector2(2, 0.2f);
-            Inventory.Fische = new Fisch[6];
-            for (int i = 0; i < 6; i++)
-                Inventory.Fische[i] = new Fisch { name_Englisch = "Fish " + i, description_Englisch = "", Fundort_Englisch = "", Seltenheit = i % 3 + 1 };
-            Inventory.FischBuchUI.SetActive(false);
-            Inventory.Smaragdbarsch.AddComponent<Image>();
-        });
+            {
+                spot = Thing<FishingSpot>("Angelstelle", 3);
+                spot.p = Player;
+                string[] fish = { "Goldbarsch", "Emeraldperch", "Blueperch" };
+                for (int i = 0; i < 3; i++) spot.possibleFishes[i].name = fish[i];
+                spot.FishingUI.AddComponent<Animator>();
+                new GameObject("Rolle", typeof(AudioSource)).transform.SetParent(spot.FishingUI.transform);
+                spot.FishingUI.SetActive(false);
+                spot.AngelRadRotation.AddComponent<RotateObject>();
+                spot.DialogueUI.AddComponent<Animator>();
+                spot.DialogueUI.SetActive(false);
+                Movement.AngelnSprechblase.AddComponent<Animator>();
+                Movement.ground = LayerMask.GetMask("Ground");
+                GameObject ground = Make("Ground");
+                ground.layer = LayerMask.NameToLayer("Ground");
+                ground.AddComponent<BoxCollider2D>().size = new Vector2(2, 0.2f);
+                Inventory.Fische = new Fisch[6];
+                for (int i = 0; i < 6; i++)
+                    Inventory.Fische[i] = new Fisch { name_Englisch = "Fish " + i, description_Englisch = "", Fundort_Englisch = "", Seltenheit = i % 3 + 1 };
+                Inventory.FischBuchUI.SetActive(false);
+                Inventory.Smaragdbarsch.AddComponent<Image>();
+            });
+            // The ground under the player where the save has put it.
             At(GameObject.Find("Ground"), Player.transform.position.x, Player.transform.position.y - 0.1f);
             Host.Step();
         }
