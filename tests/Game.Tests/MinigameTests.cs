@@ -519,7 +519,12 @@ namespace Game.Tests
             Assert.Equal(5, cannon.rb.velocity.x);
             Host.Run(3f);
             KanonenMiniSpiel_Fels rock = Assert.Single(rocks.Felsen);
-            while (rock) Hit(rock);
+            rock.life = 2;
+            Hit(rock);
+            Assert.True(rock);
+            Assert.Equal(0, rocks.rocksDestroyed);
+            Hit(rock);
+            Assert.False(rock);
             Assert.Equal(1, rocks.rocksDestroyed);
             for (int i = 0; i < 3; i++) { Host.Run(3f); FallThrough(); }
             Assert.Equal(0, rocks.life);
@@ -529,24 +534,6 @@ namespace Game.Tests
             Assert.False(demon.MinispielObj.activeSelf);
             Assert.True(Player.canMove);
             Assert.True(UI.DeactiveUIInCutscene.activeSelf);
-        }
-
-        [Fact]
-        public void CannonRockNeedsAllItsHitsAndCountsOnce()
-        {
-            LoadCannon();
-            demon.StartZapferei();
-            Host.Run(5.1f);
-            rocks.SpawnFels();
-            KanonenMiniSpiel_Fels rock = rocks.Felsen[0];
-            rock.life = 3;
-            Hit(rock);
-            Hit(rock);
-            Assert.True(rock);
-            Assert.Equal(0, rocks.rocksDestroyed);
-            Hit(rock);
-            Assert.False(rock);
-            Assert.Equal(1, rocks.rocksDestroyed);
         }
 
         [Theory]
