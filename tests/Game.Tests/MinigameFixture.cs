@@ -20,7 +20,7 @@ namespace Game.Tests
             Tutor.MiniGameEndUI.SetActive(false);
             Make("Achievement Manager").AddComponent<AchievementManager>();
             Movement.moveJoystick = Make("Joystick").AddComponent<FixedJoystick>();
-            UI.SharkSwitchUI.SetActive(false);
+            UI.SharkSwitchUI.SetActive(false); // closed until the shark key opens it, as in a level
             extra();
         });
 
