@@ -9,10 +9,15 @@ public class VisualisiereStrecke : MonoBehaviour
     public Transform[] Strecke;
     public Transform StreckeParent;
 
-    void Start()
+    void Awake()
     {
         // The race reads the route in play, where OnDrawGizmos does not run.
         Strecke = StreckeParent.GetComponentsInChildren<Transform>();
+    }
+
+    void Start()
+    {
+        
     }
 
     void OnDrawGizmos()
