@@ -8,12 +8,12 @@ namespace Game.Tests
 {
     // The level with a quest giver as its scene holds it: sprite, trigger, animator and voice on its object,
     // the player and the UI manager set, its panels closed, its answer buttons at rest (y -806) with a label,
-    // and each text of the inspector its own lines: "<field> 1" ... "<field> 5".
+    // and each text of the inspector its own lines: "<field> 1" ... "<field> <lines>".
     public abstract class Quests : People
     {
-        protected T Giver<T>(string name = null) where T : MonoBehaviour => (T)Giver(typeof(T), name);
+        protected T Giver<T>(string name = null, int lines = 5) where T : MonoBehaviour => (T)Giver(typeof(T), name, lines);
 
-        protected Component Giver(Type type, string name = null)
+        protected Component Giver(Type type, string name = null, int lines = 5)
         {
             GameObject go = Make(name ?? type.Name);
             go.AddComponent<SpriteRenderer>();
@@ -26,7 +26,7 @@ namespace Game.Tests
                 object value = f.GetValue(npc);
                 if (f.FieldType == typeof(Player)) f.SetValue(npc, Player);
                 else if (f.FieldType == typeof(UIManager)) f.SetValue(npc, UI);
-                else if (f.FieldType == typeof(string[])) f.SetValue(npc, Enumerable.Range(1, 5).Select(i => f.Name + " " + i).ToArray());
+                else if (f.FieldType == typeof(string[])) f.SetValue(npc, Enumerable.Range(1, lines).Select(i => f.Name + " " + i).ToArray());
                 else if (f.FieldType == typeof(string)) f.SetValue(npc, f.Name);
                 else if (value is GameObject g && !g.GetComponent<Animator>()) g.AddComponent<Animator>();
                 else if (value is Button b)

@@ -107,5 +107,61 @@ namespace Game.Tests
             Assert.Equal(greeting, quentin.FrageTxt.text);
             NoErrors();
         }
-    }
+    
+        static int Quest(PlayerSaveData save, string quest) => (int)typeof(PlayerSaveData).GetField(quest).GetValue(save);
+
+        // A giver's first talk, E and Space through its lines in the chosen language, gives its quest;
+        // the player moves again and the save keeps the quest after a restart.
+        [Theory]
+        [InlineData(typeof(NPC_Pirat), "PiratenFluchQuest", 0, "dialogErstesTreffen_Englisch", 5)]
+        [InlineData(typeof(NPC_Raupe), "BeerenHungerQuestRaupe", 1, "dialogErstesTreffen", 3)]
+        [InlineData(typeof(NPC_Gilbert), "WakeUpBenediktQuest", 0, "Strang_VorQuest_Englisch", 5)]
+        [InlineData(typeof(NPC_RotschalBandit), "RotschalbanditTagebuchQuest", 1, "dialogErstesTreffen", 4)]
+        [InlineData(typeof(NPC_SteinGolem), "VulkanBesiegeDracheQuest", 0, "dialogErstesTreffen_Englisch", 5)]
+        [InlineData(typeof(NPC_SteinGolemEntdecker), "VulkanEntdeckerKristallQuest", 1, "dialogErstesTreffen", 5)]
+        [InlineData(typeof(NPC_PelipeAufPlantania), "PelipesHungerQuest", 0, "dialogErstesTreffen_Englisch", 5)]
+        public void FirstTalkGivesTheQuest(Type type, string quest, int language, string strand, int lines)
+        {
+            Component npc = null;
+            Start(() => npc = Giver(type, lines: lines));
+            PlayerPrefs.SetInt("Sprache", language);
+            Talk(npc);
+            Assert.Contains(strand + " 1", Texts(npc));
+            Next(lines - 1);
+            Assert.Contains(strand + " " + lines, Texts(npc));
+            Next();
+            Assert.Equal(1, Quest(Player.save, quest));
+            Assert.True(Player.canMove);
+
+            Restart();
+            Start();
+            Assert.Equal(1, Quest(Player.save, quest));
+            NoErrors();
+        }
+
+        // Bringing what the quest asks for ends it: the item is taken and the reward given.
+        [Theory]
+        [InlineData(typeof(NPC_Raupe), 3, "BeerenHungerQuestRaupe", 1, "FullBerryBasket", null, 0)]
+        [InlineData(typeof(NPC_RotschalBandit), 4, "RotschalbanditTagebuchQuest", 2, "Tagebuch", "Boots", 0)]
+        [InlineData(typeof(NPC_SteinGolemEntdecker), 5, "VulkanEntdeckerKristallQuest", 1, "Kristall", "Magnet", 0)]
+        [InlineData(typeof(NPC_PelipeAufPlantania), 5, "PelipesHungerQuest", 1, "Laubfisch", null, 1)]
+        public void BringingTheItemEndsTheQuest(Type type, int lines, string quest, int state, string item, string reward, int coins)
+        {
+            Component npc = null;
+            Start(() => npc = Giver(type, lines: lines));
+            if (npc is NPC_SteinGolemEntdecker golem) golem.kristalleBenötigt = 1;
+            typeof(PlayerSaveData).GetField(quest).SetValue(Player.save, state);
+            Player.save.Items.Add(item);
+            Talk(npc);
+            Next(6);
+            if (UI.FoundItemPanel.activeSelf) UI.OKButton.onClick.Invoke();
+            Host.Run(0.6f);
+            Assert.Equal(state + 1, Quest(Player.save, quest));
+            Assert.DoesNotContain(item, Player.save.Items);
+            if (reward != null) Assert.Contains(reward, Player.save.Items);
+            Assert.Equal(coins, Player.save.coinsSaved);
+            Assert.True(Player.canMove);
+            NoErrors();
+        }
+}
 }
