@@ -163,5 +163,79 @@ namespace Game.Tests
             Assert.True(Player.canMove);
             NoErrors();
         }
+
+        void Leave(Component npc) => Host.Trigger("OnTriggerExit2D", npc.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+
+        // Ragnus the guard, the right answers: the supply drop for Angrus; Angrus takes it (and gives his
+        // 100 coins for the first visit); Ragnus then thanks with two elevator keys.
+        [Fact]
+        public void SupplyDropForAngrus()
+        {
+            WacheDialogue guard = null;
+            NPC_Angrus angrus = null;
+            Start(() =>
+            {
+                guard = Giver<WacheDialogue>("Ragnus");
+                guard.DialogueAnim = guard.DialogueUI.GetComponent<Animator>();
+                angrus = Giver<NPC_Angrus>("Angrus");
+            });
+            Talk(guard);
+            Next(4);
+            Answer("Strang1Antwort1_Englisch", guard.Option1Btn, guard.Option2Btn);
+            Next(4);
+            Answer("Strang2Antwort1_Englisch", guard.Option1Btn, guard.Option2Btn);
+            Next(5);
+            Assert.Equal(1, Player.save.BringFoodDeliveryToAngrus);
+            Assert.Contains("SupplyDrop", Player.save.Items);
+            Leave(guard);
+
+            Talk(angrus);
+            Next(5);
+            Assert.Equal(2, Player.save.BringFoodDeliveryToAngrus);
+            Assert.DoesNotContain("SupplyDrop", Player.save.Items);
+            Assert.Equal(100, Player.save.coinsSaved);
+            UI.OKButton.onClick.Invoke();
+            Host.Run(0.6f);
+            Leave(angrus);
+
+            Talk(guard);
+            Next(5);
+            Assert.Equal(3, Player.save.BringFoodDeliveryToAngrus);
+            Assert.Equal(2, Player.save.Dungeon1Keys);
+            UI.OKButton.onClick.Invoke();
+            Host.Run(0.6f);
+            Assert.True(Player.canMove);
+            NoErrors();
+        }
+
+        // A wrong answer to Ragnus ends the talk; after a restart his next talk starts from the question it ended on.
+        [Theory]
+        [InlineData("Strang1Antwort2_Englisch", 3, "Strang4_Englisch 1")]
+        [InlineData("Strang1Antwort1_Englisch Strang2Antwort2_Englisch", 4, "Strang5_Englisch 1")]
+        public void GuardRemembersTheWrongAnswer(string answers, int phase, string greeting)
+        {
+            WacheDialogue guard = null;
+            void Ragnus() => Start(() =>
+            {
+                guard = Giver<WacheDialogue>("Ragnus");
+                guard.DialogueAnim = guard.DialogueUI.GetComponent<Animator>();
+            });
+            Ragnus();
+            Talk(guard);
+            foreach (string a in answers.Split(' '))
+            {
+                Next(4);
+                Answer(a, guard.Option1Btn, guard.Option2Btn);
+            }
+            Next();
+            Assert.Equal(phase, guard.save.Phase);
+            Assert.True(Player.canMove);
+
+            Restart();
+            Ragnus();
+            Talk(guard);
+            Assert.Equal(greeting, guard.NachrichtTxt.text);
+            NoErrors();
+        }
 }
 }
