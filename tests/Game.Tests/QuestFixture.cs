@@ -56,7 +56,7 @@ namespace Game.Tests
         protected static void Next(int lines = 1)
         {
             for (int i = 0; i < lines; i++) Host.Tap("Space");
-            Host.Run(0.4f);
+            Host.Run(0.5f);
         }
 
         // Clicks the answer button labelled `answer`.

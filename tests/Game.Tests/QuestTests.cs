@@ -237,5 +237,81 @@ namespace Game.Tests
             Assert.Equal(greeting, guard.NachrichtTxt.text);
             NoErrors();
         }
+
+        // With the wake-up potion bought, E at Benedikt pours it: he wakes (quest 3), Gilbert moves to his bar
+        // and pays 100 coins (quest 4).
+        [Fact]
+        public void WakingBenediktPaysGilbertsReward()
+        {
+            NPC_Gilbert gilbert = null;
+            NPC_Benedikt benedikt = null;
+            Start(() =>
+            {
+                gilbert = Giver<NPC_Gilbert>("Gilbert");
+                benedikt = Giver<NPC_Benedikt>("Benedikt");
+                benedikt.gilbert = gilbert;
+                Make("Glow").transform.SetParent(benedikt.AufweckTrank.transform);
+                benedikt.AufweckTrank.SetActive(false);
+            });
+            Player.save.WakeUpBenediktQuest = 2;
+            Player.save.Items.Add("WakeupPotion");
+            Talk(benedikt);
+            Assert.DoesNotContain("WakeupPotion", Player.save.Items);
+            Host.Run(6.5f);
+            Assert.Equal("Strang_Aufgewacht_Englisch 1", benedikt.text.text);
+            Assert.Equal(gilbert.BarPosition.position, gilbert.transform.position);
+            Next(5);
+            Assert.Equal(3, Player.save.WakeUpBenediktQuest);
+            Leave(benedikt);
+
+            Talk(gilbert);
+            Assert.Equal("Strang_DankenNachAufwachen_Englisch 1", gilbert.text.text);
+            Next(5);
+            Assert.Equal(4, Player.save.WakeUpBenediktQuest);
+            Assert.Equal(100, Player.save.coinsSaved);
+            UI.OKButton.onClick.Invoke();
+            Host.Run(0.6f);
+            Assert.True(Player.canMove);
+            NoErrors();
+        }
+
+        // The skeleton boys: their first talk shows the key in a camera ride; the talk after it moves them
+        // on (phase 2); with all four elevator keys they thank Maki (phase 4), kept after a restart.
+        [Fact]
+        public void SkeletonBoysShowTheKey()
+        {
+            NPC_SkeletBoys boys = null;
+            void Crypt() => Start(() =>
+            {
+                boys = Giver<NPC_SkeletBoys>("Skelet Boys");
+                boys.Player = Player.gameObject;
+                boys.cam = Cam.transform.parent.gameObject;
+            });
+            Crypt();
+            Talk(boys);
+            Next(5);
+            Host.Run(1.1f);
+            Assert.False(Cam.followPlayer);
+            Host.AnimationEvent(boys.gameObject, "KameraBeiKeyAngekommen");
+            Host.Run(1.1f);
+            Host.AnimationEvent(boys.gameObject, "AfterKameraFahrt");
+            Host.Run(0.6f);
+            Assert.Equal("sentencesWhenFirstMeetNachCutscene_Englisch 1", boys.DialogueText.text);
+            Next(5);
+            Assert.Equal(2, boys.save.Phase);
+            Assert.True(Player.canMove);
+
+            Player.save.Dungeon1Keys = 4;
+            Leave(boys);
+            Talk(boys);
+            Assert.Equal("sentencesWhenKeyFound_Englisch 1", boys.DialogueText.text);
+            Next(5);
+            Assert.Equal(4, boys.save.Phase);
+
+            Restart();
+            Crypt();
+            Assert.Equal(4, boys.save.Phase);
+            NoErrors();
+        }
 }
 }
