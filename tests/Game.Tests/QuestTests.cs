@@ -313,5 +313,78 @@ namespace Game.Tests
             Assert.Equal(4, boys.save.Phase);
             NoErrors();
         }
+
+        // Ludolf, locked out: his talk gives the quest; the key lies in the bush; it opens his door; his
+        // thanks give the fishing rod and he stands up by his fishing spot; the gold perch on his wall can be
+        // stolen. After a restart all of it stays so.
+        [Fact]
+        public void LudolfLockedOut()
+        {
+            NPC_Ludolf ludolf = null;
+            SchlüsselImBusch bush = null;
+            LudolfTür door = null;
+            LudolfsWandFisch wallFish = null;
+            void House() => Start(() =>
+            {
+                door = Giver<LudolfTür>("Ludolfs Tür");
+                door.tür = Host.Fill(door.gameObject.AddComponent<RoomDorTrigger>());
+                ludolf = Giver<NPC_Ludolf>("Ludolf");
+                ludolf.ludolfDoor = door;
+                ludolf.TürSkriptVomHaus = door.tür;
+                ludolf.standingPos.position = new Vector3(3, 0);
+                ludolf.Strang_ZweitesTreffenMitSchlüssel_Englisch = new[] { "My key!",
+                    "Since you have fulfilled my wish, you shall get your well-deserved reward!",
+                    "You'll have to wait a bit before fishing! I still want to enjoy the moment! Come back when else!" };
+                bush = Giver<SchlüsselImBusch>("Busch");
+                wallFish = Giver<LudolfsWandFisch>("Wandfisch");
+                wallFish.Wandfisch.AddComponent<SpriteRenderer>();
+            });
+            House();
+            Talk(ludolf);
+            Next(5);
+            Assert.Equal(1, Player.save.AusgesperrtQuestLudolf);
+            Leave(ludolf);
+
+            Talk(bush);
+            Assert.Equal(2, Player.save.AusgesperrtQuestLudolf);
+            Assert.Contains("LudolfKey", Player.save.Items);
+            UI.OKButton.onClick.Invoke();
+            Host.Run(0.6f);
+            Leave(bush);
+
+            Talk(door);
+            Answer("Use Key", door.ÖffnenButton, door.VerlassenButton);
+            Host.Run(0.4f);
+            Assert.True(door.save.geöffnet);
+            Assert.True(door.tür.enabled);
+            Leave(door);
+
+            Talk(ludolf);
+            Next(3);
+            Assert.Equal(3, Player.save.AusgesperrtQuestLudolf);
+            Assert.DoesNotContain("LudolfKey", Player.save.Items);
+            Assert.Contains("FishingRod", Player.save.Items);
+            UI.OKButton.onClick.Invoke();
+            Host.Run(2.4f);
+            Assert.True(ludolf.Fishingspot.activeSelf);
+            Assert.Equal(new Vector3(3, 0), ludolf.transform.position);
+            Assert.True(Player.canMove);
+            Leave(ludolf);
+
+            Talk(wallFish);
+            Host.Run(1f);
+            Answer("Steal fish", wallFish.ÖffnenButton, wallFish.VerlassenButton);
+            Host.Run(0.4f);
+            Assert.Contains("Goldbarsch", Player.save.Items);
+            Assert.True(Player.canMove);
+
+            Restart();
+            House();
+            Assert.True(ludolf.Fishingspot.activeSelf);
+            Assert.False(wallFish.Wandfisch.activeSelf);
+            Assert.True(bush.save.found);
+            Assert.Contains("Goldbarsch", Player.save.Items);
+            NoErrors();
+        }
 }
 }
