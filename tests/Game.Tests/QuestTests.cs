@@ -386,5 +386,58 @@ namespace Game.Tests
             Assert.Contains("Goldbarsch", Player.save.Items);
             NoErrors();
         }
+
+        // Kalamarius: his first talk teaches the scythe throw; the next gives his letter for Andreju; once
+        // Andreju has it, Kalamarius ends the quest with a heart upgrade, and the save keeps it.
+        [Fact]
+        public void KalamariusLetterForAndreju()
+        {
+            NPC_Kalamarius kalamarius = null;
+            NPC_Andreju andreju = null;
+            Start(() =>
+            {
+                kalamarius = Giver<NPC_Kalamarius>("Kalamarius");
+                andreju = Giver<NPC_Andreju>("Andreju");
+                Make("Fill").AddComponent<Image>().transform.SetParent(UI.ScytheStrikeCooldownBar.transform);
+            });
+            Talk(kalamarius);
+            Next(5);
+            Host.Run(5.2f);
+            Assert.True(Player.save.hasScytheThrow);
+            Assert.True(kalamarius.GetFähigkeitUI.activeSelf);
+            Assert.Equal("SensenWurfName_Englisch", kalamarius.FähigkeitNameText.text);
+            Host.Tap("Space");
+            Host.Run(0.6f);
+            Assert.False(kalamarius.GetFähigkeitUI.activeSelf);
+            Assert.True(Player.canMove);
+
+            Leave(kalamarius);
+            Talk(kalamarius);
+            Next(5);
+            Assert.Equal(1, Player.save.AlteBekannteQuest);
+            Assert.Contains("Brief", Player.save.Items);
+            UI.OKButton.onClick.Invoke();
+            Host.Run(0.6f);
+            Leave(kalamarius);
+
+            Talk(andreju);
+            Assert.Equal("Strang_MitBrief_Englisch 1", andreju.dialogueText.text);
+            Next(5);
+            Assert.DoesNotContain("Brief", Player.save.Items);
+            Leave(andreju);
+
+            int hearts = Player.save.maxLife;
+            Talk(kalamarius);
+            Next(5);
+            Assert.Equal(2, Player.save.AlteBekannteQuest);
+            Assert.True(UI.LebenBekommenUI.activeSelf);
+            Assert.Equal(hearts + 2, Player.save.maxLife);
+
+            Restart();
+            Start(() => Make("Fill").AddComponent<Image>().transform.SetParent(UI.ScytheStrikeCooldownBar.transform));
+            Assert.Equal(2, Player.save.AlteBekannteQuest);
+            Assert.True(Player.save.hasScytheThrow);
+            NoErrors();
+        }
 }
 }
