@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using UnityEngine.UI;
 using Xunit;
 
@@ -437,6 +438,52 @@ namespace Game.Tests
             Start(() => Make("Fill").AddComponent<Image>().transform.SetParent(UI.ScytheStrikeCooldownBar.transform));
             Assert.Equal(2, Player.save.AlteBekannteQuest);
             Assert.True(Player.save.hasScytheThrow);
+            NoErrors();
+        }
+
+        // The pirate with his three pearl necklaces brought: the curse is lifted in a cutscene, the quest
+        // ends, the necklaces are his, the ship is Maki's and the screen fades out to the sea with Maki aboard.
+        [Fact]
+        public void PearlsLiftThePiratesCurse()
+        {
+            NPC_Pirat pirate = null;
+            Start(() =>
+            {
+                Make("Scene Transition").AddComponent<SceneTrans>().gameObject.AddComponent<Animator>();
+                pirate = Giver<NPC_Pirat>("Pirat");
+                pirate.PerlenKettenBenötigt = 3;
+            });
+            Player.save.PiratenFluchQuest = 1;
+            Player.save.Items.AddRange(new[] { "Perlenkette", "Perlenkette", "Perlenkette", "Perlenkette" });
+            Talk(pirate);
+            Host.Run(6.1f);
+            Assert.Equal("dialogMitKristallen_Englisch 1", pirate.dialogueText.text);
+            Next(5);
+            Assert.Equal(2, Player.save.PiratenFluchQuest);
+            Assert.Single(Player.save.Items, "Perlenkette");
+            Assert.True(Player.save.MakiBesitzteSchiff);
+            Assert.True(Player.save.MakiFährtImSchiff);
+            Assert.Contains("FadeOut", Object.FindObjectOfType<SceneTrans>().GetComponent<Animator>().Triggered);
+            NoErrors();
+        }
+
+        // Once the dragon is beaten (quest 2, saved), Bröckli by the shaft thanks Maki and ends the quest.
+        [Fact]
+        public void GolemThanksAfterTheDragon()
+        {
+            Start();
+            Player.save.VulkanBesiegeDracheQuest = 2;
+            Player.Save();
+            Restart();
+            NPC_SteinGolemNachQuest golem = null;
+            Start(() => golem = Giver<NPC_SteinGolemNachQuest>("Bröckli"));
+            Assert.True(golem.GetComponent<BoxCollider2D>().enabled);
+            Talk(golem);
+            Next(5);
+            Assert.Equal(3, Player.save.VulkanBesiegeDracheQuest);
+            Assert.True(Player.canMove);
+            Host.Tap("E");
+            Assert.Equal("dialog_NachQuestBeendung_Englisch 1", golem.dialogueText.text);
             NoErrors();
         }
 }
