@@ -143,7 +143,6 @@ namespace Game.Tests
         // Bringing what the quest asks for ends it: the item is taken and the reward given.
         [Theory]
         [InlineData(typeof(NPC_Raupe), 3, "BeerenHungerQuestRaupe", 1, "FullBerryBasket", null, 0)]
-        [InlineData(typeof(NPC_RotschalBandit), 4, "RotschalbanditTagebuchQuest", 2, "Tagebuch", "Boots", 0)]
         [InlineData(typeof(NPC_SteinGolemEntdecker), 5, "VulkanEntdeckerKristallQuest", 1, "Kristall", "Magnet", 0)]
         [InlineData(typeof(NPC_PelipeAufPlantania), 5, "PelipesHungerQuest", 1, "Laubfisch", null, 1)]
         public void BringingTheItemEndsTheQuest(Type type, int lines, string quest, int state, string item, string reward, int coins)
@@ -484,6 +483,47 @@ namespace Game.Tests
             Assert.True(Player.canMove);
             Host.Tap("E");
             Assert.Equal("dialog_NachQuestBeendung_Englisch 1", golem.dialogueText.text);
+            NoErrors();
+        }
+
+        // The red jackal bandit's diary: with his quest taken, E at the book takes the diary (quest 2); the
+        // bandit takes it back for his boots (quest 3), and after a restart the book stays gone.
+        [Fact]
+        public void TheBanditsDiaryForHisBoots()
+        {
+            Buch book = null;
+            NPC_RotschalBandit bandit = null;
+            void Camp() => Start(() =>
+            {
+                book = Giver<Buch>("Tagebuch");
+                book.DiaryUI.SetActive(false);
+                bandit = Giver<NPC_RotschalBandit>("Rotschal", lines: 4);
+            });
+            Camp();
+            Player.save.RotschalbanditTagebuchQuest = 1;
+            Talk(book);
+            Assert.Equal(2, Player.save.RotschalbanditTagebuchQuest);
+            Assert.Contains("Tagebuch", Player.save.Items);
+            UI.OKButton.onClick.Invoke();
+            Host.Run(0.6f);
+            Assert.False(book.gameObject.activeSelf);
+            Assert.True(Player.canMove);
+
+            Talk(bandit);
+            Assert.Equal("dialogMitTagebuch_Englisch 1", bandit.dialogueText.text);
+            Next(4);
+            Assert.Equal(3, Player.save.RotschalbanditTagebuchQuest);
+            Assert.DoesNotContain("Tagebuch", Player.save.Items);
+            Assert.Contains("Boots", Player.save.Items);
+            UI.OKButton.onClick.Invoke();
+            Host.Run(0.6f);
+            Assert.True(Player.canMove);
+
+            Restart();
+            Camp();
+            Assert.Equal(3, Player.save.RotschalbanditTagebuchQuest);
+            Assert.Contains("Boots", Player.save.Items);
+            Assert.False(book.gameObject.activeSelf);
             NoErrors();
         }
 }
