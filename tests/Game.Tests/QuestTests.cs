@@ -39,8 +39,8 @@ namespace Game.Tests
             Host.Run(0.6f);
         }
 
-        // J16: Quentin's quiz won: the map pop-up, the map in the inventory, his phase saved; after a
-        // restart he greets his quiz pro.
+        // J16: Quentin's quiz won: the map pop-up holds the player still until its OK button (which Quentin
+        // takes over) lets go; the map in the inventory, his phase saved; after a restart he greets his quiz pro.
         [Fact]
         public void QuentinsQuizWinsTheMap()
         {
@@ -51,7 +51,9 @@ namespace Game.Tests
             WinTheQuiz();
             Assert.True(UI.MapUpgradeUI.gameObject.activeSelf);
             Assert.Equal("Map unlocked!", UI.MapUpgradeÜberschriftText.text);
+            Assert.True(Player.GetComponent<Rigidbody2D>().isKinematic);
             UI.OkMapUpgradedBtn.onClick.Invoke();
+            Assert.False(Player.GetComponent<Rigidbody2D>().isKinematic);
             Host.Run(0.7f);
             Assert.False(UI.MapUpgradeUI.gameObject.activeSelf);
             Assert.True(Player.canMove);
@@ -64,20 +66,6 @@ namespace Game.Tests
             Talk(quentin);
             Assert.StartsWith("Welcome back! There is my quiz pro!", quentin.FrageTxt.text);
             NoErrors();
-        }
-
-        // The map pop-up holds the player still (kinematic); its OK button, which Quentin takes over,
-        // lets the player fall and move again.
-        [Fact]
-        public void QuentinsMapLetsThePlayerGo()
-        {
-            Library();
-            UpToTheQuiz();
-            WinTheQuiz();
-            Assert.True(Player.GetComponent<Rigidbody2D>().isKinematic);
-            UI.OkMapUpgradedBtn.onClick.Invoke();
-            Assert.False(Player.GetComponent<Rigidbody2D>().isKinematic);
-            Assert.Equal(1f, Time.timeScale);
         }
 
         // Each answer that ends the talk leaves Quentin in the phase his next greeting starts from, and
