@@ -438,6 +438,7 @@ namespace Game.Tests
             Lines(temple);
             GameObject go = Make("Octo");
             go.AddComponent<Rigidbody2D>();
+            go.AddComponent<BoxCollider2D>().isTrigger = true;
             octoHead = Make("Kopf").AddComponent<BoxCollider2D>();
             octoHead.transform.SetParent(go.transform);
             octo = Host.Fill(go.AddComponent<Boss_Octo>(), 2);
@@ -448,22 +449,38 @@ namespace Game.Tests
             octo.bossHealthBar.gameObject.AddComponent<Animator>();
             octo.SchutzSchild.SetActive(false);
             octo.DialogueAnim.gameObject.SetActive(false);
-            foreach (GameObject t in octo.Tentakel) t.AddComponent<Animator>();
+            foreach (GameObject t in octo.Tentakel.Concat(octo.Tentakel_Frontal_Falling)) t.AddComponent<Animator>();
+            octo.CanonBullet.AddComponent<Rigidbody2D>();
+            octo.SchutzSchild.name = "Octo Shield Form";
+            octo.SchutzSchild.AddComponent<BoxCollider2D>();
+            octo.Octo_Frontal.name = "Phase 3"; // the frontal form the shark bites in the flooded hall
+            octo.Octo_Frontal.AddComponent<BoxCollider2D>();
+            octo.TemuMegalodon.AddComponent<Rigidbody2D>();
+            octo.TemuMegalodon.AddComponent<BoxCollider2D>();
+            octo.TemuMegalodon.AddComponent<Temu_Megalodon>().boss = octo;
+            octo.TemuMegalodon.SetActive(false);
             Lines(octo);
             temple.octo = octo;
         }
 
+        static void TapThrough(int lines)
+        {
+            for (int i = 0; i < lines; i++) { Host.Tap("Space"); Host.Step(); }
+        }
+
         // J41: Octo's first fight starts from the hall's trigger, Maki walks up, the talk is tapped
         // through, the battle starts and the head takes the sword's hits until Octo raises his shield
-        // (phase two), which then keeps the hits off.
+        // (phase two), which then keeps the hits off. After his cannonballs and his talk Temu's
+        // megalodon swims into the shield and breaks it, the hall floods, the shark bites Octo's
+        // frontal form down, he feigns death, flees after his last words and the win is saved.
         [Fact]
-        public void OctoFightFromTriggerToHisShield()
+        public void OctoFightFromTriggerToSavedWin()
         {
             LoadLevel(OctoHall);
             temple.makiPosInFrontOfOcto.position = Player.transform.position;
             Host.Trigger("OnTriggerEnter2D", temple.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
             Host.Run(3.5f);
-            for (int i = 0; i < 3; i++) { Host.Tap("Space"); Host.Step(); }
+            TapThrough(3);
             Host.Run(0.5f);
             Assert.True(Player.canMove);
             Assert.True(temple.BossHealthBar.activeSelf);
@@ -474,6 +491,36 @@ namespace Game.Tests
             Assert.True(octo.SchutzSchild.activeSelf);
             Swing(octoHead);
             Assert.Equal(3, octo.bossHealthBar.value);
+
+            TapThrough(3);
+            Host.Run(12f); // ten volleys of cannonballs, then his talk
+            TapThrough(6);
+            Host.Run(0.5f);
+            Assert.True(octo.temuSchwimmtRein);
+            Host.Trigger("OnTriggerEnter2D", octo.TemuMegalodon.GetComponent<Collider2D>(), octo.SchutzSchild.GetComponent<Collider2D>());
+            Host.Run(2f);
+            Assert.False(octo.SchutzSchild.activeSelf);
+            Assert.True(temple.Water.activeSelf);
+            TapThrough(3);
+            Host.Run(1f);
+            Assert.True(octo.TentakelRadPivot.gameObject.activeSelf);
+            Assert.True(Player.canMove);
+            Host.Run(21f); // five sweeps of the tentacle wheel, up, in from both sides, his shadow
+            Assert.True(octo.chargeDownOnGround);
+            GameObject ground = Make("Ground");
+            ground.layer = 8;
+            Host.Trigger("OnTriggerEnter2D", octo.GetComponent<Collider2D>(), ground.AddComponent<BoxCollider2D>());
+            Assert.False(octo.chargeDownOnGround);
+
+            for (int i = 0; i < 3; i++) Bite(octo.Octo_Frontal.transform, Player.Haie.Makohai);
+            Host.Run(3f);
+            Assert.True(octo.isDead);
+            TapThrough(3);
+            Host.Run(2.5f);
+            Assert.True(Player.save.Octo2DBesiegt);
+            Assert.True(new System.IO.FileInfo(Saver.currentMetaData().saveFilePath).Length > 0);
+            Assert.False(octo.gameObject.activeSelf);
+            Assert.True(Player.canMove);
             NoErrors();
         }
 
