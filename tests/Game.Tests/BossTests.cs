@@ -422,7 +422,7 @@ namespace Game.Tests
         Boss_Octo octo;
         Collider2D octoHead;
 
-        static void Lines(object o)
+        internal static void Lines(object o)
         {
             foreach (var f in o.GetType().GetFields())
                 if (f.FieldType == typeof(string[])) f.SetValue(o, new[] { f.Name + " 1", f.Name + " 2" });
@@ -610,39 +610,53 @@ namespace Game.Tests
             Host.Run(2.5f);
             Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "Meteor(Clone)"));
         }
-    
+    }
 
-        // J42: with Octo's first fight won, the final fight at his fortress starts as the sea's player
-        // starts it; after his talk the Riffhai's bites bring him down, his last words are read, he
-        // is gone, the win is saved and the credits roll.
-        [Fact]
-        public void OctoFinalFightFromItsStartToTheCredits()
+    // Octo's final fight at his fortress in the sea world (scene 2), as a saved game brings it up.
+    public class OctoFinalFightTests : Puzzles
+    {
+        Octo3D_FightManager fortress;
+        Boss_Octo3D octo3D;
+
+        void Fortress()
         {
-            Octo3D_FightManager fortress = null;
-            Boss_Octo3D octo3D = null;
-            LoadLevel(() =>
-            {
-                fortress = Host.Fill(Make("Octo3D Fight Manager").AddComponent<Octo3D_FightManager>(), 2);
-                fortress.p = Player;
-                fortress.DialogUI.AddComponent<Animator>();
-                fortress.DialogUI.SetActive(false);
-                fortress.CreditsUI.SetActive(false);
-                Lines(fortress);
-                Player.MakiShark.AddComponent<Rigidbody>();
-                fortress.playerHai = Host.Fill(Player.MakiShark.AddComponent<MakiControllerWaterWorld>());
-                fortress.playerHai.p = Player;
-                GameObject go = Make("Octo 3D");
-                go.AddComponent<Rigidbody>();
-                go.AddComponent<SphereCollider>().isTrigger = true;
-                octo3D = Host.Fill(go.AddComponent<Boss_Octo3D>(), 2);
-                octo3D.maxLife = 2;
-                octo3D.healthBar.gameObject.AddComponent<Animator>();
-                foreach (GameObject m in octo3D.MeshObjects) { m.AddComponent<SkinnedMeshRenderer>(); m.AddComponent<Octo_3D_Materials>(); }
-                fortress.octo = octo3D;
-                Player.Octo3DManager = fortress;
-            });
+            Make("AchievementManager").AddComponent<AchievementManager>();
+            Make("PixelIMG");
+            UI.SharkSwitchUI.SetActive(false);        // closed menus
+            Inventory.InventoryUI.SetActive(false);
+            Host.Fill(Make("Ringflug Manager").AddComponent<Ringflug_Manager>());
+            fortress = Host.Fill(Make("Octo3D Fight Manager").AddComponent<Octo3D_FightManager>(), 2);
+            fortress.p = Player;
+            fortress.DialogUI.AddComponent<Animator>();
+            fortress.DialogUI.SetActive(false);
+            fortress.CreditsUI.SetActive(false);
+            BossTests.Lines(fortress);
+            Player.MakiShark.AddComponent<Rigidbody>();
+            fortress.playerHai = Host.Fill(Player.MakiShark.AddComponent<MakiControllerWaterWorld>());
+            fortress.playerHai.p = Player;
+            GameObject go = Make("Octo 3D");
+            go.AddComponent<Rigidbody>();
+            go.AddComponent<SphereCollider>().isTrigger = true;
+            octo3D = Host.Fill(go.AddComponent<Boss_Octo3D>(), 2);
+            octo3D.maxLife = 2;
+            octo3D.healthBar.gameObject.AddComponent<Animator>();
+            foreach (GameObject m in octo3D.MeshObjects) { m.AddComponent<SkinnedMeshRenderer>(); m.AddComponent<Octo_3D_Materials>(); }
+            fortress.octo = octo3D;
+            Player.Octo3DManager = fortress;
+        }
+
+        // J42: with Octo's first fight won and saved in his temple, the sea world loads into the
+        // final fight at his fortress; after his talk the Riffhai's bites bring him down, his last
+        // words are read, he is gone, the win is saved and the credits roll.
+        [Fact]
+        public void OctoFinalFightFromTheSeaWorldToTheCredits()
+        {
+            LoadPuzzle(null, 8);
             Player.save.Octo2DBesiegt = true;
-            Player.Octo3DManager.startCutsceneBeforeFinalFight();
+            Player.SaveWithOutPosition();
+            Restart();
+            LoadPuzzle(Fortress, 2);
+            Assert.True(Player.OctosFestung.activeSelf);
             Host.Run(2.5f);
             for (int i = 0; i < 3; i++) { Host.Tap("Space"); Host.Step(); }
             Host.Run(0.5f);
@@ -660,7 +674,7 @@ namespace Game.Tests
             Assert.False(octo3D.gameObject.activeSelf);
             Assert.True(Player.save.OctoFinalBesiegt);
             Assert.True(fortress.CreditsUI.activeSelf);
-            NoErrors();
+            EnemyFixture.NoErrors();
         }
     }
 }

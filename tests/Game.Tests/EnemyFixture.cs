@@ -71,7 +71,7 @@ namespace Game.Tests
         }
 
         // Nothing went wrong on the way but the new slot's empty save file.
-        protected static void NoErrors()
+        internal static void NoErrors()
         {
             var errors = Debug.Errors.FindAll(e => !e.Contains("Serialization"));
             Xunit.Assert.True(errors.Count == 0, string.Join("\n", errors));
