@@ -133,12 +133,14 @@ public class AI_SeesternMiniboss : MonoBehaviour
     }
 
     /// <summary>
-    /// Holds the boss still for 2 seconds before each spin phase.
+    /// Holds the boss still for 2 seconds before each spin phase, with a sea urchin put out at
+    /// each shoot point; HerumRasen bursts them.
     /// </summary>
     public IEnumerator Shoot()
     {
             rb.velocity = Vector2.zero;
             rb.isKinematic = true;
+            foreach (Transform point in shootPoints) Seesterne.Add(Instantiate(Seeigel, point.position, Quaternion.identity));
             yield return new WaitForSeconds(2);
             rb.isKinematic = false;
             StartCoroutine(HerumRasen());

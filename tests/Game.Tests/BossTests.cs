@@ -217,6 +217,22 @@ namespace Game.Tests
             Assert.False(reef.GetComponent<Collider2D>().enabled);
         }
 
+        // While the starfish is held still it puts out a sea urchin at each shoot point, and they
+        // burst when it starts to spin.
+        [Fact]
+        public void StarfishPutsOutUrchinsUntilItSpins()
+        {
+            LoadLevel(StarfishCave);
+            starfish.shootPoints[1].position = new Vector3(6, 2, 0);
+            Host.Trigger("OnTriggerEnter2D", reef.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            Host.Run(9f);
+            Assert.Equal(starfish.shootPoints.Select(t => t.position), starfish.Seesterne.Select(u => u.transform.position));
+            Host.Run(2f);
+            Assert.Empty(starfish.Seesterne);
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == "Seeigel(Clone)");
+            NoErrors();
+        }
+
         // Bouncing off a wall turns the starfish's next spin away from it.
         [Fact]
         public void StarfishBouncesOffWalls()
