@@ -540,6 +540,32 @@ namespace Game.Tests
             NoErrors();
         }
 
+        // The ball Octo shoots, swung back by the sword, hits his head: twelve lives off and he is
+        // stunned, his checking collider off, until he recovers five seconds on and attacks again.
+        [Fact]
+        public void OctoIsStunnedByHisOwnBallSwungBack()
+        {
+            LoadLevel(() =>
+            {
+                OctoHall();
+                octo.maxLife = 30;
+                octo.Bullet.AddComponent<Rigidbody2D>();
+                octo.Bullet.AddComponent<BoxCollider2D>();
+                Host.Fill(octo.Bullet.AddComponent<Octo_Bullet>());
+            });
+            octo.StartBattle();
+            Host.Run(3.5f);
+            Swing(octo.currentBullet.transform);
+            Host.Trigger("OnTriggerEnter2D", octo.currentBullet.GetComponent<Collider2D>(), octoHead);
+            Host.Step();
+            Assert.Equal(18, octo.bossHealthBar.value);
+            Assert.False(octo.colliderFürsChecken.enabled);
+            Host.Run(5.5f);
+            Assert.True(octo.colliderFürsChecken.enabled);
+            Assert.Equal(1, octo.phase);
+            NoErrors();
+        }
+
         // Each sweep of the tentacle wheel turns it on by 45 degrees, from -45 to -90 first.
         [Fact]
         public void OctoTentacleWheelSweepsFortyFiveDegrees()
