@@ -217,6 +217,22 @@ namespace Game.Tests
             Assert.False(reef.GetComponent<Collider2D>().enabled);
         }
 
+        // While the starfish is held still it puts out a sea urchin at each shoot point, and they
+        // burst when it starts to spin.
+        [Fact]
+        public void StarfishPutsOutUrchinsUntilItSpins()
+        {
+            LoadLevel(StarfishCave);
+            starfish.shootPoints[1].position = new Vector3(6, 2, 0);
+            Host.Trigger("OnTriggerEnter2D", reef.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
+            Host.Run(9f);
+            Assert.Equal(starfish.shootPoints.Select(t => t.position), starfish.Seesterne.Select(u => u.transform.position));
+            Host.Run(2f);
+            Assert.Empty(starfish.Seesterne);
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == "Seeigel(Clone)");
+            NoErrors();
+        }
+
         // Bouncing off a wall turns the starfish's next spin away from it.
         [Fact]
         public void StarfishBouncesOffWalls()
@@ -422,7 +438,7 @@ namespace Game.Tests
         Boss_Octo octo;
         Collider2D octoHead;
 
-        static void Lines(object o)
+        internal static void Lines(object o)
         {
             foreach (var f in o.GetType().GetFields())
                 if (f.FieldType == typeof(string[])) f.SetValue(o, new[] { f.Name + " 1", f.Name + " 2" });
@@ -438,6 +454,7 @@ namespace Game.Tests
             Lines(temple);
             GameObject go = Make("Octo");
             go.AddComponent<Rigidbody2D>();
+            go.AddComponent<BoxCollider2D>().isTrigger = true;
             octoHead = Make("Kopf").AddComponent<BoxCollider2D>();
             octoHead.transform.SetParent(go.transform);
             octo = Host.Fill(go.AddComponent<Boss_Octo>(), 2);
@@ -448,22 +465,38 @@ namespace Game.Tests
             octo.bossHealthBar.gameObject.AddComponent<Animator>();
             octo.SchutzSchild.SetActive(false);
             octo.DialogueAnim.gameObject.SetActive(false);
-            foreach (GameObject t in octo.Tentakel) t.AddComponent<Animator>();
+            foreach (GameObject t in octo.Tentakel.Concat(octo.Tentakel_Frontal_Falling)) t.AddComponent<Animator>();
+            octo.CanonBullet.AddComponent<Rigidbody2D>();
+            octo.SchutzSchild.name = "Octo Shield Form";
+            octo.SchutzSchild.AddComponent<BoxCollider2D>();
+            octo.Octo_Frontal.name = "Phase 3"; // the frontal form the shark bites in the flooded hall
+            octo.Octo_Frontal.AddComponent<BoxCollider2D>();
+            octo.TemuMegalodon.AddComponent<Rigidbody2D>();
+            octo.TemuMegalodon.AddComponent<BoxCollider2D>();
+            octo.TemuMegalodon.AddComponent<Temu_Megalodon>().boss = octo;
+            octo.TemuMegalodon.SetActive(false);
             Lines(octo);
             temple.octo = octo;
         }
 
+        static void TapThrough(int lines)
+        {
+            for (int i = 0; i < lines; i++) { Host.Tap("Space"); Host.Step(); }
+        }
+
         // J41: Octo's first fight starts from the hall's trigger, Maki walks up, the talk is tapped
         // through, the battle starts and the head takes the sword's hits until Octo raises his shield
-        // (phase two), which then keeps the hits off.
+        // (phase two), which then keeps the hits off. After his cannonballs and his talk Temu's
+        // megalodon swims into the shield and breaks it, the hall floods, the shark bites Octo's
+        // frontal form down, he feigns death, flees after his last words and the win is saved.
         [Fact]
-        public void OctoFightFromTriggerToHisShield()
+        public void OctoFightFromTriggerToSavedWin()
         {
             LoadLevel(OctoHall);
             temple.makiPosInFrontOfOcto.position = Player.transform.position;
             Host.Trigger("OnTriggerEnter2D", temple.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
             Host.Run(3.5f);
-            for (int i = 0; i < 3; i++) { Host.Tap("Space"); Host.Step(); }
+            TapThrough(3);
             Host.Run(0.5f);
             Assert.True(Player.canMove);
             Assert.True(temple.BossHealthBar.activeSelf);
@@ -474,6 +507,62 @@ namespace Game.Tests
             Assert.True(octo.SchutzSchild.activeSelf);
             Swing(octoHead);
             Assert.Equal(3, octo.bossHealthBar.value);
+
+            TapThrough(3);
+            Host.Run(12f); // ten volleys of cannonballs, then his talk
+            TapThrough(6);
+            Host.Run(0.5f);
+            Assert.True(octo.temuSchwimmtRein);
+            Host.Trigger("OnTriggerEnter2D", octo.TemuMegalodon.GetComponent<Collider2D>(), octo.SchutzSchild.GetComponent<Collider2D>());
+            Host.Run(2f);
+            Assert.False(octo.SchutzSchild.activeSelf);
+            Assert.True(temple.Water.activeSelf);
+            TapThrough(3);
+            Host.Run(1f);
+            Assert.True(octo.TentakelRadPivot.gameObject.activeSelf);
+            Assert.True(Player.canMove);
+            Host.Run(21f); // five sweeps of the tentacle wheel, up, in from both sides, his shadow
+            Assert.True(octo.chargeDownOnGround);
+            GameObject ground = Make("Ground");
+            ground.layer = 8;
+            Host.Trigger("OnTriggerEnter2D", octo.GetComponent<Collider2D>(), ground.AddComponent<BoxCollider2D>());
+            Assert.False(octo.chargeDownOnGround);
+
+            for (int i = 0; i < 3; i++) Bite(octo.Octo_Frontal.transform, Player.Haie.Makohai);
+            Host.Run(3f);
+            Assert.True(octo.isDead);
+            TapThrough(3);
+            Host.Run(2.5f);
+            Assert.True(Player.save.Octo2DBesiegt);
+            Assert.True(new System.IO.FileInfo(Saver.currentMetaData().saveFilePath).Length > 0);
+            Assert.False(octo.gameObject.activeSelf);
+            Assert.True(Player.canMove);
+            NoErrors();
+        }
+
+        // The ball Octo shoots, swung back by the sword, hits his head: twelve lives off and he is
+        // stunned, his checking collider off, until he recovers five seconds on and attacks again.
+        [Fact]
+        public void OctoIsStunnedByHisOwnBallSwungBack()
+        {
+            LoadLevel(() =>
+            {
+                OctoHall();
+                octo.maxLife = 30;
+                octo.Bullet.AddComponent<Rigidbody2D>();
+                octo.Bullet.AddComponent<BoxCollider2D>();
+                Host.Fill(octo.Bullet.AddComponent<Octo_Bullet>());
+            });
+            octo.StartBattle();
+            Host.Run(3.5f);
+            Swing(octo.currentBullet.transform);
+            Host.Trigger("OnTriggerEnter2D", octo.currentBullet.GetComponent<Collider2D>(), octoHead);
+            Host.Step();
+            Assert.Equal(18, octo.bossHealthBar.value);
+            Assert.False(octo.colliderFürsChecken.enabled);
+            Host.Run(5.5f);
+            Assert.True(octo.colliderFürsChecken.enabled);
+            Assert.Equal(1, octo.phase);
             NoErrors();
         }
 
@@ -563,39 +652,53 @@ namespace Game.Tests
             Host.Run(2.5f);
             Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "Meteor(Clone)"));
         }
-    
+    }
 
-        // J42: with Octo's first fight won, the final fight at his fortress starts as the sea's player
-        // starts it; after his talk the Riffhai's bites bring him down, his last words are read, he
-        // is gone, the win is saved and the credits roll.
-        [Fact]
-        public void OctoFinalFightFromItsStartToTheCredits()
+    // Octo's final fight at his fortress in the sea world (scene 2), as a saved game brings it up.
+    public class OctoFinalFightTests : Puzzles
+    {
+        Octo3D_FightManager fortress;
+        Boss_Octo3D octo3D;
+
+        void Fortress()
         {
-            Octo3D_FightManager fortress = null;
-            Boss_Octo3D octo3D = null;
-            LoadLevel(() =>
-            {
-                fortress = Host.Fill(Make("Octo3D Fight Manager").AddComponent<Octo3D_FightManager>(), 2);
-                fortress.p = Player;
-                fortress.DialogUI.AddComponent<Animator>();
-                fortress.DialogUI.SetActive(false);
-                fortress.CreditsUI.SetActive(false);
-                Lines(fortress);
-                Player.MakiShark.AddComponent<Rigidbody>();
-                fortress.playerHai = Host.Fill(Player.MakiShark.AddComponent<MakiControllerWaterWorld>());
-                fortress.playerHai.p = Player;
-                GameObject go = Make("Octo 3D");
-                go.AddComponent<Rigidbody>();
-                go.AddComponent<SphereCollider>().isTrigger = true;
-                octo3D = Host.Fill(go.AddComponent<Boss_Octo3D>(), 2);
-                octo3D.maxLife = 2;
-                octo3D.healthBar.gameObject.AddComponent<Animator>();
-                foreach (GameObject m in octo3D.MeshObjects) { m.AddComponent<SkinnedMeshRenderer>(); m.AddComponent<Octo_3D_Materials>(); }
-                fortress.octo = octo3D;
-                Player.Octo3DManager = fortress;
-            });
+            Make("AchievementManager").AddComponent<AchievementManager>();
+            Make("PixelIMG");
+            UI.SharkSwitchUI.SetActive(false);        // closed menus
+            Inventory.InventoryUI.SetActive(false);
+            Host.Fill(Make("Ringflug Manager").AddComponent<Ringflug_Manager>());
+            fortress = Host.Fill(Make("Octo3D Fight Manager").AddComponent<Octo3D_FightManager>(), 2);
+            fortress.p = Player;
+            fortress.DialogUI.AddComponent<Animator>();
+            fortress.DialogUI.SetActive(false);
+            fortress.CreditsUI.SetActive(false);
+            BossTests.Lines(fortress);
+            Player.MakiShark.AddComponent<Rigidbody>();
+            fortress.playerHai = Host.Fill(Player.MakiShark.AddComponent<MakiControllerWaterWorld>());
+            fortress.playerHai.p = Player;
+            GameObject go = Make("Octo 3D");
+            go.AddComponent<Rigidbody>();
+            go.AddComponent<SphereCollider>().isTrigger = true;
+            octo3D = Host.Fill(go.AddComponent<Boss_Octo3D>(), 2);
+            octo3D.maxLife = 2;
+            octo3D.healthBar.gameObject.AddComponent<Animator>();
+            foreach (GameObject m in octo3D.MeshObjects) { m.AddComponent<SkinnedMeshRenderer>(); m.AddComponent<Octo_3D_Materials>(); }
+            fortress.octo = octo3D;
+            Player.Octo3DManager = fortress;
+        }
+
+        // J42: with Octo's first fight won and saved in his temple, the sea world loads into the
+        // final fight at his fortress; after his talk the Riffhai's bites bring him down, his last
+        // words are read, he is gone, the win is saved and the credits roll.
+        [Fact]
+        public void OctoFinalFightFromTheSeaWorldToTheCredits()
+        {
+            LoadPuzzle(null, 8);
             Player.save.Octo2DBesiegt = true;
-            Player.Octo3DManager.startCutsceneBeforeFinalFight();
+            Player.SaveWithOutPosition();
+            Restart();
+            LoadPuzzle(Fortress, 2);
+            Assert.True(Player.OctosFestung.activeSelf);
             Host.Run(2.5f);
             for (int i = 0; i < 3; i++) { Host.Tap("Space"); Host.Step(); }
             Host.Run(0.5f);
@@ -613,7 +716,7 @@ namespace Game.Tests
             Assert.False(octo3D.gameObject.activeSelf);
             Assert.True(Player.save.OctoFinalBesiegt);
             Assert.True(fortress.CreditsUI.activeSelf);
-            NoErrors();
+            EnemyFixture.NoErrors();
         }
     }
 }
