@@ -154,6 +154,151 @@ namespace Game.Tests
             Assert.Same(barrel.oneLifeSprite, barrel.GetComponent<SpriteRenderer>().sprite);   // one hit from each blast
         }
 
+        // J8: holding and letting go of the right button throws the scythe up; the player follows it up and
+        // lands the strike, whose hitbox breaks the stone and the vase it meets and knocks the player back.
+        [Fact]
+        public void TheScytheUpThrowTakesThePlayerUpAndItsStrikeBreaksThings()
+        {
+            Maki2D_ScytheStrikeHitBox strike = null;
+            BreakableStone stone = null;
+            WoodCrate vase = null;
+            Begin(() =>
+            {
+                GameObject scythe = Prefab("Scythe");
+                scythe.AddComponent<Rigidbody2D>();
+                scythe.AddComponent<CircleCollider2D>();
+                scythe.AddComponent<SpriteRenderer>();
+                Host.Fill(scythe.AddComponent<ScytheUpThrowAbility>());
+                Movement.ScytheForUpThrow = scythe;
+                strike = Make("Scythe Strike").AddComponent<Maki2D_ScytheStrikeHitBox>();
+                strike.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+                strike.transform.SetParent(Player.transform, false);
+                strike.p = Player;
+                stone = Host.Fill(Thing<BreakableStone>("Stone", "Untagged", Start));
+                vase = Crate(Start, WoodCrate.Typ.Vase);
+                Make("Fill").AddComponent<UnityEngine.UI.Image>().transform.SetParent(UI.ScytheStrikeCooldownBar.transform);
+            });
+            Player.save.hasScytheThrow = true;
+            Host.Press("Mouse1");
+            Host.Step();
+            Assert.True(Movement.inScytheStrike);
+            Movement.TestAnim.Play("Maki Charge Anim");     // the animator enters the charge on its trigger
+            Host.Release("Mouse1");
+            Host.Run(0.25f);
+            ScytheUpThrowAbility thrown = Object.FindObjectOfType<ScytheUpThrowAbility>();
+            Assert.False(Movement.ScytheInHand);
+            Assert.Equal(Start.y + 1, thrown.transform.position.y, 3);
+            Assert.Equal(new Vector2(0, 25), thrown.GetComponent<Rigidbody2D>().velocity);
+            Assert.Same(thrown.transform, Cam.target);
+            Assert.False(Player.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled);
+
+            thrown.transform.position += Vector3.up * 8;          // where its flight took it
+            Host.Run(0.4f);
+            Assert.True(Movement.ScytheInHand);
+            Assert.Equal(thrown.transform.position, Player.transform.position);
+            Assert.Same(Player.transform, Cam.target);
+            Assert.Contains("Attack_Down", Movement.TestAnim.Triggered);
+            Host.Run(0.5f);
+            Assert.False(thrown);
+            Assert.False(Movement.inScytheStrike);
+            Assert.False(Body.isKinematic);
+
+            Host.Trigger("OnTriggerEnter2D", strike.GetComponent<Collider2D>(), stone.GetComponent<Collider2D>());
+            Host.Trigger("OnTriggerEnter2D", strike.GetComponent<Collider2D>(), vase.GetComponent<Collider2D>());
+            Assert.True(stone.save.destroyed);
+            Assert.True(vase.isGhost);
+            Assert.False(Player.canMove);
+            Assert.Equal(new Vector2(-10, 8), Body.velocity);
+        }
+
+        // J34: a barrel takes three swings, showing its damage, breaks into coins and is back whole when its
+        // room is entered again; a spawner's pot breaks at one swing without coins and is replaced.
+        [Fact]
+        public void ABarrelTakesThreeSwingsAndComesBackWithItsRoom()
+        {
+            WoodCrate barrel = null;
+            GameObject room = null;
+            Begin(() =>
+            {
+                GameObject.Find("MaterialHolder").GetComponent<MaterialHolderObject>().goldCoin.AddComponent<Rigidbody2D>();
+                room = Make("Raum");
+                barrel = Crate(Start + Vector3.right);
+                barrel.canDrop = true;
+                barrel.transform.SetParent(room.transform);
+            });
+            Player.save.gotScythe = true;
+            void Swing() { Host.Tap("Q"); Host.Run(Movement.timeBetweenAttack + 0.2f); }
+            Swing();
+            Assert.Same(barrel.twoLifeSprite, barrel.GetComponent<SpriteRenderer>().sprite);
+            Swing();
+            Assert.Same(barrel.oneLifeSprite, barrel.GetComponent<SpriteRenderer>().sprite);
+            Swing();
+            Assert.True(barrel.isGhost);
+            Assert.False(barrel.GetComponent<SpriteRenderer>().enabled);
+            Assert.False(barrel.GetComponent<Collider2D>().enabled);
+            Assert.InRange(Object.FindObjectsOfType<Rigidbody2D>().Count(b => b.name == "goldCoin(Clone)"), 1, 3);
+
+            barrel.transform.position += Vector3.right * 4;     // knocked off before it broke
+            room.SetActive(false);
+            room.SetActive(true);
+            Assert.False(barrel.isGhost);
+            Assert.True(barrel.GetComponent<Collider2D>().enabled);
+            Assert.Same(barrel.NormalSprite, barrel.GetComponent<SpriteRenderer>().sprite);
+            Assert.Equal(Start + Vector3.right, barrel.transform.position);
+        }
+
+        [Fact]
+        public void ASpawnersPotBreaksWithoutCoinsAndIsReplaced()
+        {
+            PotSpawner spawner = null;
+            Begin(() =>
+            {
+                WoodCrate pot = Crate(Vector3.zero, WoodCrate.Typ.Vase);
+                pot.canDrop = true;
+                pot.transform.SetParent(Prefab("Pot").transform.parent, false);
+                spawner = Make("Pot Spawner").AddComponent<PotSpawner>();
+                spawner.Pot = pot.gameObject;
+                spawner.transform.position = Start + Vector3.right;
+            });
+            WoodCrate[] Pots() => Object.FindObjectsOfType<WoodCrate>();
+            Assert.Single(Pots());
+            Player.save.gotScythe = true;
+            Host.Tap("Q");
+            Assert.True(Pots()[0].isGhost);
+            Assert.Equal(0, Object.FindObjectsOfType<Transform>().Count(t => t.name == "goldCoin(Clone)"));
+            spawner.gameObject.SetActive(false);
+            spawner.gameObject.SetActive(true);
+            Assert.Single(Pots());
+            Assert.False(Pots()[0].isGhost);
+        }
+
+        // J9: a heart upgrade adds a heart, fills them all and saves; its notice holds the player a second
+        // before Space lets them go.
+        [Fact]
+        public void AHeartUpgradeAddsAFullHeartAndIsSaved()
+        {
+            Begin();
+            Player.save.lifeSaved = 3;
+            UI.OpenLebenBekommenUI();
+            Host.Step();
+            Assert.Equal(10, Player.save.maxLife);
+            Assert.Equal(10, Player.save.lifeSaved);
+            Assert.Equal(5, UI.HeartContainer.childCount);
+            Assert.Equal("Lifes increased!", UI.LebenBekommenTitel.text);
+            Host.Tap("Space");
+            Assert.True(UI.LebenBekommenUI.activeSelf);
+            Assert.False(Player.canMove);
+            Host.Run(1f);
+            Host.Tap("Space");
+            Assert.False(UI.LebenBekommenUI.activeSelf);
+            Assert.True(Player.canMove);
+            Assert.False(Body.isKinematic);
+
+            Restart();
+            Begin(awake: false);
+            Assert.Equal(10, Player.save.maxLife);
+        }
+
         WoodCrate Crate(Vector3 at, WoodCrate.Typ typ = WoodCrate.Typ.Fass)
         {
             var crate = Host.Fill(Make("Fass").AddComponent<WoodCrate>());
