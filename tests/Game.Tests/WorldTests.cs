@@ -8,7 +8,7 @@ namespace Game.Tests
     public class WorldTests : PlayerLevel
     {
         // A template object kept out of play under an inactive holder, as a prefab asset is.
-        static GameObject Prefab(string name, string tag = null)
+        internal static GameObject Prefab(string name, string tag = null)
         {
             GameObject holder = Make("Prefabs of " + name);
             holder.SetActive(false);
@@ -299,6 +299,144 @@ namespace Game.Tests
             Assert.Equal(10, Player.save.maxLife);
         }
 
+        // J12: the background layers move with the camera, each by its own factor, as the camera follows the player.
+        [Fact]
+        public void BackgroundLayersFollowTheCameraByTheirFactor()
+        {
+            ParallaxLayer near = null, far = null;
+            Begin(() =>
+            {
+                Cam.gameObject.AddComponent<ParallaxCamera>();
+                Cam.followPlayer = true;
+                Cam.xLeftLimit = -200; Cam.xRightLimit = 200; Cam.yDownLimit = -100; Cam.yUpLimit = 100;
+                var background = Make("Background").AddComponent<ParallaxBackground>();
+                near = Make("Near").AddComponent<ParallaxLayer>();
+                near.parallaxFactor = 0.5f;
+                near.transform.SetParent(background.transform);
+                Make("Sun").transform.SetParent(background.transform);
+                far = Make("Far").AddComponent<ParallaxLayer>();
+                far.parallaxFactor = 0.1f;
+                far.transform.SetParent(background.transform);
+            }, awake: false);
+            Host.Run(3f);
+            float cam = Cam.transform.position.x, nearX = near.transform.localPosition.x, farX = far.transform.localPosition.x;
+            Player.transform.position += Vector3.right * 10;
+            Host.Run(3f);
+            float moved = Cam.transform.position.x - cam;
+            Assert.InRange(moved, 9.9f, 10.1f);
+            Assert.Equal(moved * 0.5f, near.transform.localPosition.x - nearX, 3);
+            Assert.Equal(moved * 0.1f, far.transform.localPosition.x - farX, 3);
+            Assert.Equal("Layer-2", far.name);
+        }
+
+        // J12: a hidden area's cover fades almost away while the player is inside and comes back after.
+        [Fact]
+        public void AHiddenAreaShowsWhileThePlayerIsInside()
+        {
+            HiddenArea cover = null;
+            Begin(() => { cover = Thing<HiddenArea>("Cover", "Untagged", Start); cover.gameObject.AddComponent<SpriteRenderer>(); }, awake: false);
+            SpriteRenderer sprite = cover.GetComponent<SpriteRenderer>();
+            Touch(cover);
+            Host.Run(1f);
+            Assert.Equal(0.2f, sprite.color.a, 2);
+            Touch(cover, "OnTriggerExit2D");
+            Host.Run(1f);
+            Assert.InRange(sprite.color.a, 0.97f, 1f);
+        }
+
+        // J12: a sign opens with E in the chosen language and pauses the game; Space closes it.
+        [Theory]
+        [InlineData(0, "-The Lounge-")]
+        [InlineData(1, "-Der Aufenthaltsraum-")]
+        public void ASignReadsInTheChosenLanguage(int language, string title)
+        {
+            InfoSchild sign = Sign(InfoSchild.Raum.Aufenthaltsraum);
+            PlayerPrefs.SetInt("Sprache", language);
+            Touch(sign);
+            Assert.True(sign.InteractionPrompt.gameObject.activeSelf);
+            Host.Tap("E");
+            Assert.True(sign.SchildUI.gameObject.activeSelf);
+            Assert.Equal(title, sign.SchildTitleText.text);
+            Assert.Equal(0, Time.timeScale);
+            Assert.False(Player.canMove);
+            Host.Tap("Space");
+            Host.Run(0.3f);
+            Assert.False(sign.SchildUI.gameObject.activeSelf);
+            Assert.Equal(1, Time.timeScale);
+            Assert.True(Player.canMove);
+        }
+
+        // The kitchen's sign and its door objects follow Angrus' delivery each time its room is entered.
+        [Theory]
+        [InlineData(0, false, "I am currently working on new creations! DO NOT DISTURB ME! -Angrus the chef-")]
+        [InlineData(1, true, "A place of culinary specialties and delicious food!")]
+        public void TheKitchenSignFollowsTheDelivery(int delivery, bool open, string text)
+        {
+            InfoSchild sign = Sign(InfoSchild.Raum.VorKüche);
+            Player.save.BringFoodDeliveryToAngrus = delivery;
+            sign.gameObject.SetActive(false);
+            sign.gameObject.SetActive(true);
+            Assert.Equal(open, sign.AktiveObjekteWennKücheBetretbar[0].activeSelf);
+            Assert.Equal(!open, sign.AktiveObjekteWennKücheNichtBetretbar[0].activeSelf);
+            Touch(sign);
+            Host.Tap("E");
+            Assert.Equal(text, sign.SchildInfoText.text);
+        }
+
+        InfoSchild Sign(InfoSchild.Raum room)
+        {
+            InfoSchild sign = null;
+            Begin(() =>
+            {
+                sign = Host.Fill(Thing<InfoSchild>("Schild", "Untagged", Start), 1);
+                sign.gameObject.AddComponent<SpriteRenderer>();
+                sign.p = Player;
+                sign.location = room;
+                sign.SchildUI.gameObject.SetActive(false);
+            });
+            return sign;
+        }
+
+        // J12: camera zones: a switcher eases a room camera to the side the player entered towards, an offset
+        // changer shifts the follow camera while the player is inside, a room zone holds the room camera in place.
+        [Fact]
+        public void CameraZonesMoveTheCameraWhileThePlayerIsInThem()
+        {
+            camPosSwitcher switcher = null;
+            CamOffSetChanger changer = null;
+            RoomTriggerZone zone = null;
+            Camera roomCam = null;
+            Begin(() =>
+            {
+                roomCam = Make("Room Camera").AddComponent<Camera>();
+                switcher = Thing<camPosSwitcher>("Switcher", "Untagged", Start + Vector3.down);
+                switcher.cam = roomCam;
+                switcher.posUp = new Vector3(0, 2, -10);
+                switcher.posDown = new Vector3(0, -2, -10);
+                changer = Thing<CamOffSetChanger>("Offset Changer", "Untagged", Start);
+                changer.cam = Cam;
+                changer.newOffSet = new Vector2(3, -1);
+                zone = Thing<RoomTriggerZone>("Room Zone", "Untagged", Start);
+                zone.RoomCam = roomCam.gameObject;
+                zone.RoomCamPos = new Vector3(5, 5, -10);
+            }, awake: false);
+            Touch(switcher);                                       // from above
+            Host.Run(3f);
+            Assert.Equal(-2f, roomCam.transform.localPosition.y, 1);
+            Player.transform.position = Start + Vector3.down * 2;
+            Touch(switcher);                                       // from below
+            Host.Run(3f);
+            Assert.Equal(2f, roomCam.transform.localPosition.y, 1);
+
+            Touch(changer);
+            Assert.Equal(new Vector3(3, -1), Cam.offset);
+            Touch(changer, "OnTriggerExit2D");
+            Assert.Equal(new Vector3(0, 1.4f), Cam.offset);
+
+            Touch(zone, "OnTriggerStay2D");
+            Assert.Equal(new Vector3(5, 5, -10), roomCam.transform.localPosition);
+        }
+
         WoodCrate Crate(Vector3 at, WoodCrate.Typ typ = WoodCrate.Typ.Fass)
         {
             var crate = Host.Fill(Make("Fass").AddComponent<WoodCrate>());
@@ -308,6 +446,171 @@ namespace Game.Tests
             crate.gameObject.AddComponent<SpriteRenderer>();
             crate.typ = typ;
             return crate;
+        }
+    }
+
+    // The puzzles and the sea of J35 and J37 that PuzzleTests does not reach.
+    public class WorldPuzzleTests : Puzzles
+    {
+        // J35: a temple lever opens the next floor and its waterfall once; it stays pulled after loading.
+        [Fact]
+        public void ATempleLeverOpensTheNextFloorForGood()
+        {
+            PlantaniaManager temple = null;
+            DschungelTempelHebel lever = null;
+            void Temple() => LoadPuzzle(() =>
+            {
+                temple = Host.Fill(Make("Tempel Manager").AddComponent<PlantaniaManager>(), 4);
+                lever = Thing<DschungelTempelHebel>("Tempel Hebel");
+            }, 4);
+            bool[] Falls() => temple.Wasserfälle.Select(w => w.activeSelf).ToArray();
+            Temple();
+            Assert.Equal(new[] { true, false, false, false }, Falls());
+            Touch(lever);
+            Assert.True(lever.InteractionPrompt.gameObject.activeSelf);
+            Host.Tap("E");
+            Host.Tap("E");
+            Assert.Equal(1, temple.save.etageFreigeschaltet);
+            Assert.Equal(new[] { false, true, false, false }, Falls());
+            Assert.Single(lever.GetComponent<Animator>().Triggered, "Betätigen");
+            Player.Save();
+
+            Restart();
+            Temple();
+            Assert.Equal(new[] { false, true, false, false }, Falls());
+            Assert.Contains("Betätigt", lever.GetComponent<Animator>().Triggered);
+            Touch(lever);
+            Host.Tap("E");
+            Assert.Equal(1, temple.save.etageFreigeschaltet);
+        }
+
+        // J35: once its lever opened it, the door before the volcano boss is open again whenever its room is entered.
+        [Fact]
+        public void TheDoorBeforeTheBossIsOpenWhenItsRoomIsEnteredAgain()
+        {
+            Vulkan_Manager manager = null;
+            Vulkan_Tür_VorBoss door = null;
+            LoadPuzzle(() =>
+            {
+                manager = Host.Fill(Make("Vulkan Manager").AddComponent<Vulkan_Manager>());
+                manager.CinematicUI.AddComponent<Animator>();
+                manager.HebelFürShortcut = Thing<Vulkan_Hebel>("Hebel Geheimgang", 1);
+                manager.HebelVorBoss = Thing<Vulkan_Hebel>("Hebel Vor Boss", 1);
+                manager.HebelVorBoss.ortDesHebels = Vulkan_Hebel.ort.MinecartVorBoss;
+                door = Thing<Vulkan_Tür_VorBoss>("Tor Zum Boss");
+                manager.TorZumBoss = door.GetComponent<Animator>();
+            }, 5);
+            Animator gate = door.GetComponent<Animator>();
+            void Reenter() { door.gameObject.SetActive(false); door.gameObject.SetActive(true); }
+            Reenter();
+            Assert.DoesNotContain("Offen", gate.Triggered);
+            Touch(manager.HebelVorBoss);
+            Host.Tap("E");
+            Wait(6);
+            Assert.Contains("Auf", gate.Triggered);
+            Reenter();
+            Assert.Equal("Offen", gate.Triggered.Last());
+        }
+
+        // J35: an ambush once begun counts as done: after loading its door is up, its lever there, and
+        // entering again starts nothing.
+        [Fact]
+        public void AnAmbushOnceBegunIsDoneAfterLoading()
+        {
+            DschungelLandKampfFalle trap = null;
+            void Scene() => trap = Thing<DschungelLandKampfFalle>("Kampf Falle", 2);
+            LoadPuzzle(Scene, 4);
+            Assert.False(trap.Hebel.activeSelf);
+            Touch(trap);
+            Wait(0.5f);
+            Player.Save();
+
+            Restart();
+            LoadPuzzle(Scene, 4);
+            foreach (GameObject e in trap.Enemies) e.SetActive(false);
+            Assert.Equal(new[] { "Oben" }, trap.MechanikTür.Triggered);
+            Assert.True(trap.Hebel.activeSelf);
+            Touch(trap);
+            Wait(1.5f);
+            Assert.Equal(new[] { "Oben" }, trap.MechanikTür.Triggered);
+            Assert.All(trap.Enemies, e => Assert.False(e.activeSelf));
+            Assert.True(Player.canMove);
+        }
+
+        // J37: a watchtower drops a bomb marker under the shark in sight, every few seconds; the marker follows
+        // the shark, holds still just before it blows up, and is gone with the blast.
+        [Fact]
+        public void AWatchtowerBombsTheSharkInSight()
+        {
+            Wachturm tower = null;
+            Transform shark = null;
+            LoadPuzzle(() =>
+            {
+                shark = Make("Maki Shark", "Player").transform;
+                shark.gameObject.AddComponent<BoxCollider>();
+                shark.position = new Vector3(10, 1, 20);
+                tower = Host.Fill(Make("Wachturm").AddComponent<Wachturm>());
+                tower.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+                tower.player = shark;
+                tower.timeBetweenAttacks = 3;
+                tower.BombenIndicator = WorldTests.Prefab("Bomben Indicator");
+                Host.Fill(tower.BombenIndicator.AddComponent<Bomben_Indicator3D>());
+            });
+            Bomben_Indicator3D[] Markers() => Object.FindObjectsOfType<Bomben_Indicator3D>();
+            Host.Trigger("OnTriggerEnter", shark.GetComponent<Collider>(), tower.GetComponent<Collider>());
+            Host.Run(3.1f);
+            Bomben_Indicator3D marker = Assert.Single(Markers());
+            Assert.Equal(new Vector3(10, 0.05f, 20), marker.transform.position);
+            shark.position = new Vector3(14, 1, 25);
+            Host.Run(1f);
+            Assert.Equal(new Vector3(14, 0.05f, 25), marker.transform.position);
+            Host.Run(0.85f);
+            shark.position = new Vector3(30, 1, 25);
+            Host.Run(0.1f);
+            Assert.Equal(14f, marker.transform.position.x);
+            Host.Run(0.2f);
+            Assert.False(marker);
+            Transform blast = Object.FindObjectsOfType<Transform>().Single(t => t.name == "ExplosionVFX(Clone)");
+            Assert.Equal(new Vector3(14, 0.21f, 25), blast.position);
+            Assert.Equal(new Vector3(2.6f, 2.6f, 2.6f), blast.localScale);
+            Host.Trigger("OnTriggerExit", shark.GetComponent<Collider>(), tower.GetComponent<Collider>());
+            Host.Run(4f);
+            Assert.Empty(Markers());
+        }
+
+        // J37: at the old pirate ship the player does not own, E saves where shark and ship are and sails
+        // into the ship's scene at its fixed spawn point.
+        [Fact]
+        public void EAtTheOldShipGoesAboardItsScene()
+        {
+            PiratenschiffManager ship = null;
+            Transform shark = null;
+            LoadPuzzle(() =>
+            {
+                Make("Scene Transition").AddComponent<SceneTrans>().gameObject.AddComponent<Animator>();
+                UI.Wasserwelt_Schild.AddComponent<Animator>();
+                shark = Make("Maki Shark", "Player").transform;
+                shark.gameObject.AddComponent<BoxCollider>();
+                shark.position = new Vector3(3, 1, 7);
+                Player.MakiShark = shark.gameObject;
+                ship = Host.Fill(Make("Piratenschiff").AddComponent<PiratenschiffManager>());
+                ship.gameObject.AddComponent<BoxCollider>();
+                ship.transform.position = new Vector3(9, 0, 7);
+                ship.follow = ship.gameObject.AddComponent<PathCreation.Examples.PathFollower>();
+                ship.p = Player;
+                ship.SceneIndex = 6;
+                Player.Piratenschiff = ship.gameObject;
+            });
+            Host.Trigger("OnTriggerEnter", shark.GetComponent<Collider>(), ship.GetComponent<Collider>());
+            Assert.False(ship.follow.enabled);
+            Assert.Equal("Old Pirate ship", UI.InselName.text);
+            Host.Tap("E");
+            PlayerSaveData save = Player.save;
+            Assert.Equal(new[] { -6.44f, -2.37f, 0f }, save.SavedPos_Piratenschiff);
+            Assert.Equal(new[] { 3f, 1f, 7f }, save.SavedPos_Wasserwelt);
+            Assert.Equal(new[] { 9f, 0f, 7f }, save.SavedPos_VomPiratenschiff);
+            Assert.True(ship.IsInvoking("EnterIsland"));   // loads the ship's scene two seconds later
+            Assert.True(System.IO.File.Exists(Saver.currentMetaData().saveFilePath));
         }
     }
 }
