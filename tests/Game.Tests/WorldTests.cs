@@ -53,11 +53,10 @@ namespace Game.Tests
             Assert.False(Movement.onLiane);
             Assert.Equal(1, Body.gravityScale);
             Assert.True(Player.GetComponent<Betterjump>().enabled);
-            Assert.Equal(-15, Body.velocity.x);
+            Assert.Equal(-15, Body.velocity.x);               // off to the side away from where the player faces
         }
 
-        // J7: from the bottom the slope carries the player only while pushed the stairs' way; at the top,
-        // down drops the player from the floor onto the slope.
+        // J7: from the bottom the slope carries the player only while pushed the stairs' way.
         [Theory]
         [InlineData(true, "W", true)]
         [InlineData(true, null, false)]
@@ -74,6 +73,7 @@ namespace Game.Tests
             Assert.Equal(onSlope ? 5 : 0, bottom.Geländer.sortingOrder);
         }
 
+        // At the top of the stairs, down drops the player from the floor onto the slope.
         [Fact]
         public void DownAtTheTopOfTheStairsDropsOntoTheSlope()
         {
