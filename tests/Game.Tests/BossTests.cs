@@ -716,7 +716,7 @@ namespace Game.Tests
             Assert.False(octo3D.gameObject.activeSelf);
             Assert.True(Player.save.OctoFinalBesiegt);
             Assert.True(fortress.CreditsUI.activeSelf);
-            EnemyFixture.NoErrors();
+            NoErrors();
         }
     }
 }

@@ -13,15 +13,10 @@ namespace Game.Tests
         {
             Load(1, () =>
             {
-                Make("AchievementManager").AddComponent<AchievementManager>();
                 GameObject coin = Make("Gold Coin", "PhysicCoin");
                 coin.AddComponent<Rigidbody2D>();
                 GameObject.Find("MaterialHolder").GetComponent<MaterialHolderObject>().goldCoin = coin;
-                Sound.SoundPrefab.AddComponent<AudioSource>();
-                Movement.moveJoystick = Make("Move Joystick").AddComponent<FixedJoystick>();
-                Movement.aimJoystick = Make("Aim Joystick").AddComponent<FixedJoystick>();
                 Player.gameObject.AddComponent<Betterjump>();
-                UI.SharkSwitchUI.SetActive(false); // shown only while the shark form is chosen
                 Host.Fill(Player.transform.GetChild(0).gameObject.AddComponent<FootStepSFXScript>());
                 extra?.Invoke();
             });
@@ -68,13 +63,6 @@ namespace Game.Tests
             Host.Fill(box.AddComponent<Maki2D_AbilityHitbox>()).p = Player;
             Host.Trigger("OnTriggerEnter2D", col, target.GetComponent<Collider2D>());
             UnityEngine.Object.Destroy(box);
-        }
-
-        // Nothing went wrong on the way but the new slot's empty save file.
-        internal static void NoErrors()
-        {
-            var errors = Debug.Errors.FindAll(e => !e.Contains("Serialization"));
-            Xunit.Assert.True(errors.Count == 0, string.Join("\n", errors));
         }
 
         protected static int Coins() => UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "Gold Coin(Clone)");

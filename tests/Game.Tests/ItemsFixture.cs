@@ -18,17 +18,13 @@ namespace Game.Tests
 
         void Scene(Action extra)
         {
-            Make("AchievementManager").AddComponent<AchievementManager>();
             Make("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
             Saver.gameObject.AddComponent<HighlightBtn>();
-            Movement.moveJoystick = Make("Joystick").AddComponent<FixedJoystick>();
-            Movement.aimJoystick = Make("Aim Joystick").AddComponent<FixedJoystick>();
             foreach (GameObject panel in new[] { Inventory.InventoryParentUI, Inventory.PauseAndSettingsParent, Inventory.SettingsUI,
                 Inventory.GameOverPanel, Inventory.ItemEditPopUp, Inventory.SceneTransitionUI, Inventory.MinigameBeendenAnweisung,
-                Inventory.mobileUI, UI.FoundItemPanel, UI.MapUpgradeUI.gameObject, UI.TutorialAnim.gameObject, UI.LebenBekommenUI, UI.SharkSwitchUI })
+                Inventory.mobileUI, UI.FoundItemPanel, UI.MapUpgradeUI.gameObject, UI.TutorialAnim.gameObject, UI.LebenBekommenUI })
                 panel.SetActive(false);
             Inventory.PauseAndSettingsParent.AddComponent<Animator>();
-            Sound.SoundPrefab.AddComponent<AudioSource>();
             foreach (Button b in Inventory.PauseBtns) Make("Highlight").AddComponent<Image>().transform.SetParent(b.transform);
             Inventory.InventorySlots = Inventory.InventoryBtns.Select(b => b.gameObject).ToArray();
             foreach (GameObject s in Inventory.BasisItemSlots.Concat(Inventory.SharkTeethSlots)) s.AddComponent<Button>();
@@ -56,7 +52,5 @@ namespace Game.Tests
             go.transform.SetParent(assets.transform);
             return go;
         }
-
-        protected static void NoErrors() => Xunit.Assert.True(Debug.Errors.Count == 0, string.Join("\n----\n", Debug.Errors));
     }
 }

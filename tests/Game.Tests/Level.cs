@@ -68,6 +68,13 @@ namespace Game.Tests
             Inventory = Host.Fill(Make("Inventory Manager").AddComponent<InventoryManager>(), 6);
             UI.FullHeart.AddComponent<Animator>();
             UI.HalfHeart.AddComponent<Animator>();
+            UI.SharkSwitchUI.SetActive(false); // shown only while the shark form is chosen
+            Sound.SoundPrefab.AddComponent<AudioSource>();
+            Make("Achievement Manager").AddComponent<AchievementManager>();
+            // The on-screen sticks, at rest unless touched.
+            Movement.moveJoystick = Make("Move Joystick").AddComponent<FixedJoystick>();
+            Movement.aimJoystick = Make("Aim Joystick").AddComponent<FixedJoystick>();
+            RoomChanger.moveJoystick = (FixedJoystick)Movement.moveJoystick;
         }
     }
 }

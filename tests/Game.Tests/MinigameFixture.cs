@@ -13,14 +13,10 @@ namespace Game.Tests
 
         protected void LoadWith(Action extra, int scene = 3) => Load(scene, () =>
         {
-            Sound.SoundPrefab.AddComponent<AudioSource>();
             Make("SceneTrans").AddComponent<SceneTrans>().gameObject.AddComponent<Animator>();
             Tutor = Host.Fill(Make("Minigame Tutorial Manager").AddComponent<MinigameTutorialManager>());
             Tutor.TutorialUI.SetActive(false);
             Tutor.MiniGameEndUI.SetActive(false);
-            Make("Achievement Manager").AddComponent<AchievementManager>();
-            Movement.moveJoystick = Make("Joystick").AddComponent<FixedJoystick>();
-            UI.SharkSwitchUI.SetActive(false); // closed until the shark key opens it, as in a level
             extra();
         });
 

@@ -18,24 +18,19 @@ namespace Game.Tests
             Load(scene, () =>
             {
                 Make("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
-                Sound.SoundPrefab.AddComponent<AudioSource>();
                 // The level's panels that are closed until something opens them.
                 foreach (GameObject panel in new[] { Inventory.InventoryParentUI, Inventory.InventoryUI, Inventory.GameOverPanel,
                     Inventory.PauseUI, Inventory.SettingsUI, Inventory.QuestUI, Inventory.FischBuchUI,
-                    UI.SharkSwitchUI, UI.HurtUI, UI.SpeedIndicator, UI.ShieldIndicator, UI.StrengthIndicator, UI.FoundItemPanel,
+                    UI.HurtUI, UI.SpeedIndicator, UI.ShieldIndicator, UI.StrengthIndicator, UI.FoundItemPanel,
                     UI.MakiCoinUI, UI.TutorialAnim.gameObject, UI.MapUpgradeUI.gameObject, UI.LebenBekommenUI, UI.ScytheStrikeCooldownBar })
                     panel.SetActive(false);
                 foreach (GameObject indicator in new[] { UI.SpeedIndicator, UI.ShieldIndicator, UI.StrengthIndicator })
                     Make("Time").AddComponent<TMPro.TextMeshProUGUI>().transform.SetParent(indicator.transform);
                 Make("Panel").AddComponent<Animator>().transform.SetParent(UI.SharkSwitchUI.transform);
                 foreach (UnityEngine.UI.Button shark in new[] { UI.RiffhaiBtn, UI.HammerhaiBtn, UI.MakoHaiBtn }) shark.gameObject.AddComponent<UnityEngine.UI.Image>();
-                Movement.moveJoystick = Make("Move Joystick").AddComponent<FixedJoystick>();
-                Movement.aimJoystick = Make("Aim Joystick").AddComponent<FixedJoystick>();
-                RoomChanger.moveJoystick = (FixedJoystick)Movement.moveJoystick;
                 RoomChanger.gameObject.tag = "Raumwechsler";
                 Player.gameObject.AddComponent<Betterjump>();
                 Host.Fill(Player.transform.GetChild(0).gameObject.AddComponent<FootStepSFXScript>());
-                Make("Achievement Manager").AddComponent<AchievementManager>();
                 Movement.ground = LayerMask.GetMask("Ground");
                 Movement.wall = LayerMask.GetMask("Wall");
                 Solid("Ground", Start + new Vector3(0, -0.6f), new Vector2(40, 1));

@@ -14,11 +14,7 @@ namespace Game.Tests
         {
             Load(index, () =>
             {
-                Sound.SoundPrefab.AddComponent<AudioSource>();
                 Saver.currentMetaData().empty = false;   // a slot played before: no wake-up scene
-                Movement.moveJoystick = Make("Move Joystick").AddComponent<FixedJoystick>();
-                Movement.aimJoystick = Make("Aim Joystick").AddComponent<FixedJoystick>();
-                RoomChanger.moveJoystick = (FixedJoystick)Movement.moveJoystick;
                 extra?.Invoke();
             });
         }

@@ -25,6 +25,13 @@ namespace Game.Tests
             return go;
         }
 
+        // Nothing went wrong on the way but the new slot's empty save file.
+        internal static void NoErrors()
+        {
+            var errors = Debug.Errors.FindAll(e => !e.Contains("empty stream"));
+            Assert.True(errors.Count == 0, string.Join("\n----\n", errors));
+        }
+
         public void Dispose()
         {
             Host.Reset(Path.GetTempPath());
