@@ -3,7 +3,6 @@ public class Joystick : UnityEngine.MonoBehaviour
 {
     public float Horizontal { get; set; }
     public float Vertical { get; set; }
-    public UnityEngine.Vector2 Direction => new UnityEngine.Vector2(Horizontal, Vertical);
     public void ResetJoystick() { Horizontal = 0; Vertical = 0; }
 }
 

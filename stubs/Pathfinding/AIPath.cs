@@ -1,9 +1,5 @@
 // Stand-in for the A* Pathfinding Project's AIPath: a component whose enabled flag the scripts switch.
 namespace Pathfinding
 {
-    public class AIPath : UnityEngine.MonoBehaviour
-    {
-        public bool canMove { get; set; } = true;
-        public float maxSpeed { get; set; } = 1f;
-    }
+    public class AIPath : UnityEngine.MonoBehaviour { }
 }

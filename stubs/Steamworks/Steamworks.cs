@@ -15,7 +15,6 @@ namespace Steamworks
         public static int StoreCount { get; private set; }
         public static bool GetAchievement(string name, out bool achievedNow) { achievedNow = achieved.Contains(name); return true; }
         public static bool SetAchievement(string name) { achieved.Add(name); return true; }
-        public static bool ClearAchievement(string name) { achieved.Remove(name); return true; }
         public static bool StoreStats() { StoreCount++; return true; }
         public static void ResetAll() { achieved.Clear(); StoreCount = 0; }
     }

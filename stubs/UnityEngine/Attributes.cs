@@ -9,12 +9,9 @@ namespace UnityEngine
     public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
     public class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } }
     public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
     public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
     public class HideInInspector : Attribute { }
     public class SerializeField : Attribute { }
-    public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-    public class ExecuteInEditMode : Attribute { }
-    public class DisallowMultipleComponent : Attribute { }
 }

@@ -61,7 +61,6 @@ namespace UnityEngine
         public static void Release(string keyOrButton) => Input.Release(keyOrButton);
         public static void Tap(string keyOrButton) { Input.Press(keyOrButton); Step(); Input.Release(keyOrButton); }
         public static void SetAxis(string axis, float value) => Input.SetAxis(axis, value);
-        public static Vector3 MousePosition { set => Input.mousePosition = value; }
 
         // Contacts: the message goes to both objects' scripts, each given the other side.
         public static void Trigger(string message, Collider2D a, Collider2D b) { Send(a, message, b); Send(b, message, a); }
@@ -71,11 +70,6 @@ namespace UnityEngine
             Send(b, message, new Collision2D(a, b));
         }
         public static void Trigger(string message, Collider a, Collider b) { Send(a, message, b); Send(b, message, a); }
-        public static void Collide(string message, Collider a, Collider b)
-        {
-            Send(a, message, new Collision(b, a));
-            Send(b, message, new Collision(a, b));
-        }
 
         static void Send(Component to, string message, object arg)
         {

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.MonoBehaviour and its coroutines and yield instructions: Invoke by name,
-// StartCoroutine/StopCoroutine, WaitForSeconds, WaitUntil and the rest, run by the frame loop in Engine.cs.
+// StartCoroutine/StopCoroutine, WaitForSeconds, WaitForSecondsRealtime and the rest, run by the frame loop in Engine.cs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,14 +11,10 @@ namespace UnityEngine
         internal bool awoken, started;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; }
-        public static void print(object message) => Debug.Log(message);
-
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public bool IsInvoking() => Engine.IsInvoking(this, null);
         public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -34,11 +30,7 @@ namespace UnityEngine
             c.Advance();
             return c;
         }
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(Engine.Call(this, methodName) as IEnumerator);
-        public Coroutine StartCoroutine(string methodName, object value) => StartCoroutine(Engine.Call(this, methodName, value) as IEnumerator);
         public void StopCoroutine(Coroutine routine) { if (routine != null) { routine.done = true; coroutines.Remove(routine); } }
-        public void StopCoroutine(IEnumerator routine) => coroutines.RemoveAll(c => c.Stop(c.Root == routine));
-        public void StopCoroutine(string methodName) => coroutines.RemoveAll(c => c.Stop(c.MethodName == methodName));
         public void StopAllCoroutines() => coroutines.RemoveAll(c => c.Stop(true));
     }
 
@@ -65,20 +57,6 @@ namespace UnityEngine
         public override bool keepWaiting => Time.unscaledTime < until;
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class WaitForFixedUpdate : YieldInstruction { }
 
@@ -87,8 +65,6 @@ namespace UnityEngine
         internal enum Phase { Update, Fixed, EndOfFrame }
         readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal readonly IEnumerator Root;
-        internal readonly string MethodName;
         internal bool done;
         Phase phase;
         int resumeFrame;
@@ -98,10 +74,7 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            Root = routine;
             stack.Push(routine);
-            string typeName = routine.GetType().Name;
-            MethodName = typeName.StartsWith("<") ? typeName.Substring(1, typeName.IndexOf('>') - 1) : typeName;
         }
 
         internal bool Stop(bool match) { if (match) done = true; return match; }

@@ -7,44 +7,27 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-    [Flags] public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
+    public enum RigidbodyType2D { Dynamic, Kinematic }
+    [Flags] public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4 }
     public enum ForceMode2D { Force, Impulse }
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum CollisionDetectionMode2D { Discrete, Continuous }
-    public enum RigidbodyInterpolation2D { None, Interpolate, Extrapolate }
-    [Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+    public enum ForceMode { Acceleration, Impulse, VelocityChange }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
-        public Vector2 linearVelocity { get => velocity; set => velocity = value; }
-        public float angularVelocity { get; set; }
         public float gravityScale { get; set; } = 1f;
         public float mass { get; set; } = 1f;
-        public float drag { get; set; }
         public float angularDrag { get; set; }
-        public bool simulated { get; set; } = true;
         public bool freezeRotation { get; set; }
         public RigidbodyType2D bodyType { get; set; }
         public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         public RigidbodyConstraints2D constraints { get; set; }
-        public CollisionDetectionMode2D collisionDetectionMode { get; set; }
-        public RigidbodyInterpolation2D interpolation { get; set; }
-        public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        public float rotation { get => transform.eulerAngles.z; set => transform.eulerAngles = new Vector3(0, 0, value); }
-        public void MovePosition(Vector2 p) => position = p;
-        public void MoveRotation(float angle) => rotation = angle;
         public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
             if (bodyType != RigidbodyType2D.Dynamic) return;
             velocity += force / (mass == 0 ? 1 : mass) * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime);
         }
-        public void AddTorque(float torque) => AddTorque(torque, ForceMode2D.Force);
-        public void AddTorque(float torque, ForceMode2D mode) => angularVelocity += torque / (mass == 0 ? 1 : mass) * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime);
-        public void Sleep() { velocity = Vector2.zero; angularVelocity = 0; }
-        public void WakeUp() { }
     }
 
     public class Collider2D : Behaviour
@@ -52,8 +35,6 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
         public bool usedByEffector { get; set; }
         public Vector2 offset { get; set; }
-        public PhysicsMaterial2D sharedMaterial { get; set; }
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         internal virtual Vector2 LocalSize => Vector2.one;
         public Bounds bounds
         {
@@ -65,36 +46,30 @@ namespace UnityEngine
                 return new Bounds(center, new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), 0));
             }
         }
-        public bool OverlapPoint(Vector2 point) { Bounds b = bounds; return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y; }
-        public bool IsTouching(Collider2D other) => other && Physics2D.Overlaps(bounds, other.bounds);
-        public bool IsTouchingLayers(int layerMask) => Physics2D.Colliders(layerMask).Any(c => c != this && Physics2D.Overlaps(bounds, c.bounds));
         public int GetContacts(ContactPoint2D[] contacts)
         {
             int n = 0;
             foreach (Collider2D c in Physics2D.Colliders(~0).Where(c => c != this && Physics2D.Overlaps(bounds, c.bounds)))
-                if (n < contacts.Length) contacts[n++] = new ContactPoint2D { point = c.ClosestPoint(transform.position), collider = c };
+                if (n < contacts.Length) contacts[n++] = new ContactPoint2D { point = c.ClosestPoint(transform.position) };
             return n;
         }
         public Vector2 ClosestPoint(Vector2 p) { Bounds b = bounds; return new Vector2(Mathf.Clamp(p.x, b.min.x, b.max.x), Mathf.Clamp(p.y, b.min.y, b.max.y)); }
     }
-    public class BoxCollider2D : Collider2D { public Vector2 size { get; set; } = Vector2.one; public float edgeRadius { get; set; } internal override Vector2 LocalSize => size; }
+    public class BoxCollider2D : Collider2D { public Vector2 size { get; set; } = Vector2.one; internal override Vector2 LocalSize => size; }
     public class CircleCollider2D : Collider2D { public float radius { get; set; } = 0.5f; internal override Vector2 LocalSize => new Vector2(radius * 2, radius * 2); }
     public class CapsuleCollider2D : Collider2D { public Vector2 size { get; set; } = Vector2.one; internal override Vector2 LocalSize => size; }
-    public class PolygonCollider2D : Collider2D { public Vector2[] points { get; set; } = new Vector2[0]; }
-    public class EdgeCollider2D : Collider2D { public Vector2[] points { get; set; } = new Vector2[0]; }
-    public class PlatformEffector2D : Behaviour { public float surfaceArc { get; set; } = 180f; }
-    public class CompositeCollider2D : Collider2D { }
-    public class PhysicsMaterial2D : Object { public float friction { get; set; } public float bounciness { get; set; } }
+    public class PolygonCollider2D : Collider2D { }
+    public class EdgeCollider2D : Collider2D { }
+    public class PlatformEffector2D : Behaviour { }
 
-    public class Joint2D : Behaviour { public Rigidbody2D connectedBody { get; set; } public bool enableCollision { get; set; } }
-    public class HingeJoint2D : Joint2D { public bool useMotor { get; set; } public bool useLimits { get; set; } }
-    public class DistanceJoint2D : Joint2D { public float distance { get; set; } public bool autoConfigureDistance { get; set; } public Vector2 connectedAnchor { get; set; } }
+    public class Joint2D : Behaviour { }
+    public class HingeJoint2D : Joint2D { }
+    public class DistanceJoint2D : Joint2D { }
 
     public struct ContactPoint2D
     {
         public Vector2 point { get; internal set; }
         public Vector2 normal { get; internal set; }
-        public Collider2D collider { get; internal set; }
     }
 
     public class Collision2D
@@ -103,27 +78,20 @@ namespace UnityEngine
         {
             collider = other; otherCollider = self;
             Vector2 d = self ? (Vector2)(self.transform.position - other.transform.position) : Vector2.up;
-            contacts = new[] { new ContactPoint2D { point = other.ClosestPoint(self ? (Vector2)self.transform.position : Vector2.zero), normal = d.normalized, collider = other } };
+            contacts = new[] { new ContactPoint2D { point = other.ClosestPoint(self ? (Vector2)self.transform.position : Vector2.zero), normal = d.normalized } };
         }
         public Collider2D collider { get; }
         public Collider2D otherCollider { get; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
-        public Vector2 relativeVelocity => (rigidbody ? rigidbody.velocity : Vector2.zero) - (otherCollider && otherCollider.attachedRigidbody ? otherCollider.attachedRigidbody.velocity : Vector2.zero);
         public ContactPoint2D[] contacts { get; }
-        public int contactCount => contacts.Length;
         public ContactPoint2D GetContact(int index) => contacts[index];
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform => collider ? collider.transform : null;
-        public Rigidbody2D rigidbody => collider ? collider.attachedRigidbody : null;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider;
     }
 
@@ -141,7 +109,6 @@ namespace UnityEngine
             names.Add(name);
             return names.Count - 1;
         }
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Count ? names[layer] : "";
         public static int GetMask(params string[] layerNames) => layerNames.Aggregate(0, (m, n) => m | 1 << NameToLayer(n));
     }
 
@@ -149,7 +116,6 @@ namespace UnityEngine
     {
         public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
         public const int DefaultRaycastLayers = ~(1 << 2);
-        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
 
         internal static IEnumerable<Collider2D> Colliders(int layerMask) =>
             Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && (layerMask & 1 << c.gameObject.layer) != 0);
@@ -163,14 +129,8 @@ namespace UnityEngine
 
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) => OverlapCircleAll(point, radius, DefaultRaycastLayers);
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask) => Colliders(layerMask).Where(c => CircleHits(c, point, radius)).ToArray();
-        public static Collider2D OverlapCircle(Vector2 point, float radius) => OverlapCircleAll(point, radius).FirstOrDefault();
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) => OverlapCircleAll(point, radius, layerMask).FirstOrDefault();
-        public static Collider2D[] OverlapBoxAll(Vector2 point, Vector2 size, float angle, int layerMask = DefaultRaycastLayers) =>
-            Colliders(layerMask).Where(c => Overlaps(new Bounds(point, size), c.bounds)).ToArray();
-        public static Collider2D OverlapBox(Vector2 point, Vector2 size, float angle, int layerMask = DefaultRaycastLayers) => OverlapBoxAll(point, size, angle, layerMask).FirstOrDefault();
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers);
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => Raycast(origin, direction, distance, DefaultRaycastLayers);
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) =>
             RaycastAll(origin, direction, distance, layerMask).FirstOrDefault();
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
@@ -192,64 +152,39 @@ namespace UnityEngine
                     tmax = Mathf.Min(tmax, Mathf.Max(t1, t2));
                     if (tmin > tmax) miss = true;
                 }
-                if (!miss) hits.Add(new RaycastHit2D { collider = c, distance = tmin, point = origin + d * tmin, normal = -d });
+                if (!miss) hits.Add(new RaycastHit2D { collider = c, distance = tmin });
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
-        {
-            if (ignore) ignoredLayers.Add((layer1, layer2)); else ignoredLayers.Remove((layer1, layer2));
-        }
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignoredLayers.Contains((layer1, layer2)) || ignoredLayers.Contains((layer2, layer1));
-        public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true) { }
     }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public Vector3 linearVelocity { get => velocity; set => velocity = value; }
-        public Vector3 angularVelocity { get; set; }
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public float mass { get; set; } = 1f;
-        public float drag { get; set; }
-        public RigidbodyConstraints constraints { get; set; }
-        public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-        public void MovePosition(Vector3 p) => position = p;
-        public void MoveRotation(Quaternion r) => rotation = r;
-        public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
         public void AddForce(Vector3 force, ForceMode mode)
         {
             if (isKinematic) return;
             float m = mode == ForceMode.Acceleration || mode == ForceMode.VelocityChange ? 1 : (mass == 0 ? 1 : mass);
             velocity += force / m * (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? 1f : Time.fixedDeltaTime);
         }
-        public void AddTorque(Vector3 torque) => angularVelocity += torque;
     }
 
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
-        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
-    public class BoxCollider : Collider { public Vector3 size { get; set; } = Vector3.one; public Vector3 center { get; set; } }
-    public class SphereCollider : Collider { public float radius { get; set; } = 0.5f; public Vector3 center { get; set; } }
-    public class CapsuleCollider : Collider { public float radius { get; set; } = 0.5f; public float height { get; set; } = 2f; public Vector3 center { get; set; } }
+    public class BoxCollider : Collider { }
+    public class SphereCollider : Collider { }
+    public class CapsuleCollider : Collider { }
     public class MeshCollider : Collider { }
 
-    public struct ContactPoint { public Vector3 point { get; internal set; } public Vector3 normal { get; internal set; } }
     public class Collision
     {
-        public Collision(Collider other, Collider self) { collider = other; contacts = new[] { new ContactPoint { point = other.transform.position } }; }
         public Collider collider { get; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
-        public ContactPoint[] contacts { get; }
-        public ContactPoint GetContact(int index) => contacts[index];
-        public Vector3 relativeVelocity => rigidbody ? rigidbody.velocity : Vector3.zero;
     }
 }

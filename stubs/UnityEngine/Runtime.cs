@@ -18,7 +18,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime => frameDelta;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float fixedTime => time;
         public static float timeSinceLevelLoad => time - levelLoadTime;
         public static int frameCount { get; private set; }
         static float levelLoadTime;
@@ -36,13 +35,10 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space, Delete, UpArrow, DownArrow, RightArrow, LeftArrow,
+        Tab, Return, Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow,
         A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        LeftShift, RightShift, LeftControl, RightControl, LeftAlt, RightAlt, F1, F2, F3, F4, F5,
-        Mouse0, Mouse1, Mouse2,
-        JoystickButton0, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4, JoystickButton5,
-        JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9
+        LeftShift,
+        Mouse0, Mouse1, Mouse2
     }
 
     public static class Input
@@ -69,7 +65,6 @@ namespace UnityEngine
         internal static void EndFrame() { down.Clear(); up.Clear(); }
 
         static bool IsKey(string n) => Enum.TryParse(n, out KeyCode _);
-        public static bool anyKey => held.Any(IsKey);
         public static bool anyKeyDown => down.Any(IsKey);
         public static bool GetKey(KeyCode key) => held.Contains(key.ToString());
         public static bool GetKeyDown(KeyCode key) => down.Contains(key.ToString());
@@ -97,29 +92,20 @@ namespace UnityEngine
     {
         public static readonly List<string> Errors = new List<string>();
         public static void Log(object message) => Console.WriteLine(message);
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) { Errors.Add(message?.ToString()); Console.WriteLine("Error: " + message); }
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception) { Errors.Add(exception.ToString()); Console.WriteLine("Exception: " + exception); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 
-    public enum SystemLanguage { English, German, French, Spanish, Italian, Unknown }
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
-    public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, Android, IPhonePlayer }
+    public enum SystemLanguage { English, German }
+    public enum DeviceType { Handheld, Desktop }
 
     public static class Application
     {
         public static string persistentDataPath { get; internal set; } = Path.GetTempPath();
         public static int targetFrameRate { get; set; } = -1;
         public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
-        public static bool isPlaying => true;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static readonly List<string> OpenedUrls = new List<string>();
         internal static bool quitRequested;
         public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("OpenURL: " + url); }
@@ -131,7 +117,7 @@ namespace UnityEngine
         public static DeviceType deviceType { get; internal set; } = DeviceType.Desktop;
     }
 
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
+    public enum FullScreenMode { FullScreenWindow }
     public static class Screen
     {
         public static bool fullScreen { get; set; } = true;
@@ -140,7 +126,7 @@ namespace UnityEngine
         public static int height => 1080;
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
     public static class Cursor
     {
         public static bool visible { get; set; } = true;
@@ -179,18 +165,13 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => Set(key, "i" + value.ToString(CultureInfo.InvariantCulture));
         public static void SetFloat(string key, float value) => Set(key, "f" + value.ToString("R", CultureInfo.InvariantCulture));
-        public static void SetString(string key, string value) => Set(key, "s" + value);
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) =>
             Values.TryGetValue(key, out string v) && v[0] == 'i' ? int.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
         public static float GetFloat(string key) => GetFloat(key, 0f);
         public static float GetFloat(string key, float defaultValue) =>
             Values.TryGetValue(key, out string v) && v[0] == 'f' ? float.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
-        public static string GetString(string key) => GetString(key, "");
-        public static string GetString(string key, string defaultValue) =>
-            Values.TryGetValue(key, out string v) && v[0] == 's' ? v.Substring(1) : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
     }
 }

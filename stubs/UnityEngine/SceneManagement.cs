@@ -6,14 +6,12 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public int buildIndex { get; internal set; }
         public string name { get; internal set; }
-        public bool isLoaded => true;
-        public bool IsValid() => true;
     }
 
     public static class SceneManager
@@ -21,12 +19,10 @@ namespace UnityEngine.SceneManagement
         static Scene active = new Scene { buildIndex = 0, name = "Scene0" };
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene> sceneUnloaded;
-        public static int sceneCountInBuildSettings => Host.SceneNames.Count;
 
         public static Scene GetActiveScene() => active;
         public static void LoadScene(int sceneBuildIndex) => Engine.pendingScene = sceneBuildIndex;
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(sceneBuildIndex);
-        public static void LoadScene(string sceneName) => LoadScene(Host.SceneNames.IndexOf(sceneName));
 
         static bool anyLoaded;
         // A handler that throws is logged, as the engine does, and the others still run.
@@ -66,9 +62,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
-        public int GetPersistentEventCount() => 0;
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
     }
 
@@ -76,8 +70,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0); }
     }
 }
