@@ -70,6 +70,10 @@ namespace UnityEngine
             Send(b, message, new Collision2D(a, b));
         }
         public static void Trigger(string message, Collider a, Collider b) { Send(a, message, b); Send(b, message, a); }
+        public static void Collide(string message, Collider a, Collider b) { Send(a, message, new Collision(b)); Send(b, message, new Collision(a)); }
+
+        // A clip on `player` comes to its end, as the engine's video decoder would report it.
+        public static void EndClip(Video.VideoPlayer player) => player.End();
 
         static void Send(Component to, string message, object arg)
         {

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.MonoBehaviour and its coroutines and yield instructions: Invoke by name,
-// StartCoroutine/StopCoroutine, WaitForSeconds, WaitForSecondsRealtime and the rest, run by the frame loop in Engine.cs.
+// StartCoroutine/StopCoroutine, WaitForSeconds, WaitForSecondsRealtime, WaitUntil, WaitWhile and the rest, run by the frame loop in Engine.cs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -55,6 +55,20 @@ namespace UnityEngine
         readonly float until;
         public WaitForSecondsRealtime(float time) { until = Time.unscaledTime + time; }
         public override bool keepWaiting => Time.unscaledTime < until;
+    }
+
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting => !predicate();
+    }
+
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting => predicate();
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }

@@ -184,6 +184,7 @@ namespace UnityEngine
 
     public class Collision
     {
+        internal Collision(Collider other) { collider = other; }
         public Collider collider { get; }
         public GameObject gameObject => collider.gameObject;
     }

@@ -65,6 +65,7 @@ namespace UnityEngine
         internal static void EndFrame() { down.Clear(); up.Clear(); }
 
         static bool IsKey(string n) => Enum.TryParse(n, out KeyCode _);
+        public static bool anyKey => held.Any(IsKey);
         public static bool anyKeyDown => down.Any(IsKey);
         public static bool GetKey(KeyCode key) => held.Contains(key.ToString());
         public static bool GetKeyDown(KeyCode key) => down.Contains(key.ToString());
@@ -168,6 +169,10 @@ namespace UnityEngine
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) =>
             Values.TryGetValue(key, out string v) && v[0] == 'i' ? int.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
+        public static void SetString(string key, string value) => Set(key, "s" + value);
+        public static string GetString(string key, string defaultValue = "") =>
+            Values.TryGetValue(key, out string v) && v[0] == 's' ? v.Substring(1) : defaultValue;
+        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static float GetFloat(string key) => GetFloat(key, 0f);
         public static float GetFloat(string key, float defaultValue) =>
             Values.TryGetValue(key, out string v) && v[0] == 'f' ? float.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;

@@ -1,10 +1,13 @@
-// Stand-in for UnityEngine.Video: a VideoPlayer keeping clip and playing state.
+// Stand-in for UnityEngine.Video: a VideoPlayer keeping clip and playing state; the host's part ends a clip (Host.EndClip), which raises loopPointReached.
 namespace UnityEngine.Video
 {
     public class VideoClip : Object { }
 
     public class VideoPlayer : Behaviour
     {
+        public delegate void EventHandler(VideoPlayer source);
+        public event EventHandler loopPointReached;
+        internal void End() { isPlaying = false; loopPointReached?.Invoke(this); }
         public VideoClip clip { get; set; }
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
