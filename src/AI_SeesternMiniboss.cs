@@ -140,7 +140,10 @@ public class AI_SeesternMiniboss : MonoBehaviour
     {
             rb.velocity = Vector2.zero;
             rb.isKinematic = true;
-            foreach (Transform point in shootPoints) Seesterne.Add(Instantiate(Seeigel, point.position, Quaternion.identity));
+            foreach (Transform point in shootPoints)
+            {
+                Seesterne.Add(Instantiate(Seeigel, point.position, Quaternion.identity));
+            }
             yield return new WaitForSeconds(2);
             rb.isKinematic = false;
             StartCoroutine(HerumRasen());

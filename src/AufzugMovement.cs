@@ -554,5 +554,9 @@ public class AufzugMovement : SaveableMonoBehaviour<AufzugSaveData>
             }
         }
     }
-    public void closePrompt() { InteractionPrompt.gameObject.SetActive(false); }
+
+    public void closePrompt()
+    {
+        InteractionPrompt.gameObject.SetActive(false);
+    }
 }

@@ -63,5 +63,9 @@ public class BilliardTrigger : MonoBehaviour
         // EndMinigame reverts this.
         p.GetComponent<Rigidbody2D>().isKinematic = true;
     }
-    public void closePrompt() { InteractionPrompt.gameObject.SetActive(false); }
+
+    public void closePrompt()
+    {
+        InteractionPrompt.gameObject.SetActive(false);
+    }
 }

@@ -10,9 +10,7 @@ public class DogSkin
     public Sprite Icon;
     public string name_Englisch;
     public string name_Deutsch;
-    [TextArea(2, 5)]
     public string description_Englisch;
-    [TextArea(2, 5)]
     public string description_Deutsch;
     public int Price;
 }

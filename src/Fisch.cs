@@ -9,9 +9,7 @@ public class Fisch
 {
     public string name_Deutsch;
     public string name_Englisch;
-    [TextArea(2, 5)]
     public string description_Deutsch;
-    [TextArea(2, 5)]
     public string description_Englisch;
     public string Fundort_Deutsch;
     public string Fundort_Englisch;

@@ -138,5 +138,9 @@ public class Hund_Movement : MonoBehaviour
         Invoke("closePrompt", 0.1f);
         sr.material = GameObject.Find("MaterialHolder").GetComponent<MaterialHolderObject>().normalMat;
     }
-    public void closePrompt() { InteractionPrompt.gameObject.SetActive(false); }
+
+    public void closePrompt()
+    {
+        InteractionPrompt.gameObject.SetActive(false);
+    }
 }

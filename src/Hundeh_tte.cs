@@ -5,7 +5,7 @@ using System;
 
 
 /// <summary>
-/// Serializable so the save system can persist the selected skin index.
+/// Serializable so the save system can persist the selected skin index and the bought skins.
 /// </summary>
 [System.Serializable]
 public class HundehütteSave

@@ -76,5 +76,8 @@ public class MakiCoinHinterGemälde : SaveableMonoBehaviour<MakiCoinHinterGemäl
     }
 
     
-    public void closePrompt() { InteractionPrompt.gameObject.SetActive(false); }
+    public void closePrompt()
+    {
+        InteractionPrompt.gameObject.SetActive(false);
+    }
 }

@@ -286,10 +286,10 @@ public class NPC_Pirat : MonoBehaviour
         // index throws.
         if (newSentence == dialogMitKristallen_Englisch[1] || newSentence == dialogMitKristallen[1])
         {
-            p.save.PiratenFluchQuest = 2;
             // Zeige UI an
             ui.StartCoroutine(ui.openPiratenQuestErledigtUI());
 
+            p.save.PiratenFluchQuest = 2;
             p.save.MakiBesitzteSchiff = true;
 
             p.Save();

@@ -224,12 +224,11 @@ public class NPC_SteinGolemEntdecker : MonoBehaviour
         if (sentence == dialogMitKristallen_Englisch[1] || sentence == dialogMitKristallen[1])
         {
            
+
             // Setting stage 2 here keeps a repeat visit from granting a second Magnet, because the
             // stage-1 branches no longer match.
             p.save.VulkanEntdeckerKristallQuest = 2;
-
             ui.StartCoroutine(ui.openKristallSucheQuestErledigtUI());
-
             p.save.Items.Add("Magnet");
         }
 

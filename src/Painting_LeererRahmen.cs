@@ -119,5 +119,9 @@ public class LeeresGemälde : SaveableMonoBehaviour<LeeresGemäldeData>
             GetComponent<SpriteRenderer>().material = GameObject.Find("MaterialHolder").GetComponent<MaterialHolderObject>().normalMat;
         }
     }
-    public void closePrompt() { InteractionPrompt.gameObject.SetActive(false); }
+
+    public void closePrompt()
+    {
+        InteractionPrompt.gameObject.SetActive(false);
+    }
 }

@@ -45,11 +45,16 @@ public class Vulkan_Drache_Kopf : MonoBehaviour
 
     private void FixedUpdate()
     {
-        //history of previous positions, newest first, one entry for each trailing part
+        //history of previous positions
         positions.Insert(0, transform.position);
         // Rotations are recorded in step with positions so that both lists share the same indices.
         rotations.Insert(0, transform.rotation);
-        if (positions.Count > bodyParts.Count) { positions.RemoveAt(bodyParts.Count); rotations.RemoveAt(bodyParts.Count); }
+        // Newest first, one entry kept for each body part.
+        if (positions.Count > bodyParts.Count)
+        {
+            positions.RemoveAt(bodyParts.Count);
+            rotations.RemoveAt(bodyParts.Count);
+        }
         if (chasePlayer)
         {
             rb.velocity = transform.right * speed;

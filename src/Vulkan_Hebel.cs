@@ -175,5 +175,9 @@ public class Vulkan_Hebel : MonoBehaviour
             manager.StartCoroutine(manager.TorZumBossAuf());
         }
     }
-    public void closePrompt() { InteractionPrompt.gameObject.SetActive(false); }
+
+    public void closePrompt()
+    {
+        InteractionPrompt.gameObject.SetActive(false);
+    }
 }
