@@ -168,8 +168,8 @@ public class NPC_RotschalBandit : MonoBehaviour
         // completion UI fires for it too.
         if (sentence == dialogMitTagebuch_Englisch[2] || sentence == dialogMitTagebuch[2])
         {
-            p.save.RotschalbanditTagebuchQuest = 3;
             ui.StartCoroutine(ui.openTagebuchQuestErledigtUI());
+            p.save.RotschalbanditTagebuchQuest = 3;
         }
         dialogueText.text = sentence;
         TypeIndicator.SetActive(true);

@@ -114,18 +114,24 @@ namespace Game.Tests
             Make("AchievementManager").AddComponent<AchievementManager>();
             PlayerSaveData save = AllQuestsDone();
             save.RotschalbanditTagebuchQuest = 2;
+            save.Items.Add("Tagebuch");
             NPC_RotschalBandit bandit = null;
             Host.Build(() =>
             {
+                Make("Main Camera", "MainCamera").AddComponent<Camera>().gameObject.AddComponent<CamerFollow>();
+                Host.Fill(Make("MaterialHolder").AddComponent<MaterialHolderObject>());
                 bandit = Host.Fill(Make("Rotschalbandit").AddComponent<NPC_RotschalBandit>());
+                bandit.gameObject.AddComponent<SpriteRenderer>();
                 bandit.ui = Host.Fill(Make("UI Manager").AddComponent<UIManager>());
                 bandit.p = Object.FindObjectOfType<Player>();
+                bandit.p.gameObject.AddComponent<Rigidbody2D>();
             });
             bandit.dialogMitTagebuch = new[] { "Mein Tagebuch!", "Danke.", "Nimm diese Stiefel." };
             bandit.dialogMitTagebuch_Englisch = new[] { "My diary!", "Thank you.", "Take these boots." };
-            bandit.sentences = new System.Collections.Generic.Queue<string>(bandit.dialogMitTagebuch_Englisch);
+            bandit.Start();
 
-            for (int i = 0; i < 3; i++) bandit.DisplayNextSentence();
+            bandit.Ansprechen();
+            for (int i = 0; i < 2; i++) bandit.DisplayNextSentence();
 
             Assert.Equal(3, save.RotschalbanditTagebuchQuest);
             Assert.True(Unlocked("ACH_Power_Of_Friendship"));
