@@ -1,4 +1,6 @@
-// Stand-in for UnityEngine.Video: a VideoPlayer keeping clip and playing state; the host's part ends a clip (Host.EndClip), which raises loopPointReached.
+// Stand-in for UnityEngine.Video: a VideoPlayer keeping clip and playing state; the host's part ends a clip
+// (Host.EndClip), which raises loopPointReached. Also the post-processing Volume (UnityEngine.Rendering), and
+// the namespaces the scripts name in their usings (Playables, Rendering.Universal, Rendering.VirtualTexturing).
 namespace UnityEngine.Video
 {
     public class VideoClip : Object { }
