@@ -987,8 +987,8 @@ public class Player : SaveableMonoBehaviour<PlayerSaveData> {
     {
         if (other.gameObject.CompareTag("Fire"))
         {
-            movement.StartCoroutine(movement.GetKnockback(other.gameObject));
             Hurt(2);
+            movement.StartCoroutine(movement.GetKnockback(other.gameObject));
         }
 
         if (other.gameObject.CompareTag("Lava"))

@@ -81,6 +81,19 @@ namespace Game.Tests
             Assert.Equal(0, Time.timeScale);
         }
 
+        // J9: fire takes two life and pushes the player away from it.
+        [Fact]
+        public void FireTakesTwoLifeAndKnocksBack()
+        {
+            Transform fire = null;
+            Begin(() => fire = Thing<Transform>("Fire", "Fire", Start + Vector3.right));
+            int life = Player.save.lifeSaved;
+            Touch(fire);
+            Assert.Equal(life - 2, Player.save.lifeSaved);
+            Assert.True(Body.velocity.x < 0);
+            Assert.False(Player.canMove);
+        }
+
         // J10: a coin adds to the slot's purse, its total and the total over all slots.
         [Fact]
         public void ACoinCountsInThePurseAndTheTotals()
