@@ -236,6 +236,7 @@ public class Minigame_VolleyBall : MonoBehaviour
 
     public void MiniGameBeendenUndZurückZurWasserwelt()
     {
+        p.SaveWithOutPosition();
         FindObjectOfType<SceneTrans>().GetComponent<Animator>().SetTrigger("FadeOut");
         // The time scale is reset before Invoke so the 2-second delay still elapses if the game
         // was paused.

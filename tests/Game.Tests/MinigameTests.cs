@@ -136,6 +136,13 @@ namespace Game.Tests
             Assert.Equal(3, Player.save.VolleyballScore);
             CloseEndScreen();
             Assert.Contains("FadeOut", Object.FindObjectOfType<SceneTrans>().GetComponent<Animator>().Triggered);
+            Host.Run(2.1f);
+            Assert.Equal(2, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+
+            // A new start reads the score back from the slot.
+            Restart();
+            LoadWith(() => { });
+            Assert.Equal(3, Player.save.VolleyballScore);
         }
 
         // --- J22 Billiards ---
