@@ -7,6 +7,11 @@ public class RespawnObjectWhenLeftRoom : MonoBehaviour
 
     public GameObject currentObject;
 
+    void OnEnable()
+    {
+        CheckForObjectInRoom();
+    }
+
     public void RespawnObj()
     {
         // The new instance is parented here and becomes the object the check looks at.

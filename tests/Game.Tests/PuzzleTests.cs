@@ -235,21 +235,42 @@ namespace Game.Tests
             Assert.False(crystal.gameObject.activeSelf);
         }
 
-        // A room's holder brings back one object when the last one was carried off, not one a check.
+        // A room's holder brings back one object when the room is left and entered again through its
+        // doors, and none while its object is still there.
         [Fact]
-        public void TheHolderRespawnsOneObject()
+        public void TheHolderRespawnsOneObjectWhenTheRoomIsEnteredAgain()
         {
             RespawnObjectWhenLeftRoom holder = null;
+            RoomDorTrigger leave = null, back = null;
             LoadPuzzle(() =>
             {
+                RoomChanger.gameObject.tag = "Raumwechsler";
                 holder = Host.Fill(Make("Vasen Halter").AddComponent<RespawnObjectWhenLeftRoom>());
+                holder.transform.SetParent(Rooms.Rooms[0].transform);
                 holder.currentObject = Make("Vase");
                 holder.currentObject.transform.SetParent(holder.transform);
+                leave = Thing<RoomDorTrigger>("Door out");
+                leave.transform.SetParent(Rooms.Rooms[0].transform);
+                (leave.ownRoom, leave.NextRoom) = (Rooms.Rooms[0], Rooms.Rooms[1]);
+                back = Thing<RoomDorTrigger>("Door back");
+                back.transform.SetParent(Rooms.Rooms[1].transform);
+                (back.ownRoom, back.NextRoom) = (Rooms.Rooms[1], Rooms.Rooms[0]);
             });
-            holder.currentObject.transform.SetParent(null);
-            holder.CheckForObjectInRoom();
-            holder.CheckForObjectInRoom();
-            Assert.Equal(1, holder.transform.Cast<Transform>().Count(t => t.name == "RespawnObject(Clone)"));
+            int Copies() => holder.transform.Cast<Transform>().Count(t => t.name == "RespawnObject(Clone)");
+            void OutAndBack()
+            {
+                Touch(leave);
+                Wait(1.1f);
+                Touch(back);
+                Wait(1.1f);
+                Assert.True(Rooms.Rooms[0].activeSelf);
+            }
+
+            Object.Destroy(holder.currentObject);
+            OutAndBack();
+            Assert.Equal(1, Copies());
+            OutAndBack();
+            Assert.Equal(1, Copies());
         }
     }
 }
