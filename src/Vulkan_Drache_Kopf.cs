@@ -32,8 +32,9 @@ public class Vulkan_Drache_Kopf : MonoBehaviour
 
     public void MoveBodyParts()
     {
-        // Index 0 is the head itself, so only the trailing parts are moved.
-        for (int i = 1; i < bodyParts.Count; i++)
+        // Index 0 is the head itself, so only the trailing parts are moved, and of those only the
+        // ones that already have a recorded position.
+        for (int i = 1; i < bodyParts.Count && i <= positions.Count; i++)
         {
             // The blend factor shrinks with the index. With distanceBetweenParts 0.5, part 1 moves
             // halfway toward its target and part 2 moves a quarter of the way, which makes later

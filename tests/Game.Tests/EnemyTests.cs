@@ -121,7 +121,8 @@ namespace Game.Tests
             NoErrors();
         }
 
-        // The volcano dragon's body parts follow the head's latest path, however long it has flown.
+        // The volcano dragon's body parts follow the head's latest path, however long it has flown,
+        // with no error in the first steps while the path is shorter than the body.
         [Fact]
         public void DragonBodyFollowsTheHeadsLatestPath()
         {
@@ -135,6 +136,7 @@ namespace Game.Tests
             Host.Run(1f);
             Assert.True(head.bodyParts[1].position.x > 9 && head.bodyParts[2].position.x > 9);
             Assert.True(head.positions.Count <= head.bodyParts.Count);
+            NoErrors();
         }
     
 
