@@ -5,7 +5,8 @@ using UnityEngine.UI;
 namespace Game.Tests
 {
     // A level scene as the engine would load it after the home menu: the SaveManager from the first
-    // scene (slot 1), then the level's managers, rooms, camera and the player, their references set.
+    // scene (slot 1), then the level's managers (the room switcher by its tag), rooms, camera and the
+    // player, their references set.
     public abstract class Level : World
     {
         protected SaveManager Saver;
@@ -46,7 +47,7 @@ namespace Game.Tests
 
             GameObject rooms = Make("Raum Array", "RaumManager");
             Rooms = Host.Fill(rooms.AddComponent<RaumArray>(), 3);
-            RoomChanger = Host.Fill(Make("Raum Manager").AddComponent<RaumManager>());
+            RoomChanger = Host.Fill(Make("Raum Manager", "Raumwechsler").AddComponent<RaumManager>());
             RoomChanger.raumArray = Rooms;
 
             GameObject camera = Make("Main Camera", "MainCamera");

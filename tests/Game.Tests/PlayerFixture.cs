@@ -5,8 +5,7 @@ namespace Game.Tests
 {
     // The level of Level.cs with what the player's jobs touch besides: the EventSystem, the panels closed
     // as a level starts, the on-screen joysticks at rest, the ground under the saved start position, the
-    // player's Betterjump and animation-event script, the level's AchievementManager and the door-switching
-    // RaumManager's tag.
+    // player's Betterjump and animation-event script and the level's AchievementManager.
     public abstract class PlayerLevel : Level
     {
         protected static readonly Vector3 Start = new Vector3(-98.424f, -9.586f, 0);
@@ -28,7 +27,6 @@ namespace Game.Tests
                     Make("Time").AddComponent<TMPro.TextMeshProUGUI>().transform.SetParent(indicator.transform);
                 Make("Panel").AddComponent<Animator>().transform.SetParent(UI.SharkSwitchUI.transform);
                 foreach (UnityEngine.UI.Button shark in new[] { UI.RiffhaiBtn, UI.HammerhaiBtn, UI.MakoHaiBtn }) shark.gameObject.AddComponent<UnityEngine.UI.Image>();
-                RoomChanger.gameObject.tag = "Raumwechsler";
                 Player.gameObject.AddComponent<Betterjump>();
                 Host.Fill(Player.transform.GetChild(0).gameObject.AddComponent<FootStepSFXScript>());
                 Movement.ground = LayerMask.GetMask("Ground");

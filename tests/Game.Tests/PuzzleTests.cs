@@ -244,7 +244,6 @@ namespace Game.Tests
             RoomDorTrigger leave = null, back = null;
             LoadPuzzle(() =>
             {
-                RoomChanger.gameObject.tag = "Raumwechsler";
                 holder = Host.Fill(Make("Vasen Halter").AddComponent<RespawnObjectWhenLeftRoom>());
                 holder.transform.SetParent(Rooms.Rooms[0].transform);
                 holder.currentObject = Make("Vase");
