@@ -135,6 +135,7 @@ public class AI_Feuerbogenschütze : MonoBehaviour
     {
         // Life is not reset here; respawn refills it only because isGhost is set.
         isGhost = true;
+        CancelInvoke("ShootArrow");
         GetComponent<CapsuleCollider2D>().enabled = false;
         Visual.GetComponent<SpriteRenderer>().enabled = false;
         HealthBar.SetActive(false);
