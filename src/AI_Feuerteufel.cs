@@ -53,6 +53,9 @@ public class AI_Feuerteufel : MonoBehaviour
     {
         // From here on any trigger contact detonates it.
         gotHit = true;
+        CancelInvoke();
+        inJump = false;
+        GetComponent<Rigidbody2D>().isKinematic = false;
         GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         
         // Knocked away from the striker with an impulse of 28; when both x values are equal no
