@@ -206,9 +206,9 @@ public class AI_Krabbe : MonoBehaviour
 
     public void ResetMaterialToDefault()
     {
-        DmgHitbox.enabled = true;
+        DmgHitbox.enabled = !isGhost;
         spriteR.material = GameObject.Find("MaterialHolder").GetComponent<MaterialHolderObject>().normalMat;      
-        canBeDamaged = true;
+        canBeDamaged = !isGhost;
 
     }
     private void Update()

@@ -187,6 +187,7 @@ namespace Game.Tests
             Host.Step();
             for (int i = 0; i < 4 && !Dead(ai); i++) { Bite(ai, Player.Haie.Makohai); Host.Run(2.1f); }
             Assert.True(Dead(ai));
+            if (ai is AI_Krabbe crab) Assert.False(crab.DmgHitbox.enabled); // the ghost hurts no one after its hurt flash
             Assert.InRange(Coins(), 2, 4);
 
             ai.gameObject.SetActive(false);
