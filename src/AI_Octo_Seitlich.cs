@@ -13,6 +13,11 @@ public class AI_Octo_Seitlich : MonoBehaviour
 
     public Rigidbody2D rb;
 
+    void Awake()
+    {
+        defaultPos = transform.position;
+    }
+
     // Start is called before the first frame update
     void Start()
     {
@@ -23,8 +28,7 @@ public class AI_Octo_Seitlich : MonoBehaviour
 
     private void OnEnable()
     {
-        // rb is set in Start, so this skips the reset on the first enable, when defaultPos is not
-        // yet stored.
+        // defaultPos is stored in Awake, so it is already set on the first enable.
         if (rb != null)
         {
             transform.position = defaultPos;
