@@ -33,16 +33,16 @@ public class BossDerSeitlichKommt : MonoBehaviour
 
     private void Update()
     {
-        // Only x is compared, so arrival counts once within 0.2 units horizontally. Velocity is
-        // zeroed before disabling, so no motion is left over on the next enable.
-        if (!left && Vector2.Distance(transform.position, new Vector2(leftPos.position.x, transform.position.y)) <= 0.2f && moving)
+        // Only x is compared, so arrival counts once within 0.2 units horizontally or past the
+        // target. Velocity is zeroed before disabling, so no motion is left over on the next enable.
+        if (!left && transform.position.x <= leftPos.position.x + 0.2f && moving)
         {
             GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             moving = false;
             transform.gameObject.SetActive(false);
         }
 
-        if (left && Vector2.Distance(transform.position, new Vector2(rightPos.position.x, transform.position.y)) <= 0.2f && moving)
+        if (left && transform.position.x >= rightPos.position.x - 0.2f && moving)
         {
             GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             moving = false;
