@@ -409,12 +409,12 @@ public class BossEnemy : SaveableMonoBehaviour<NekraniosSave>
 				GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Feuerball_Spawn();
 				GameObject newFeuerBall6 = Object.Instantiate(Feuerball, FeuerballPoints[1].transform.position, Quaternion.identity);
 				Feuerbälle.Add(newFeuerBall6);
-				newFeuerBall5.GetComponent<NekraniosFeuerball>().boss = this;
+				newFeuerBall6.GetComponent<NekraniosFeuerball>().boss = this;
 				yield return new WaitForSeconds(1f);
 				GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Feuerball_Spawn();
 				GameObject newFeuerBall7 = Object.Instantiate(Feuerball, FeuerballPoints[2].transform.position, Quaternion.identity);
 				Feuerbälle.Add(newFeuerBall7);
-				newFeuerBall5.GetComponent<NekraniosFeuerball>().boss = this;
+				newFeuerBall7.GetComponent<NekraniosFeuerball>().boss = this;
 			}
 			if (RandomInt == 1)
 			{
@@ -426,12 +426,12 @@ public class BossEnemy : SaveableMonoBehaviour<NekraniosSave>
 				GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Feuerball_Spawn();
 				GameObject newFeuerBall9 = Object.Instantiate(Feuerball, FeuerballPoints[0].transform.position, Quaternion.identity);
 				Feuerbälle.Add(newFeuerBall9);
-				newFeuerBall8.GetComponent<NekraniosFeuerball>().boss = this;
+				newFeuerBall9.GetComponent<NekraniosFeuerball>().boss = this;
 				yield return new WaitForSeconds(1f);
 				GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Feuerball_Spawn();
 				GameObject newFeuerBall10 = Object.Instantiate(Feuerball, FeuerballPoints[2].transform.position, Quaternion.identity);
 				Feuerbälle.Add(newFeuerBall10);
-				newFeuerBall8.GetComponent<NekraniosFeuerball>().boss = this;
+				newFeuerBall10.GetComponent<NekraniosFeuerball>().boss = this;
 				yield return new WaitForSeconds(2f);
 			}
 			if (RandomInt == 2)
@@ -444,12 +444,12 @@ public class BossEnemy : SaveableMonoBehaviour<NekraniosSave>
 				GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Feuerball_Spawn();
 				GameObject newFeuerBall12 = Object.Instantiate(Feuerball, FeuerballPoints[1].transform.position, Quaternion.identity);
 				Feuerbälle.Add(newFeuerBall12);
-				newFeuerBall11.GetComponent<NekraniosFeuerball>().boss = this;
+				newFeuerBall12.GetComponent<NekraniosFeuerball>().boss = this;
 				yield return new WaitForSeconds(1f);
 				GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Feuerball_Spawn();
 				GameObject newFeuerBall13 = Object.Instantiate(Feuerball, FeuerballPoints[0].transform.position, Quaternion.identity);
 				Feuerbälle.Add(newFeuerBall13);
-				newFeuerBall11.GetComponent<NekraniosFeuerball>().boss = this;
+				newFeuerBall13.GetComponent<NekraniosFeuerball>().boss = this;
 				yield return new WaitForSeconds(2f);
 			}
 			Feuerbälle[0].GetComponent<NekraniosFeuerball>().direction = getDirection(Feuerbälle[0], Player);
