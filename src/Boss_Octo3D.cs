@@ -490,6 +490,10 @@ public class Boss_Octo3D : MonoBehaviour
            
 
             Hurt(15);
+            if (life <= 0)
+            {
+                return;
+            }
 
 
             currentBomb = currWasserBomb;
