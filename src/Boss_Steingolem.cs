@@ -667,12 +667,14 @@ public class Boss_Steingolem : MonoBehaviour
         FindObjectOfType<SoundManager>().Steingolem_AttackScream();
 
         yield return new WaitForSeconds(0.2f);
-        // bossRastAufBoden is never set back to false in phase 1. The head is moved back to its
-        // default position while the downward velocity is still being applied every physics step.
-        // The phase 2 slam clears the flag itself.
+        // bossRastAufBoden is set back to false after the slam, and the head's velocity is zeroed
+        // before it is moved back to its default position.
         bossRastAufBoden = true;
 
         yield return new WaitForSeconds(5f);
+
+        bossRastAufBoden = false;
+        KopfAnim.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 
         KopfAnim.transform.position = kopfDefaultPos.position;
         kopfLogic.inHintergrund();
