@@ -108,11 +108,11 @@ public class ControllerOderKeyboard : MonoBehaviour
 
 
 
-        if (aktuellerInput == input.gamepad)
+        else if (aktuellerInput == input.gamepad)
         {
-            // Any key press switches back to keyboard. This check runs only in gamepad mode, so
-            // the gamepad checks above cannot immediately undo the switch within the same frame.
-            if (Input.anyKeyDown)
+            // Any key press other than a controller button switches back to keyboard. This block is
+            // skipped in a frame that just switched to gamepad, so that switch is not undone at once.
+            if (Input.anyKeyDown && !JoystickButtonDown())
             {
                 SwitchToKeyBoard();
                 aktuellerInput = input.mausUndKeyboard;
@@ -168,5 +168,17 @@ public class ControllerOderKeyboard : MonoBehaviour
     public void SwitchToGamePad()
     {
         GameObject.Find("Controller Connected Indicator").GetComponent<UnityEngine.UI.Image>().enabled = true;
+    }
+
+    private bool JoystickButtonDown()
+    {
+        for (KeyCode k = KeyCode.JoystickButton0; k <= KeyCode.JoystickButton19; k++)
+        {
+            if (Input.GetKeyDown(k))
+            {
+                return true;
+            }
+        }
+        return false;
     }
 }

@@ -38,7 +38,11 @@ namespace UnityEngine
         Tab, Return, Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow,
         A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         LeftShift,
-        Mouse0, Mouse1, Mouse2
+        Mouse0, Mouse1, Mouse2,
+        JoystickButton0, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4, JoystickButton5,
+        JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9, JoystickButton10, JoystickButton11,
+        JoystickButton12, JoystickButton13, JoystickButton14, JoystickButton15, JoystickButton16, JoystickButton17,
+        JoystickButton18, JoystickButton19
     }
 
     public static class Input

@@ -77,6 +77,24 @@ namespace Game.Tests
             Assert.False(indicator.enabled);
         }
 
+        // To the engine a pad's button is also a joystick key: pressing one keeps the pad in use.
+        [Fact]
+        public void APadButtonSwitchesToThePadAndKeepsIt()
+        {
+            LoadLevel();
+            var detector = Object.FindObjectOfType<ControllerOderKeyboard>();
+            for (int i = 0; i < 2; i++)
+            {
+                Host.Press("ControllerJump");
+                Host.Press("JoystickButton0");
+                Host.Step();
+                Host.Release("ControllerJump");
+                Host.Release("JoystickButton0");
+                Host.Step();
+                Assert.Equal(ControllerOderKeyboard.input.gamepad, detector.aktuellerInput);
+            }
+        }
+
         // W moves the Vertical axis too, but walking with the keys is no pad.
         [Fact]
         public void WalkingWithTheKeysStaysOnTheKeyboard()
