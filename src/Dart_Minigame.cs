@@ -150,6 +150,7 @@ public class Dart_Minigame : MonoBehaviour
     public void resetPosAndRot() {
         this.MakiHand.transform.position = HandPos;
         this.IndicatorPoint.transform.position = PunktPos;
+        this.ThrowArrow.transform.position = ThrowArrowStartPos;
 
     }
     /// <summary>

@@ -48,6 +48,7 @@ namespace Game.Tests
             ConfirmAndCount();
             Assert.True(dart.gameRunning);
             Throw(0, 0);
+            Assert.Equal(new Vector3(0, -3), dart.ThrowArrow.transform.position); // back at the hand for the next throw
             Throw(0, 0);
             Throw(0, 0);
             Assert.Equal(1, dart.points);
