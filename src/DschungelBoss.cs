@@ -244,7 +244,7 @@ public class DschungelBoss : MonoBehaviour
         {
             // Lerp factor 0.125 per physics step closes an eighth of the X gap each step; at 50
             // steps/s most of the gap is gone within about half a second.
-            transform.position = Vector2.Lerp(transform.position, new Vector2(p.transform.position.x, positionTop.position.y), 0.125f);
+            transform.position = Vector2.Lerp(transform.position, new Vector2(p.transform.position.x, transform.position.y), 0.125f);
         }
 
         if (moveUpToHideInTrees)
