@@ -49,6 +49,7 @@ public class DschungelBossManager : SaveableMonoBehaviour<DschungelBossManagerSa
 
     [Header("Plantania Cutscene")]
     public GameObject CutsceneUI;
+    private bool cutsceneSwitching;
 
     public Image CutsceneImage;
     public TextMeshProUGUI CutsceneText;
@@ -114,10 +115,9 @@ public class DschungelBossManager : SaveableMonoBehaviour<DschungelBossManagerSa
         }
         bossHealthBar.value = Boss.GetComponent<DschungelBoss>().life;
         // && binds tighter than ||, so each alternative carries its own activeInHierarchy check.
-        if (CutsceneUI.activeInHierarchy && Input.GetKeyDown(KeyCode.Space) || CutsceneUI.activeInHierarchy && Input.GetButtonDown("ControllerJump"))
+        if ((CutsceneUI.activeInHierarchy && Input.GetKeyDown(KeyCode.Space) || CutsceneUI.activeInHierarchy && Input.GetButtonDown("ControllerJump")) && !cutsceneSwitching)
         {
-            // A new coroutine starts on every press, including during the 0.4 s page switch, so
-            // two quick presses can both advance from the same page.
+            // Presses during the 0.4 s page switch are ignored, so each page advances only once.
             StartCoroutine(NextCutscene());
         }
         // moveTemuIn makes this fire once; it is set only at the end of BossDeathSequenz.
@@ -248,6 +248,7 @@ public class DschungelBossManager : SaveableMonoBehaviour<DschungelBossManagerSa
     {
         VoiceLineAudioSource.Stop();
         CutsceneUI.SetActive(true);
+        cutsceneSwitching = false;
         // The cutscene tracks its page by sprite identity, so it must start on the first sprite
         // for NextCutscene to advance in order.
         CutsceneImage.sprite = cutscenSprites[0];
@@ -290,7 +291,9 @@ public class DschungelBossManager : SaveableMonoBehaviour<DschungelBossManagerSa
         {
             FindObjectOfType<SoundManager>().Tagebuch_Blättern();
             CutsceneUI.GetComponent<Animator>().SetTrigger("Switch");
+            cutsceneSwitching = true;
             yield return new WaitForSeconds(0.4f);
+            cutsceneSwitching = false;
             // Text and clip indexes are found by value lookup, so duplicate texts or clips in the
             // arrays, or text not matching the array, will jump to the wrong page.
             CutsceneImage.sprite = cutscenSprites[System.Array.IndexOf(cutscenSprites, CutsceneImage.sprite) + 1];

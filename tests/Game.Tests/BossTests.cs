@@ -78,6 +78,21 @@ namespace Game.Tests
             Assert.Equal(9, plantora.life);
         }
 
+        // The cutscene after the fight turns one page a press, also when the second comes during the turn.
+        [Fact]
+        public void JungleCutsceneTurnsOnePageAPress()
+        {
+            LoadLevel(() => JungleRoom(3, 0));
+            Lines(jungle);
+            jungle.CutsceneUI.AddComponent<Animator>();
+            jungle.StartCutscene();
+            Host.Tap("Space");
+            Host.Tap("Space");
+            Host.Run(1f);
+            Assert.Same(jungle.cutscenSprites[1], jungle.CutsceneImage.sprite);
+            NoErrors();
+        }
+
         // At lifeLeftForPhase2 the boss roars with the player held, and once the rage animation ends
         // it fights on in phase 2 and can be hit again.
         [Fact]
