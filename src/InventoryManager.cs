@@ -289,20 +289,20 @@ public class InventoryManager : MonoBehaviour
         // features start enabled.
         if (PlayerPrefs.GetInt("ScreenShake", 0) == 0)
         {
-            ScreenshakeToggle.isOn = true;
+            ScreenshakeToggle.SetIsOnWithoutNotify(true);
         }
        else
         {
-            ScreenshakeToggle.isOn = false;
+            ScreenshakeToggle.SetIsOnWithoutNotify(false);
         }
        
         if (PlayerPrefs.GetInt("Pixelize3D", 0) == 0)
         {
-            PixelizeToggle.isOn = true;
+            PixelizeToggle.SetIsOnWithoutNotify(true);
         }
         else
         {
-            PixelizeToggle.isOn = false;
+            PixelizeToggle.SetIsOnWithoutNotify(false);
         }
        
         // Sets all inventory and pause texts in the saved language once the scene starts.

@@ -64,6 +64,7 @@ namespace UnityEngine.UI
             get => on;
             set { if (on == value) return; on = value; onValueChanged.Invoke(value); }
         }
+        public void SetIsOnWithoutNotify(bool value) => on = value;
     }
 }
 
