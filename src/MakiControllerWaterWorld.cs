@@ -258,14 +258,13 @@ public class MakiControllerWaterWorld : MonoBehaviour
 
         currentBomb = currWasserBomb;
 
-        // The shark is stopped here; the bomb comes back 2 s later on whichever bomb was stored
-        // last in currentBomb.
+        // The shark is stopped here; the bomb that was hit comes back 2 s later.
         GetComponent<Rigidbody>().velocity = Vector3.zero;
         GetKnockBack();
 
         yield return new WaitForSeconds(2); //warte kurz
 
-        currentBomb.RespawnBomb(); //spawne die Bombe
+        currWasserBomb.RespawnBomb(); //spawne die Bombe
 
     }
 
