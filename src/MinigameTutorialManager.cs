@@ -569,6 +569,7 @@ public class MinigameTutorialManager : MonoBehaviour
         // Returns null if no Player exists, and the score updates below would then throw.
         Player player = FindObjectOfType<Player>(); 
 
+        tutorialSkippable = false;
         OKButtonGameEnd.interactable = false;
 
         MiniGameEndUI.SetActive(true);
@@ -798,8 +799,8 @@ public class MinigameTutorialManager : MonoBehaviour
         Cursor.visible = true;
         Cursor.lockState = CursorLockMode.None;
 
-        // Uses the same delay as the tutorial. This method does not reset tutorialSkippable, so it
-        // relies on the flag being false already. Only the button is disabled here.
+        // Uses the same delay as the tutorial. This method clears tutorialSkippable and disables
+        // the button first, so the delay always starts from locked.
         Invoke("MakeTutorialSkippable", 1);
 
     }

@@ -204,6 +204,8 @@ namespace Game.Tests
             Assert.True(Tutor.MiniGameEndUI.activeSelf);
             Assert.Same(Tutor.Gold, Tutor.MedailleImgGameOver.sprite);
             Assert.Equal(1, Player.save.BillardScore);
+            Host.Tap("Space");
+            Assert.True(Tutor.MiniGameEndUI.activeSelf); // locked for its first second
             CloseEndScreen();
             Assert.False(billiard.gameObject.activeSelf);
         }
