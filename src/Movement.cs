@@ -1242,7 +1242,7 @@ public class Movement : MonoBehaviour
 
 
 
-                if (p.canMove == true && moveInput != 0 && !swimming && !onLiane && !wallSliding)
+                if (p.canMove == true && (moveInput != 0 || direction != 0) && !swimming && !onLiane && !wallSliding)
                 {
                     // direction is 0 when no dash is running, 1 for a dash left and 2 for a dash
                     // right. A dash can start only when direction is 0.
@@ -1902,7 +1902,7 @@ public class Movement : MonoBehaviour
                 // The dash runs while dashTime lasts. Each physics step sets the full dash speed,
                 // turns the player invulnerable on layer 21 with the roll collider, and schedules
                 // the return to walking 0.5 s later.
-                if (p.canMove == true && moveInput != 0 && !onLiane && direction != 0 && dashTime > 0)
+                if (p.canMove == true && !onLiane && direction != 0 && dashTime > 0)
                 {
                     dashTime -= Time.deltaTime;
                     canAttack = false;

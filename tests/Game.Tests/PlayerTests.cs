@@ -204,9 +204,12 @@ namespace Game.Tests
             Assert.Equal(Start + new Vector3(outX, outY), Player.transform.position);
         }
 
-        // A dash rolls the player invulnerable until its time is up, then the dash comes back after its cooldown.
-        [Fact]
-        public void ADashRollsInvulnerableForItsTime()
+        // A dash rolls the player invulnerable until its time is up, also when the direction is let go during it,
+        // then the dash comes back after its cooldown.
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ADashRollsInvulnerableForItsTime(bool holdDirection)
         {
             Begin(() => { Movement.startDashTime = 0.2f; Movement.dashCooldown = 0.5f; });
             Host.Press("D");
@@ -217,6 +220,7 @@ namespace Game.Tests
             Assert.False(Player.canBeDamaged);
             Assert.Equal(21, Player.gameObject.layer);
             Assert.False(Movement.canDash);
+            if (!holdDirection) Host.Release("D");
             Host.Run(0.3f);
             Assert.Equal(0, Movement.direction);
             Assert.True(Movement.canAttack);
