@@ -29,6 +29,7 @@ public class NaarwaalKampfManager : SaveableMonoBehaviour<NaarwaalKampfManagerSa
     /// Counts defeated bosses; the end event starts once this reaches 2.
     /// </summary>
     public int narwaaleBesiegt;
+    private bool introGestartet;
     /// <summary>
     /// Freezes the player, closes the doors, shows both bosses screaming, then starts their first
     /// dash after about 6 seconds in total.
@@ -83,6 +84,7 @@ public class NaarwaalKampfManager : SaveableMonoBehaviour<NaarwaalKampfManagerSa
         narwaalAnim.SetTrigger("Swim");
         naarwaalAnim2.SetTrigger("Swim");
         p.canMove = true;
+        p.GetComponent<Rigidbody2D>().isKinematic = false;
         GameObject.FindWithTag("Sound").GetComponent<SoundManager>().SwapToActionAmbience();
         yield return new WaitForSeconds(1f);
         // The dash coroutines run on each boss, so they stop with that boss when it is disabled.
@@ -129,10 +131,10 @@ public class NaarwaalKampfManager : SaveableMonoBehaviour<NaarwaalKampfManagerSa
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        // Only replays the intro while the fight is unsaved; repeated entries before winning each
-        // start a new intro.
-        if (collision.CompareTag("Player") && save.NarwaalBesiegt == false)
+        // Only plays the intro while the fight is unsaved, and only once per fight.
+        if (collision.CompareTag("Player") && save.NarwaalBesiegt == false && !introGestartet)
         {
+            introGestartet = true;
             StartCoroutine(IntroSequenz());
         }
     }

@@ -289,7 +289,11 @@ namespace Game.Tests
             Host.Trigger("OnTriggerEnter2D", arena.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>());
             Host.Run(8f);
             Assert.True(Player.canMove);
+            Assert.False(Player.GetComponent<Rigidbody2D>().isKinematic);
             Assert.True(arena.narwaal.isDashing && arena.narwaal2.isDashing);
+            Host.Trigger("OnTriggerEnter2D", arena.GetComponent<Collider2D>(), Player.GetComponent<Collider2D>()); // back in during the fight
+            Host.Step();
+            Assert.True(Player.canMove);
 
             foreach (NarwaalMiniBossAI n in new[] { arena.narwaal, arena.narwaal2 })
                 for (int i = 0; i < 2; i++) { Bite(n, Player.Haie.Makohai); Host.Run(0.5f); }
