@@ -131,6 +131,8 @@ public class Octo3D_FightManager : MonoBehaviour
     }
     public void EndDialog()
     {
+        if (IsInvoking("DeactivateDialogueUI"))
+            return;
         DialogUI.GetComponent<Animator>().SetTrigger("Out");
         // The 0.3 second delay lets the "Out" animation play before the UI is turned off.
         Invoke("DeactivateDialogueUI", 0.3f);
