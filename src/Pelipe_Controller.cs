@@ -132,7 +132,7 @@ public class Pelipe_Controller : MonoBehaviour
                 {
                     // Only the visual banks. The root takes pitch and yaw, so forward follows
                     // steering.
-                    Visual.transform.rotation = Quaternion.EulerAngles(0f, 0f, zRot);
+                    Visual.transform.localRotation = Quaternion.Euler(0f, 0f, zRot);
                     transform.rotation = Quaternion.EulerAngles(xRot, yRot, 0f);
                 }
             }
