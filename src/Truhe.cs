@@ -8,6 +8,7 @@ using UnityEngine.SceneManagement;
 public class Truhe :SaveableMonoBehaviour<TruheSaveData>
 {
     private bool inRange; 
+    private bool popupOpenedHere;
     public Sprite closedSprite;
     public Sprite openedSprite;
     private UIManager ui;
@@ -55,6 +56,7 @@ public class Truhe :SaveableMonoBehaviour<TruheSaveData>
     {
 
         Player.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        popupOpenedHere = true;
         // The Sense chest stays unopened in save data here; only the open sprite blocks reopening
         // during this session.
         if (chestItem != item.Sense)
@@ -145,7 +147,7 @@ public class Truhe :SaveableMonoBehaviour<TruheSaveData>
 
         // Closing with the controller works only while time is paused and only once per chest,
         // because senseErhalten is set on close.
-        if (Input.GetButtonDown("ControllerJump") && ui.FoundItemPanel.activeInHierarchy == true && Time.timeScale == 0 && senseErhalten != true)
+        if (popupOpenedHere && Input.GetButtonDown("ControllerJump") && ui.FoundItemPanel.activeInHierarchy == true && Time.timeScale == 0 && senseErhalten != true)
         {
             closeFoundItemUI();
 
