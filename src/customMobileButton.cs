@@ -9,6 +9,10 @@ public class customMobileButton : MonoBehaviour, IPointerDownHandler
     /// </summary>
     public void OnPointerDown(PointerEventData data)
     {
-        GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        UnityEngine.UI.Button button = GetComponent<UnityEngine.UI.Button>();
+        if (!button.IsActive() || !button.IsInteractable())
+            return;
+        data.eligibleForClick = false;
+        button.onClick.Invoke();
     }
 }

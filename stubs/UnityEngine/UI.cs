@@ -24,6 +24,7 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
+        public virtual bool IsInteractable() => interactable;
         public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
     }
 
@@ -70,7 +71,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-    public class UIBehaviour : MonoBehaviour { }
+    public class UIBehaviour : MonoBehaviour { public virtual bool IsActive() => isActiveAndEnabled; }
 
     public class EventSystem : UIBehaviour
     {
@@ -94,6 +95,8 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        // Whether the release still counts as a click; no click on release is sent here.
+        public bool eligibleForClick { get; set; } = true;
     }
 
     public interface IEventSystemHandler { }
