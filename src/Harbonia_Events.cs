@@ -196,6 +196,8 @@ public class Harbonia_Events : MonoBehaviour
     }
     public void EndDialog()
     {
+        if (IsInvoking("DeactivateDialogueUI"))
+            return;
         DialogUI.GetComponent<Animator>().SetTrigger("Out");
         // 0.3 seconds gives the "Out" animation time to play before the object is disabled.
         Invoke("DeactivateDialogueUI", 0.3f);
