@@ -42,7 +42,6 @@ public class MakiControllerWaterWorld : MonoBehaviour
     public ParticleSystem RippleWaves;
 
     public GameObject Visual;
-    private WasserBombe currentBomb;
 
     //Normale Mats aller Haie (sind alle gleich, falls sich welche ändern muss nur dieses Skript angepasst werden, und in der Animation müssen die Materialien von positionen, Farben...etc. verändert werden)
     public Material[] normalMatsHammer;
@@ -255,8 +254,6 @@ public class MakiControllerWaterWorld : MonoBehaviour
     public IEnumerator GegenBombeGeschwommen(WasserBombe currWasserBomb)
     {
         //Coroutine mit GetKnockBack() und der WasserBombe, der sie angehört
-
-        currentBomb = currWasserBomb;
 
         // The shark is stopped here; the bomb that was hit comes back 2 s later.
         GetComponent<Rigidbody>().velocity = Vector3.zero;
