@@ -127,14 +127,15 @@ public class AI_Höllenhund : MonoBehaviour
             Visual.transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
 
             // Mirrors the visual on Y when the player is to the left so the sprite is not drawn
-            // upside down; the z passed in is the quaternion component, not an angle.
+            // upside down; mirrored, the tilt is measured from the other side, so the visual's
+            // right still points at the player.
             if (transform.position.x > player.transform.position.x)
             {
-                Visual.transform.localRotation = Quaternion.Euler(0, 180, Visual.transform.localRotation.z);
+                Visual.transform.localRotation = Quaternion.Euler(0, 180, 180 - angle);
             }
             else
             {
-                Visual.transform.localRotation = Quaternion.Euler(0, 0, Visual.transform.localRotation.z);
+                Visual.transform.localRotation = Quaternion.Euler(0, 0, angle);
 
             }
         }

@@ -328,6 +328,10 @@ public class AI_Kugelfisch : MonoBehaviour
     /// </summary>
     public void turnIntoGhost()
     {
+        // A re-arm still pending from the killing hit or a cancelled attack must not turn the
+        // ghost's hitbox back on, and life 0 keeps Explode from going off again.
+        CancelInvoke("canAttackAgain");
+        life = 0;
         DmgHitbox.enabled = false;
         canAttack = true;
         canBeDamaged = true;

@@ -153,6 +153,8 @@ public class BeerenSpawnerMinigame : MonoBehaviour
 		{
 
 
+			// The game is over, so the pause key no longer opens the quit dialogue.
+			gameRunning = false;
 			spawnBeeren = false;
 			foreach (GameObject g in Beeren)
 			{

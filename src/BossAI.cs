@@ -193,7 +193,7 @@ public class BossAI : MonoBehaviour
     {
         for (int i = 0; i < sprites.Length; i++)
         {
-            sprites[i].sprite = NormalSprites[i];
+            sprites[i].sprite = DamageSprites[i];
         }
         // Sprites swap back after 0.1 seconds, giving a short hit flash.
         Invoke("ShowNormalSprites", 0.1f);
@@ -203,7 +203,7 @@ public class BossAI : MonoBehaviour
     {
         for (int i = 0; i < sprites.Length; i++)
         {
-            sprites[i].sprite = DamageSprites[i];
+            sprites[i].sprite = NormalSprites[i];
         }
     }
 

@@ -270,9 +270,9 @@ public class DschungelBoss : MonoBehaviour
         }
 
 
-        // Tolerance 0.15 because a fall at 20 units/s covers about 0.4 units per 50 Hz step and
-        // could pass a tighter window.
-        if (chargeDownOnHolzPlattform && Vector2.Distance(transform.position, new Vector2(transform.position.x, positionOnHolzPlatte.transform.position.y)) <= 0.15f)
+        // A fall at 20 units/s covers about 0.4 units per 50 Hz step, so anything at or below 0.15
+        // above the platform counts as arrived; a window around the platform could be stepped over.
+        if (chargeDownOnHolzPlattform && transform.position.y <= positionOnHolzPlatte.transform.position.y + 0.15f)
         {
             chargeDownOnHolzPlattform = false;
             GetComponent<Rigidbody2D>().velocity = Vector2.zero;
@@ -288,7 +288,7 @@ public class DschungelBoss : MonoBehaviour
             GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         }
 
-        if (chargeDownOnHolzPlattform && Vector2.Distance(transform.position, new Vector2(transform.position.x, positionOnHolzPlatte.transform.position.y)) <= 0.15f)
+        if (chargeDownOnHolzPlattform && transform.position.y <= positionOnHolzPlatte.transform.position.y + 0.15f)
         {
             GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Holzfass_Zerbricht(transform.position);
             GameObject.Find("Holzsplitter").GetComponent<ParticleSystem>().Play();

@@ -290,7 +290,8 @@ public class KanonenMinispiel_FelsSpawner : MonoBehaviour
         start = true;
     }
     /// <summary>
-    /// Confirms quitting from the dialog: frees the player and hides the whole minigame object.
+    /// Confirms quitting from the dialog: stops the cannon, removes the rocks still on screen, frees
+    /// the player and hides the whole minigame object.
     /// </summary>
     public void EndMinigame()
     {
@@ -298,6 +299,10 @@ public class KanonenMinispiel_FelsSpawner : MonoBehaviour
         VerlassenButton.onClick.RemoveAllListeners();
         GameObject.FindWithTag("Sound").GetComponent<SoundManager>().Antwort();
         GameObject.FindWithTag("Sound").GetComponent<SoundManager>().SwapToDefaultAudio();
+        kanoneAnim.SetTrigger("StopShooting");
+        // The rocks sit at the scene root, so hiding the minigame does not take them along.
+        foreach (KanonenMiniSpiel_Fels fels in Felsen) { Destroy(fels.gameObject); }
+        Felsen.Clear();
         DialogueUI.SetActive(false);
         p.ui.DeactiveUIInCutscene.SetActive(true);
         p.canMove = true;

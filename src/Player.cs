@@ -65,7 +65,7 @@ public class Player : SaveableMonoBehaviour<PlayerSaveData> {
     
     public GameObject DieVFX;
 
-    GameObject PoisonVolume;
+    public GameObject PoisonVolume;
 
     public enum Haie { Riffhai, Hammerhai, Makohai }; //Zwischen Haitypen unterscheiden
     public Haie currentHai;
@@ -1080,7 +1080,7 @@ public class Player : SaveableMonoBehaviour<PlayerSaveData> {
     }
 
     /// <summary>
-    /// PoisonVolume is never assigned in this class, so this call needs it to be set first.
+    /// PoisonVolume is set in the inspector, like the player's other scene objects.
     /// </summary>
     public void GetPoisoned()
     {

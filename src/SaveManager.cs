@@ -144,6 +144,7 @@ public class SaveManager : MonoBehaviour
         if (File.Exists(currentSaveFilePath))
         {
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new SaveDataBinder();
             FileStream file = new FileStream(currentSaveFilePath, FileMode.Open);
 
             try
@@ -228,6 +229,7 @@ public class SaveManager : MonoBehaviour
             if (File.Exists(path))
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new SaveDataBinder();
                 FileStream file = new FileStream(path, FileMode.Open);
                 meta = bf.Deserialize(file) as MetaFile;
                 file.Close();
@@ -510,5 +512,38 @@ public class SaveManager : MonoBehaviour
             currentMetaData().playTime += Time.timeSinceLevelLoad;
             SaveMetaFile();
         }
+    }
+}
+
+/// <summary>
+/// Lets a save or meta file name only the game's and the engine's own types, plain values, and
+/// arrays, lists and dictionaries of them, so that a replaced file cannot make BinaryFormatter
+/// build any other object. A refused file fails like an unreadable one.
+/// </summary>
+public class SaveDataBinder : SerializationBinder
+{
+    static readonly Type[] sammlungen = { typeof(List<>), typeof(Dictionary<,>), typeof(KeyValuePair<,>), Type.GetType("System.Collections.Generic.GenericEqualityComparer`1") };
+
+    public override Type BindToType(string assemblyName, string typeName)
+    {
+        Type type = Type.GetType(typeName + ", " + assemblyName);
+        if (type == null || !erlaubt(type))
+        {
+            throw new SerializationException("Type not allowed in save data: " + typeName);
+        }
+        return type;
+    }
+
+    static bool erlaubt(Type type)
+    {
+        if (type.IsArray)
+        {
+            return erlaubt(type.GetElementType());
+        }
+        if (type.IsGenericType)
+        {
+            return Array.IndexOf(sammlungen, type.GetGenericTypeDefinition()) >= 0 && Array.TrueForAll(type.GetGenericArguments(), erlaubt);
+        }
+        return type.IsPrimitive || type == typeof(string) || type == typeof(object) || type.Assembly == typeof(SaveManager).Assembly || type.Assembly == typeof(Vector3).Assembly;
     }
 }

@@ -135,7 +135,7 @@ public class SteintafelRätselManager : MonoBehaviour
         }
 
         // Opening the quit dialogue is blocked while it is already open, and also during the
-        // countdown and pattern display, when minigameRunning is false.
+        // countdown, the pattern display and the end animation, when minigameRunning is false.
         if ((RätselUI.activeInHierarchy && Input.GetKeyDown(KeyCode.Escape) && minigameRunning && !DialogueUI.activeInHierarchy) || (RätselUI.activeInHierarchy && Input.GetButtonDown("Controller Menu Button") && minigameRunning && !DialogueUI.activeInHierarchy))
         {
             StartCoroutine(StartAbbrechenDialogue());
@@ -278,7 +278,9 @@ public class SteintafelRätselManager : MonoBehaviour
         // the count, so a player can take a tablet back before the last pick.
         if (aufgedecktePlatten == difficulty)
         {
-            
+            // The round is over: the quit dialogue and stick navigation stay off through the end
+            // animation.
+            minigameRunning = false;
 
             // Order matters: the player's list must match the shown pattern position by position,
             // so the right tablets picked in a different order still lose.

@@ -62,6 +62,21 @@ public class Vulkan_Hebel : MonoBehaviour
                     Invoke("closePrompt", 0.1f);
                 }
             }
+            // The boss gate's lever does the same; the gate's animator sits on the manager, and
+            // "Offen" is its already-open state.
+            else if (ortDesHebels == ort.MinecartVorBoss && manager.save.TürZumBossOffen)
+            {
+                hebelAnim.SetTrigger("Benutzt");
+                manager.TorZumBoss.SetTrigger("Offen");
+
+                inRange = false;
+                foreach (SpriteRenderer x in sprites)
+                {
+                    x.material = GameObject.Find("MaterialHolder").GetComponent<MaterialHolderObject>().normalMat;
+                }
+                InteractionPrompt.SetTrigger("Close");
+                Invoke("closePrompt", 0.1f);
+            }
         }
 
 

@@ -382,7 +382,11 @@ namespace Game.Tests
             Assert.True(boss.started);
             Assert.True(Player.canMove);
 
-            for (int i = 0; i < 25; i++) Swing(boss);
+            Swing(boss);
+            Assert.Same(boss.DamageSprites[0], boss.sprites[0].sprite);
+            Host.Run(0.2f);
+            Assert.Same(boss.NormalSprites[0], boss.sprites[0].sprite);
+            for (int i = 0; i < 24; i++) Swing(boss);
             Assert.Equal(2, boss.Aggression);
             Assert.False(boss.hittable);
             Host.AnimationEvent(boss.gameObject, "RoarBoolOff");

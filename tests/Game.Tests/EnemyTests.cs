@@ -85,7 +85,8 @@ namespace Game.Tests
             Assert.True(Dead(ai));
         }
 
-        // The hell hound dies in water (20 damage) and comes back chasing: life full, pathfinding on.
+        // The hell hound faces the player, dies in water (20 damage) and comes back chasing: life full,
+        // pathfinding on.
         [Fact]
         public void HellHoundKilledByWaterRespawnsChasing()
         {
@@ -93,6 +94,13 @@ namespace Game.Tests
             AI_Höllenhund hound = Enemy<AI_Höllenhund>("Hound", a => { a.maxLife = 5; a.Visual.AddComponent<Animator>(); a.rb = a.GetComponent<Rigidbody2D>(); a.colliders = new Collider2D[] { a.GetComponent<Collider2D>() }; },
                 typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(AIPath));
             Host.Step();
+            foreach (float x in new[] { 0f, 6f }) // it faces the player up on its left and on its right
+            {
+                Player.transform.position = new Vector3(x, 3, 0);
+                Host.Step();
+                Vector2 aim = (Player.transform.position - hound.Visual.transform.position).normalized;
+                Assert.True(Vector2.Dot(aim, hound.Visual.transform.right) > 0.99f);
+            }
             var water = Make("Water").AddComponent<BoxCollider2D>();
             water.gameObject.AddComponent<WaterType>();
             Host.Trigger("OnTriggerEnter2D", water, hound.GetComponent<Collider2D>());
@@ -188,6 +196,14 @@ namespace Game.Tests
             for (int i = 0; i < 4 && !Dead(ai); i++) { Bite(ai, Player.Haie.Makohai); Host.Run(2.1f); }
             Assert.True(Dead(ai));
             if (ai is AI_Krabbe crab) Assert.False(crab.DmgHitbox.enabled); // the ghost hurts no one after its hurt flash
+            if (ai is AI_Kugelfisch fish)
+            {
+                Assert.False(fish.DmgHitbox.enabled);
+                Player.transform.position = fish.transform.position;
+                int life = Player.save.lifeSaved;
+                fish.Explode(); // an attack animation that ends after the death
+                Assert.Equal(life, Player.save.lifeSaved);
+            }
             Assert.InRange(Coins(), 2, 4);
 
             ai.gameObject.SetActive(false);

@@ -468,6 +468,13 @@ namespace Game.Tests
             spawner.VerlassenButton.onClick.Invoke();
             Host.Run(2.2f);
             Assert.Equal(3, spawner.Beeren.Count);
+
+            // Out of lives the end screen shows, and the pause key no longer opens the quit dialogue.
+            for (int i = 0; i < 3; i++) spawner.LebenVerloren();
+            Assert.True(Tutor.MiniGameEndUI.activeSelf);
+            Host.Tap("Tab");
+            Host.Run(0.6f);
+            Assert.False(spawner.DialogueUI.activeSelf);
         }
 
         // --- J24 Cannon ---
@@ -571,16 +578,22 @@ namespace Game.Tests
             demon.StartZapferei();
             Host.Run(5.1f);
             rocks.SpawnFels();
+            rocks.SpawnFels();
             Host.Tap("Tab");
             Host.Run(0.6f);
             Assert.False(rocks.start);
             FallThrough();
             Assert.Equal(3, rocks.life);
+            KanonenMiniSpiel_Fels left = Assert.Single(rocks.Felsen);
             rocks.ÖffnenButton.onClick.Invoke();
+            Host.Step();
             Assert.False(demon.MinispielObj.activeSelf);
             Assert.True(Player.canMove);
             Assert.Same(Sound.defaultAudio, Sound.audioSource.clip);
             Assert.True(UI.DeactiveUIInCutscene.activeSelf);
+            Assert.False(left);
+            Assert.Empty(rocks.Felsen);
+            Assert.Contains("StopShooting", rocks.kanoneAnim.Triggered);
         }
 
         // --- J26 Narwhal race ---

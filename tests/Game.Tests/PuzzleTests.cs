@@ -103,6 +103,7 @@ namespace Game.Tests
             {
                 riddle = Thing<SteintafelRätselManager>("Steintafel Rätsel");
                 riddle.difficulty = difficulty;
+                riddle.DialogueUI.SetActive(false);
                 riddle.steinTafeln = Buttons("Steintafel", 9);
                 foreach (Button b in riddle.steinTafeln)
                 {
@@ -126,7 +127,9 @@ namespace Game.Tests
             Setup(4);
             Assert.True(riddle.minigameRunning);
             foreach (Button b in riddle.zuLösendesMuster.ToList()) b.onClick.Invoke();
+            Host.Tap("Escape");  // during the end animation the quit question doesn't open
             Wait(5);
+            Assert.False(riddle.DialogueUI.activeSelf);
             Assert.True(Player.save.gotDungeon2Map);
             Assert.Contains("Karte", Player.save.Items);
             Assert.False(riddle.RätselUI.activeSelf);
@@ -328,6 +331,14 @@ namespace Game.Tests
             Assert.Contains("Benutzt", used.hebelAnim.Triggered);
             Touch(used);
             Assert.False(used.inRange);
+
+            // A lever whose room is left and entered again still shows as spent, and its door stays open.
+            used.hebelAnim.Triggered.Clear();
+            manager.TorZumBoss.Triggered.Clear();
+            used.gameObject.SetActive(false);
+            used.gameObject.SetActive(true);
+            Assert.Contains("Benutzt", used.hebelAnim.Triggered);
+            Assert.Equal(lever == Vulkan_Hebel.ort.MinecartVorBoss, manager.TorZumBoss.Triggered.Contains("Offen"));
         }
 
         // The mako bites the chains through, the jungle bridge falls and stays down after loading.

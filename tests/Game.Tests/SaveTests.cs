@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -37,6 +40,12 @@ namespace Game.Tests
             Host.Step();
             Assert.True(key.save.collected);
             Assert.False(key.gameObject.activeSelf);
+
+            // A save file that holds an object of another kind is refused like an unreadable one.
+            using (FileStream file = File.Create(saver.currentSaveFilePath))
+                new BinaryFormatter().Serialize(file, new Dictionary<string, object> { ["Fremd"] = new StringBuilder("x") });
+            saver.LoadFileOrCreateOne();
+            Assert.Empty(saver.saveData);
         }
     }
 }
